@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using DorsaVia.GPS;
 
-using GPSmeter.Helpers;
 
 
 namespace GPSmeter

@@ -385,7 +385,7 @@ namespace GPSmeter
 		/// </summary>
 		private void GeoFence_PositionStateChanged(DorsaVia.GPS.GeoFence.PositionStates newState)
 		{
-			if (newState == DorsaVia.GPS.GeoFence.PositionStates.OUTSIDE)
+			if (newState == DorsaVia.GPS.GeoFence.PositionStates.Outside)
 			{
 				if (this.InvokeRequired)
 				{

@@ -14,7 +14,6 @@ using Microsoft.WindowsMobile.Status;
 //using minimal WinAPI
 
 //using the form declarations of the app
-using GPSmeter.App;
 
 //using the core function and structures of the app
 using GPSmeter.Core;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using GPSmeter.Core;
-using GPSmeter.Helpers;
 using DorsaVia.GPS;
 
 namespace GPSmeter

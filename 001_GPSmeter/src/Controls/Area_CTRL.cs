@@ -4,7 +4,6 @@ using System.Drawing;
 using GeoFramework;
 using DorsaVia.GPS;
 using DorsaVia;
-using DorsaVia.Math;
 using GPSmeter.Core;
 
 namespace GPSmeter.Controls

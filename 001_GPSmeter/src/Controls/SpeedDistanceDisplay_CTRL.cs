@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using GPSmeter.Core;
 using GeoFramework.Gps.Nmea;
-using Utilities;
 
 namespace GPSmeter.Controls
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using OpenNETCF.Windows;
 using OpenNETCF.Windows.Forms;
-using DorsaVia.Windows;
 using DorsaVia.Windows.Forms;
 using DorsaVia.GPS;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using OpenNETCF.WindowsCE;
 
 
-using DorsaVia.Controls;
 using DorsaVia.GPS;
 
 using GeoFramework;

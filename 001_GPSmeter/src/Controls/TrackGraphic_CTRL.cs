@@ -96,8 +96,8 @@ namespace GPSmeter.Controls
         private Image currentImage = null;
         private Point msr_pTL = Point.Empty;
         private Point msr_pBR = Point.Empty;
-        private DorsaVia.OnlineMaps.Geocode currentTopLeft = null;
-        private DorsaVia.OnlineMaps.Geocode currentBottomRight = null;
+        private DorsaVia.OnlineMaps.Geocode currentTopLeft;
+        private DorsaVia.OnlineMaps.Geocode currentBottomRight;
         private bool currentCreating = false;
         private bool redrawCurrent = false;
         private int currentGFZoomLevel = -1;
@@ -105,8 +105,8 @@ namespace GPSmeter.Controls
         private Image currentGFImage = null;
         private Point gf_pTL = Point.Empty;
         private Point gf_pBR = Point.Empty;
-        private DorsaVia.OnlineMaps.Geocode currentGFTopLeft = null;
-        private DorsaVia.OnlineMaps.Geocode currentGFBottomRight = null;
+        private DorsaVia.OnlineMaps.Geocode currentGFTopLeft;
+        private DorsaVia.OnlineMaps.Geocode currentGFBottomRight;
         private bool currentCreatingGF = false;
         private bool redrawCurrentGF = false;
         private int waypointsZoomLevel = -1;
@@ -114,8 +114,8 @@ namespace GPSmeter.Controls
         private Image waypointsImage = null;
         private Point wyp_pTL = Point.Empty;
         private Point wyp_pBR = Point.Empty;
-        private DorsaVia.OnlineMaps.Geocode waypointsTopLeft = null;
-        private DorsaVia.OnlineMaps.Geocode waypointsBottomRight = null;
+        private DorsaVia.OnlineMaps.Geocode waypointsTopLeft;
+        private DorsaVia.OnlineMaps.Geocode waypointsBottomRight;
         private bool waypointsCreating = false;
         private bool redrawWaypoints = false;
         private int waypointsLeftUndrawn = 0;
@@ -1392,7 +1392,7 @@ namespace GPSmeter.Controls
                 // Geofence redraw check
                 if (ConfigManager.GeoFence.IsRunning)
                 {
-                    if (ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.PolygonArea)
+                    if (ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.custom)
                     {
                         // oldGFcount starts at -1, so the first check while a polygon fence runs
                         // always requests a fence image.
@@ -1894,7 +1894,7 @@ namespace GPSmeter.Controls
                     return;
                 }
 
-                if (ConfigManager.GeoFence.IsRunning && ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.PolygonArea)
+                if (ConfigManager.GeoFence.IsRunning && ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.custom)
                 {
                     if (currentGFImage != null)
                     {

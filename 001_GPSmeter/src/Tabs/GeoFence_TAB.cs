@@ -411,11 +411,11 @@ namespace GPSmeter.Tabs
 				this.RAB_circular.Enabled = true;
 				this.RAB_polygon.Enabled = true;
 
-				if(ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.Circular)
+				if(ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.circular)
 				{
 					this.RAB_circular_CheckedChanged(null, EventArgs.Empty);
 				}
-				if(ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.Polygon)
+				if(ConfigManager.GeoFence.CurrentFenceMode == GeoFence.FenceModes.custom)
 				{
 					this.RAB_polygon_CheckedChanged(null, EventArgs.Empty);
 				}
@@ -563,7 +563,7 @@ namespace GPSmeter.Tabs
 
 				this.BTN_action.Text = ConfigManager.myLanguageManager.Translate("Deactivate");
 				
-				if(ConfigManager.GeoFence.CurrentPositionState == GeoFence.PositionStates.OutOfBounds)
+				if(ConfigManager.GeoFence.CurrentPositionState == GeoFence.PositionStates.Outside)
 				{
 					// With the 1000 ms timer, the warning is blank on even seconds and shown on
 					// odd seconds, so it flashes.
