@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using DorsaVia.GPS;
+using GeoFramework;
+using GeoFramework.Gps.Nmea;
+using Xunit;
+
+namespace GPSmeter.Tests
+{
+	/// <summary>
+	/// GPSinterface is static: these tests share it, one at a time, and stop it at the end.
+	/// </summary>
+	[Collection("GPSinterface")]
+	public class GpsTests : IDisposable
+	{
+		private const double Lat = 48.1173, Lon = 11.516666666666667;
+
+		public GpsTests()
+		{
+			GPSinterface.Stop();
+		}
+
+		public void Dispose()
+		{
+			GPSinterface.Stop();
+		}
+
+		/// <summary>"$" + body + "*" + checksum.</summary>
+		private static string Nmea(string body)
+		{
+			int sum = 0;
+			foreach (char c in body)
+				sum ^= c;
+			return "$" + body + "*" + sum.ToString("X2");
+		}
+
+		private static string Gga(double lat, double lon, double hdop)
+		{
+			Func<double, string, string> dm = (deg, digits) =>
+				((int)deg).ToString(digits, CultureInfo.InvariantCulture) + ((deg - (int)deg) * 60).ToString("00.00000", CultureInfo.InvariantCulture);
+			return Nmea("GPGGA,123519," + dm(lat, "00") + ",N," + dm(lon, "000") + ",E,1,08,"
+				+ hdop.ToString(CultureInfo.InvariantCulture) + ",545.4,M,46.9,M,,");
+		}
+
+		/// <summary>Three fixes, so the interpreter's averaged position is this one.</summary>
+		private static void Feed(string sentence)
+		{
+			for (int i = 0; i < 3; i++)
+				GPSinterface.Interpreter.ParseSentence(new NmeaSentence(sentence), false);
+		}
+
+		private static void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+				Thread.Sleep(50);
+		}
+
+		[Fact]
+		public void LogReplay_FeedsPositionAltitudeSpeedBearingFixAndSatellites()
+		{
+			string rmc = Nmea("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			string gga = Nmea("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
+			string log = Path.GetTempFileName();
+			File.WriteAllLines(log, new[]
+			{
+				Nmea("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"),
+				Nmea("GPGSV,1,1,04,04,40,083,46,05,17,308,41,09,07,344,39,12,22,228,"),
+				"not a sentence",
+				gga, rmc, gga, rmc, gga, rmc
+			});
+			try
+			{
+				// The fix sound is read from the embedded resources while replaying; if they
+				// did not load, the replay would end at the first fix.
+				GPSinterface.StartLogfileParsing(log);
+				WaitFor(() => GPSinterface.IsLogfileParsing);
+				WaitFor(() => !GPSinterface.IsLogfileParsing);
+
+				Assert.Equal(Lat, GPSinterface.CurrentPosition.Latitude.DecimalDegrees, 9);
+				Assert.Equal(Lon, GPSinterface.CurrentPosition.Longitude.DecimalDegrees, 9);
+				Assert.Equal(545.4, GPSinterface.CurrentAltitude.ToMeters().Value, 6);
+				Assert.Equal(22.4 * 1852 / 3600, GPSinterface.CurrentSpeed.ToMetersPerSecond().Value, 6);
+				Assert.Equal(84.4, GPSinterface.CurrentBearing, 6);
+				Assert.True(GPSinterface.GotFix2D && GPSinterface.GotFix3D);
+				Assert.Equal(1.2, GPSinterface.CurrentHDOP.Value);
+				Assert.Equal(1.8, GPSinterface.CurrentVDOP.Value);
+				Assert.Equal(3, GPSinterface.FixedSatellites);
+				Assert.Equal(4, GPSinterface.Satellites.Count);
+				Assert.Equal(new DateTime(1994, 3, 23, 12, 35, 19, DateTimeKind.Utc), GPSinterface.UtcDateTime);
+			}
+			finally
+			{
+				File.Delete(log);
+			}
+		}
+
+		[Fact]
+		public void BadChecksumsAndPositionsAboveMaximumHdop_AreIgnored()
+		{
+			double maximum = GPSinterface.CurrentMaximumHDOP;
+			try
+			{
+				Feed(Gga(Lat, Lon, 1.0));
+				string far = Gga(Lat + 1, Lon, 1.0);
+				Feed(far.Substring(0, far.Length - 2) + "00");
+				Feed("");
+				GPSinterface.SetMaximumHDOP(2);
+				Feed(Gga(Lat + 1, Lon, 5.0));
+
+				Assert.Equal(Lat, GPSinterface.CurrentPosition.Latitude.DecimalDegrees, 9);
+			}
+			finally
+			{
+				GPSinterface.SetMaximumHDOP(maximum);
+			}
+		}
+
+		[Fact]
+		public void GeoFence_CircularAndPolygon_ReportInsideAndOutside()
+		{
+			List<GeoFence.PositionStates> states = new List<GeoFence.PositionStates>();
+			GeoFence fence = new GeoFence();
+			fence.AlarmSoundEnabled = true;
+			fence.PositionStateChanged += s => { lock (states) states.Add(s); };
+			Func<int> count = () => { lock (states) return states.Count; };
+			Position center = new Position(new Latitude(Lat), new Longitude(Lon));
+			fence.SetFence(center, Distance.FromMeters(100));
+			Feed(Gga(Lat, Lon, 1.0));
+			fence.Start();
+			try
+			{
+				WaitFor(() => count() == 1);
+				// About 1 km south.
+				Feed(Gga(Lat - 0.009, Lon, 1.0));
+				WaitFor(() => count() == 2);
+
+				// A triangle with its apex 1.1 km north of the centre; the position south of
+				// its base stays outside.
+				PositionCollection triangle = new PositionCollection();
+				triangle.Add(new Position(new Latitude(Lat), new Longitude(Lon - 0.01)));
+				triangle.Add(new Position(new Latitude(Lat), new Longitude(Lon + 0.01)));
+				triangle.Add(new Position(new Latitude(Lat + 0.01), new Longitude(Lon)));
+				fence.SetFence(triangle);
+				Feed(Gga(Lat + 0.002, Lon, 1.0));
+				WaitFor(() => count() == 3);
+				// Inside the triangle's bounding rectangle, outside the triangle.
+				Feed(Gga(Lat + 0.009, Lon + 0.008, 1.0));
+				WaitFor(() => count() == 4);
+			}
+			finally
+			{
+				fence.Stop();
+			}
+
+			Assert.Equal(new[]
+			{
+				GeoFence.PositionStates.Inside, GeoFence.PositionStates.Outside,
+				GeoFence.PositionStates.Inside, GeoFence.PositionStates.Outside
+			}, states.ToArray());
+		}
+	}
+}
