@@ -402,27 +402,27 @@ namespace GPSmeter.Tabs {
       InitializeComponent();
 
       #region Buttons (user-controls)
-      this.BTN_add.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_menu.png");
-      this.BTN_add.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_menu_D.png");
+      this.BTN_add.BackgroundImage = GraphicsManager.GetImage("BI_menu.png");
+      this.BTN_add.DisabledBackgroundImage = GraphicsManager.GetImage("BI_menu_D.png");
 
-      this.BTN_delete.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_delete.png");
-      this.BTN_delete.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_delete_D.png");
+      this.BTN_delete.BackgroundImage = GraphicsManager.GetImage("BI_delete.png");
+      this.BTN_delete.DisabledBackgroundImage = GraphicsManager.GetImage("BI_delete_D.png");
 
-      this.BTN_edit.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_edit.png");
-      this.BTN_edit.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_edit_D.png");
+      this.BTN_edit.BackgroundImage = GraphicsManager.GetImage("BI_edit.png");
+      this.BTN_edit.DisabledBackgroundImage = GraphicsManager.GetImage("BI_edit_D.png");
 
-      this.BTN_start.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_start.png");
-      this.BTN_start.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_start_D.png");
+      this.BTN_start.BackgroundImage = GraphicsManager.GetImage("BI_start.png");
+      this.BTN_start.DisabledBackgroundImage = GraphicsManager.GetImage("BI_start_D.png");
 
-      this.BTN_pause.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_pause.png");
-      this.BTN_pause.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_pause_D.png");
+      this.BTN_pause.BackgroundImage = GraphicsManager.GetImage("BI_pause.png");
+      this.BTN_pause.DisabledBackgroundImage = GraphicsManager.GetImage("BI_pause_D.png");
 
-      this.BTN_stop.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_stop.png");
-      this.BTN_stop.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_stop_D.png");
+      this.BTN_stop.BackgroundImage = GraphicsManager.GetImage("BI_stop.png");
+      this.BTN_stop.DisabledBackgroundImage = GraphicsManager.GetImage("BI_stop_D.png");
 
-      this.BTN_switch.BackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_switch.png");
+      this.BTN_switch.BackgroundImage = GraphicsManager.GetImage("BI_switch.png");
       // The switch button is never disabled, so its disabled image is the same as the normal one.
-      this.BTN_switch.DisabledBackgroundImage = GPSmeter.Core.GraphicsManager.GetImage("BI_switch.png");
+      this.BTN_switch.DisabledBackgroundImage = GraphicsManager.GetImage("BI_switch.png");
       #endregion
 
       LocalizeForm();
