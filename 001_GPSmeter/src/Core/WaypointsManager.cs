@@ -84,14 +84,34 @@ namespace GPSmeter.Core
 		}
 
 		/// <summary>
-		/// Appends a waypoint; it is written by Waypoint2File or SaveWaypoints.
+		/// Appends a waypoint; it is written by Waypoint2File or SaveWaypoints. Waypoints made in
+		/// the same millisecond (an import) get the same file name from Waypoint, so one whose
+		/// file name is taken gets a numbered one.
 		/// </summary>
 		public static void Add(Waypoint wp)
 		{
 			lock (myLock)
 			{
+				string filename = wp.Filename;
+				for (int k = 1; FileTaken(filename); k++)
+					filename = wp.Filename.Substring(0, wp.Filename.Length - 4) + "_" + k + ".wyp";
+				if (filename != wp.Filename)
+					wp.Filename = filename;
 				myWaypoints.Add(wp);
 			}
+		}
+
+		/// <summary>
+		/// Whether a listed waypoint uses the file name; the caller holds the lock.
+		/// </summary>
+		private static bool FileTaken(string filename)
+		{
+			for (int i = 0; i < myWaypoints.Count; i++)
+			{
+				if (myWaypoints[i].Filename == filename)
+					return true;
+			}
+			return false;
 		}
 
 		/// <summary>
@@ -291,14 +311,8 @@ namespace GPSmeter.Core
 					// to its file before the folder was read is not taken twice.
 					for (int i = loaded.Count - 1; i >= 0; i--)
 					{
-						for (int h = 0; h < myWaypoints.Count; h++)
-						{
-							if (myWaypoints[h].Filename == loaded[i].Filename)
-							{
-								loaded.RemoveAt(i);
-								break;
-							}
-						}
+						if (FileTaken(loaded[i].Filename))
+							loaded.RemoveAt(i);
 					}
 					myWaypoints.InsertRange(0, loaded);
 					if (currentwaypointid >= 0)
