@@ -279,9 +279,11 @@ namespace GPSmeter.Controls
             // 
             this.LBL_T.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.LBL_T.Font = new System.Drawing.Font("Tahoma", 18F, System.Drawing.FontStyle.Bold);
-            this.LBL_T.Location = new System.Drawing.Point(3, 3);
+            // LBL_T and LBL_MS are as high as their font's line (they overlap a little): Mono
+            // draws no text in a label lower than that.
+            this.LBL_T.Location = new System.Drawing.Point(3, 0);
             this.LBL_T.Name = "LBL_T";
-            this.LBL_T.Size = new System.Drawing.Size(144, 25);
+            this.LBL_T.Size = new System.Drawing.Size(144, 29);
             this.LBL_T.Text = "00:23:12s";
             this.LBL_T.TextAlign = System.Drawing.ContentAlignment.TopRight;
             // 
@@ -291,7 +293,7 @@ namespace GPSmeter.Controls
             this.LBL_MS.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.LBL_MS.Location = new System.Drawing.Point(3, 26);
             this.LBL_MS.Name = "LBL_MS";
-            this.LBL_MS.Size = new System.Drawing.Size(144, 24);
+            this.LBL_MS.Size = new System.Drawing.Size(144, 26);
             this.LBL_MS.Text = "123ms";
             this.LBL_MS.TextAlign = System.Drawing.ContentAlignment.TopRight;
             // 

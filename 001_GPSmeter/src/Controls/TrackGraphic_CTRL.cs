@@ -1316,8 +1316,9 @@ namespace GPSmeter.Controls
                 // Drawing Backbuffer
                 e.Graphics.DrawImage(offi, 0, 0);
 
+                // offg stays open: it is the back buffer's Graphics, which the next paint and the
+                // tile renderer (gRender) draw on; Resize replaces it.
                 if (f != null) f.Dispose();
-                offg.Dispose();
 
                 base.OnPaint(e);
             }
@@ -1484,8 +1485,9 @@ namespace GPSmeter.Controls
 
                 if (bg != null) bg.Dispose();
                 offi = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
-                // A 16-bit background with a light grid every 20 px, or 40 px on VGA.
-                bg = new Bitmap(this.ClientSize.Width, this.ClientSize.Height, System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+                // A background with a light grid every 20 px, or 40 px on VGA (32-bit: Mono's
+                // libgdiplus cannot draw on a 16-bit bitmap).
+                bg = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
                 offg = Graphics.FromImage(bg);
                 offg.Clear(Color.White);
                 
