@@ -235,11 +235,13 @@ namespace GPSmeter
             // 
             // BTN_search
             // 
+            // BTN_search and BTN_clear are 24 high: Mono draws no caption on a button lower than
+            // its font's line plus 10 px.
             this.BTN_search.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.BTN_search.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(175)))), ((int)(((byte)(175)))));
-            this.BTN_search.Location = new System.Drawing.Point(107, 193);
+            this.BTN_search.Location = new System.Drawing.Point(107, 189);
             this.BTN_search.Name = "BTN_search";
-            this.BTN_search.Size = new System.Drawing.Size(128, 20);
+            this.BTN_search.Size = new System.Drawing.Size(128, 24);
             this.BTN_search.TabIndex = 2;
             this.BTN_search.Text = "Clear";
             this.BTN_search.Click += new System.EventHandler(this.BTN_search_Click);
@@ -249,9 +251,9 @@ namespace GPSmeter
             this.BTN_clear.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.BTN_clear.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(175)))), ((int)(((byte)(175)))));
             this.BTN_clear.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Regular);
-            this.BTN_clear.Location = new System.Drawing.Point(5, 193);
+            this.BTN_clear.Location = new System.Drawing.Point(5, 189);
             this.BTN_clear.Name = "BTN_clear";
-            this.BTN_clear.Size = new System.Drawing.Size(98, 20);
+            this.BTN_clear.Size = new System.Drawing.Size(98, 24);
             this.BTN_clear.TabIndex = 1;
             this.BTN_clear.Text = "Clear";
             this.BTN_clear.Click += new System.EventHandler(this.BTN_clear_Click);

@@ -630,7 +630,9 @@ namespace GPSmeter
 				newc.BringToFront();
 			}
 
-			this.ResumeLayout(false);
+			// Lays the tabs out now: under Mono a tab added here keeps its designer size until
+			// something else lays the form out.
+			this.ResumeLayout(true);
 		}
 
 		/// <summary>

@@ -477,7 +477,8 @@ namespace GPSmeter.Controls
 		{
 			get
 			{
-				// This returns null until a recalculation for the visible tab has succeeded.
+				// This returns null until a position is set or a recalculation for the visible tab
+				// has succeeded.
 				if (this.positionOk)
 					return new Position(this.lati, this.longi);
 				else
@@ -487,6 +488,7 @@ namespace GPSmeter.Controls
 			{
                 lati = value.Latitude;
                 longi = value.Longitude;
+                positionOk = true;
                 // All three tabs are refreshed so that switching tabs shows the new position at
                 // once.
                 Refill(true);

@@ -323,7 +323,9 @@ namespace GPSmeter.Tabs
             this.PNL_info.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.PNL_info.Location = new System.Drawing.Point(5, 215);
             this.PNL_info.Name = "PNL_info";
-            this.PNL_info.Size = new System.Drawing.Size(265, 16);
+            // 25 high, so the paging buttons are 24: Mono draws no caption on a button lower than
+            // its font's line plus 10 px.
+            this.PNL_info.Size = new System.Drawing.Size(265, 25);
             this.LBL_info.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(111)), ((System.Byte)(111)), ((System.Byte)(111)));
             this.LBL_info.Dock = System.Windows.Forms.DockStyle.Fill;
             this.LBL_info.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);

@@ -19,8 +19,9 @@ namespace DorsaVia.Windows.Forms
 		private bool askKey;
 
 		/// <summary>
-		/// Builds the form. versionCustom is shown after the version when not empty; the key field
-		/// is shown only when rpn is not null. langId is not used: the form's own texts are English.
+		/// Builds the form. versionText is shown as given (the caller's text already names the
+		/// version and its custom part, so versionCustom is not shown again); the key field is shown
+		/// only when rpn is not null. langId is not used: the form's own texts are English.
 		/// </summary>
 		public AboutForm(string appName, string versionText, Image icon, string versionCustom, string productId, string rpn, string langId, string ownerName)
 		{
@@ -44,12 +45,7 @@ namespace DorsaVia.Windows.Forms
 			this.LBL_product.TextAlign = ContentAlignment.MiddleLeft;
 			this.LBL_product.Text = appName;
 
-			string info = "Version " + versionText;
-			if (!String.IsNullOrEmpty(versionCustom))
-			{
-				info += " (" + versionCustom + ")";
-			}
-			info += "\r\nProduct ID: " + productId;
+			string info = versionText + "\r\nProduct ID: " + productId;
 			if (!String.IsNullOrEmpty(ownerName))
 			{
 				info += "\r\nOwner: " + ownerName;

@@ -18,10 +18,29 @@ namespace DorsaVia.Windows.Forms
 		/// </summary>
 		public Image ActiveImage { get; set; }
 
+		private string title;
+
+		/// <summary>
+		/// The bar that last drew the item; it is redrawn when the title changes, since it shows
+		/// the title where the picture is missing.
+		/// </summary>
+		internal HorizontalTouchIconBar Owner;
+
 		/// <summary>
 		/// The item's name, e.g. for the module announcer.
 		/// </summary>
-		public string Title { get; set; }
+		public string Title
+		{
+			get { return title; }
+			set
+			{
+				title = value;
+				if (Owner != null)
+				{
+					Owner.Invalidate();
+				}
+			}
+		}
 
 		/// <summary>
 		/// A one-line description of the item.
