@@ -1,0 +1,161 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using DorsaVia.GPS;
+using GPSmeter.Tabs;
+using Xunit;
+
+namespace GPSmeter.Tests
+{
+	/// <summary>
+	/// The tracker screen as Menu > cytenix|TRACKER opens it, with the stand-in server as the
+	/// tracker and an NMEA replay as the receiver.
+	/// </summary>
+	[Collection("GPSinterface")]
+	public class TrackerTests : IDisposable
+	{
+		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+		private const string Update = "POST http://www.cytenix.net/tracker/control/update.php ";
+		private const string Logout = "POST http://www.cytenix.net/tracker/control/logout.php ";
+
+		public TrackerTests()
+		{
+			// A first start: no IDs stored.
+			File.Delete(Path.Combine(Functions.Homepath, "GPSmeter.cfg"));
+			ConfigManager.LoadConfigData();
+			GPSinterface.Stop();
+		}
+
+		public void Dispose()
+		{
+			GPSinterface.Stop();
+		}
+
+		private static T Get<T>(object owner, string field)
+		{
+			return (T)owner.GetType().GetField(field, Private).GetValue(owner);
+		}
+
+		private static void WaitFor(Func<bool> condition, int seconds)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (!condition() && DateTime.Now < end)
+				Thread.Sleep(50);
+		}
+
+		private static string Nmea(string body)
+		{
+			int sum = 0;
+			foreach (char c in body)
+				sum ^= c;
+			return "$" + body + "*" + sum.ToString("X2");
+		}
+
+		/// <summary>Replays a short log with a 3D fix at 48.1173 N, 11.516667 E.</summary>
+		private static void Replay()
+		{
+			string gga = Nmea("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
+			string rmc = Nmea("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			string log = Path.GetTempFileName();
+			File.WriteAllLines(log, new[] { Nmea("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc, gga, rmc, gga, rmc });
+			try
+			{
+				GPSinterface.StartLogfileParsing(log);
+				WaitFor(() => GPSinterface.IsLogfileParsing, 10);
+				WaitFor(() => !GPSinterface.IsLogfileParsing, 10);
+				Assert.True(GPSinterface.GotFix3D);
+			}
+			finally
+			{
+				File.Delete(log);
+			}
+		}
+
+		/// <summary>
+		/// The state the cost question's "Yes" leaves in checkBox1_CheckStateChanged: the box checked,
+		/// the timer on, the IDs locked. The question is a modal MessageBox with no setting that skips
+		/// it, so the box is checked with the handler detached and the rest set as the handler sets it.
+		/// </summary>
+		private static void Enable(cytenixTracker_TAB tab)
+		{
+			CheckBox box = Get<CheckBox>(tab, "checkBox1");
+			EventHandler handler = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), tab, typeof(cytenixTracker_TAB).GetMethod("checkBox1_CheckStateChanged", Private));
+			box.CheckStateChanged -= handler;
+			box.Checked = true;
+			box.CheckStateChanged += handler;
+			Get<System.Windows.Forms.Timer>(tab, "myTimer").Enabled = true;
+			Get<Control>(tab, "groupBox1").Enabled = false;
+		}
+
+		/// <summary>The timer's ticks, one a second; the fifth (every 5 s, the first choice) uploads.</summary>
+		private static void Tick(cytenixTracker_TAB tab, int count)
+		{
+			MethodInfo tick = typeof(cytenixTracker_TAB).GetMethod("myTimer_Tick", Private);
+			for (int i = 0; i < count; i++)
+				tick.Invoke(tab, new object[] { null, EventArgs.Empty });
+		}
+
+		private static cytenixTracker_TAB Open(qT_ConfigDialog dialog, string quid, string tid)
+		{
+			cytenixTracker_TAB tab = Get<cytenixTracker_TAB>(dialog, "cytenixTracker_TAB1");
+			Get<TextBox>(tab, "TB_quid").Text = quid;
+			Get<TextBox>(tab, "TB_tid").Text = tid;
+			return tab;
+		}
+
+		[Fact]
+		public void EnabledTrackerPostsTheReplayedPositionAndLogsOutWhenDisabled()
+		{
+			using (StandInServer server = new StandInServer())
+			using (qT_ConfigDialog dialog = new qT_ConfigDialog())
+			{
+				cytenixTracker_TAB tab = Open(dialog, "qx1", "car7");
+				Replay();
+				Enable(tab);
+				Tick(tab, 5);
+				WaitFor(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
+				Tick(tab, 1);
+				Assert.Equal("Last upload state: done", Get<Label>(tab, "LBL_laststate").Text);
+
+				// Unchecking sends the logout at once. A click, not Checked: Mono raises
+				// CheckStateChanged only from CheckState.
+				CheckBox box = Get<CheckBox>(tab, "checkBox1");
+				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(box, new object[] { EventArgs.Empty });
+				Assert.False(box.Checked);
+				Assert.True(Get<Control>(tab, "groupBox1").Enabled);
+
+				string[] lines = File.ReadAllLines(server.LogFile);
+				Assert.Equal(2, lines.Length);
+				Match posted = Regex.Match(lines[0], "^" + Regex.Escape(Update) + "quid=qx1&tid=car7&lat=([-0-9.]+)&lon=([-0-9.]+)&alt=545&spd=12&dir=84 -> 1$");
+				Assert.True(posted.Success, lines[0]);
+				Assert.Equal(48.1173, double.Parse(posted.Groups[1].Value, CultureInfo.InvariantCulture), 9);
+				Assert.Equal(11.516666666666667, double.Parse(posted.Groups[2].Value, CultureInfo.InvariantCulture), 9);
+				Assert.Equal(Logout + "quid=qx1&tid=car7 -> 1", lines[1]);
+			}
+		}
+
+		[Fact]
+		public void WithoutTrackerIdNothingIsPosted()
+		{
+			using (StandInServer server = new StandInServer())
+			using (qT_ConfigDialog dialog = new qT_ConfigDialog())
+			{
+				cytenixTracker_TAB tab = Open(dialog, "qx1", " ");
+				Replay();
+				// The checkbox refuses an empty ID with a MessageBox; the ticks meet the upload's
+				// own check.
+				Tick(tab, 5);
+				// A post, had one started, would be answered well within this.
+				WaitFor(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none, 2);
+				Tick(tab, 1);
+
+				Assert.Equal("Last upload state: none", Get<Label>(tab, "LBL_laststate").Text);
+				Assert.Equal("", File.ReadAllText(server.LogFile));
+			}
+		}
+	}
+}
