@@ -387,7 +387,8 @@ namespace GPSmeter.Core
 				sr.Close();
 
 				Waypoint wp = new Waypoint(new Position3D(new Latitude(lat), new Longitude(lon), new Distance(alt, DistanceUnit.Meter)), name, description);
-				wp.Filename = filename;
+				// Named the way Waypoint names its files, so names compare equal.
+				wp.Filename = Functions.WaypointsPath + "\\" + Path.GetFileName(filename);
 				wp.Created = created;
 				wp.Image = image;
 				// Only what changes after loading needs saving.
