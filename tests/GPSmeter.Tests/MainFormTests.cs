@@ -1,0 +1,122 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DorsaVia.Windows.Forms;
+using GeoFramework;
+using GPSmeter.Core;
+using GPSmeter.Tabs;
+using Xunit;
+
+namespace GPSmeter.Tests
+{
+	/// <summary>
+	/// The main form, built as Program.Run builds it but never shown: showing it would run Load,
+	/// whose trial hint is modal.
+	/// </summary>
+	[Collection("GPSinterface")]
+	public class MainFormTests
+	{
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		static object Field(object o, string name)
+		{
+			return o.GetType().GetField(name, Hidden).GetValue(o);
+		}
+
+		static void Call(object o, Type type, string method, object argument)
+		{
+			type.GetMethod(method, Hidden).Invoke(o, new object[] { argument });
+		}
+
+		/// <summary>
+		/// A tap on item id: pressed and released on the item, after scrolling it into view.
+		/// </summary>
+		static void Tap(HorizontalTouchIconBar bar, int id)
+		{
+			bar.ActiveID = id;
+			int x = id * bar.ItemWidth - (int)Field(bar, "scroll") + bar.ItemWidth / 2;
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, bar.Height / 2, 0);
+			Call(bar, typeof(Control), "OnMouseDown", e);
+			Call(bar, typeof(Control), "OnMouseUp", e);
+		}
+
+		[Fact]
+		public void TouchBarSwitchesToEveryModule()
+		{
+			// The default bar order (the tibi_*_pos defaults 0..12).
+			Type[] modules = { typeof(Measurements_TAB), typeof(TrackView_TAB), typeof(Waypoints_TAB), typeof(Details_TAB),
+				typeof(Compare_TAB), typeof(Graphicals_TAB), typeof(MEdit_TAB), typeof(Stopwatch_TAB), typeof(QuickMeasurement),
+				typeof(Motion_TAB), typeof(GeoFence_TAB), typeof(Warnings_TAB), typeof(Device_TAB) };
+			using (GPSmeter_WM wm = new GPSmeter_WM())
+			{
+				HorizontalTouchIconBar bar = (HorizontalTouchIconBar)Field(wm, "htib");
+				Assert.Equal(modules.Length, bar.Items.Count);
+				// From the last item back, so the bar scrolls both ways. The one-time measurement
+				// is left out: creating it shows its modal hint.
+				for (int id = modules.Length - 1; id >= 0; id--)
+				{
+					if (modules[id] == typeof(QuickMeasurement))
+						continue;
+					Tap(bar, id);
+					Assert.IsType(modules[id], wm.Controls[0]);
+					Assert.True(wm.Controls[0].Enabled);
+					Assert.False(((Control)Field(wm, "module_announcer")).Visible);
+					Assert.Equal(id, ConfigManager.lastmodule);
+				}
+			}
+		}
+
+		[Fact]
+		public void ScreenOffAndRunInBackgroundReturn()
+		{
+			using (GPSmeter_WM wm = new GPSmeter_WM())
+			{
+				// keybd_event, FindWindow and ShowWindow come from coredll through the dllmap.
+				((MenuItem)Field(wm, "MI_screenoff")).PerformClick();
+				Assert.False(MeasurementsManager.KeepLightOn);
+				MeasurementsManager.KeepLightOn = true;
+				wm.Minimize();
+			}
+		}
+
+		[Fact]
+		public void ExitSavesSettingsMeasurementsAndWaypoints()
+		{
+			string cfg = Path.Combine(Functions.Homepath, "GPSmeter.cfg");
+			File.Delete(cfg);
+			Measurement m = new Measurement("Exit", "");
+			MeasurementsManager.Add(m);
+			Waypoint w = new Waypoint(new Position3D(new Latitude(47.1), new Longitude(8.2), Distance.FromMeters(440)));
+			// Changed since its last save, as the import leaves it.
+			w.Name = "Exit";
+			WaypointsManager.Add(w);
+			try
+			{
+				using (GPSmeter_WM wm = new GPSmeter_WM())
+				{
+					ConfigManager.lastmodule = 7;
+					// Menu > Exit closes the form, which runs this handler.
+					Call(wm, typeof(Form), "OnClosing", new CancelEventArgs());
+				}
+				Assert.True(File.Exists(m.DBFilename));
+				Assert.True(File.Exists(w.Filename));
+				Assert.True(File.Exists(cfg));
+				ConfigManager.lastmodule = 0;
+				ConfigManager.LoadConfigData();
+				Assert.Equal(7, ConfigManager.lastmodule);
+			}
+			finally
+			{
+				// Deleting from the stores deletes the files.
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(m));
+				for (int i = WaypointsManager.Count - 1; i >= 0; i--)
+					if (WaypointsManager.Get(i) == w)
+						WaypointsManager.RemoveAt(i);
+				File.Delete(cfg);
+				ConfigManager.LoadConfigData();
+			}
+		}
+	}
+}
