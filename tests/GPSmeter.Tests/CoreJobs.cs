@@ -95,6 +95,25 @@ namespace GPSmeter.Tests
 			Until(() => !GPSinterface.IsLogfileParsing, 5);
 		}
 
+		/// <summary>
+		/// Answers every modal box the code under test shows (a message box's nested loop runs
+		/// Windows Forms timers) with the given result, until the returned timer is disposed.
+		/// </summary>
+		public static System.Windows.Forms.Timer Answer(System.Windows.Forms.DialogResult result)
+		{
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+			answer.Interval = 200;
+			answer.Tick += delegate
+			{
+				System.Windows.Forms.Form[] open = new System.Windows.Forms.Form[System.Windows.Forms.Application.OpenForms.Count];
+				((System.Collections.ICollection)System.Windows.Forms.Application.OpenForms).CopyTo(open, 0);
+				foreach (System.Windows.Forms.Form f in open)
+					f.DialogResult = result;
+			};
+			answer.Start();
+			return answer;
+		}
+
 		static string Sentence(string body)
 		{
 			int sum = 0;

@@ -53,18 +53,18 @@ namespace GPSmeter.Tests
 			{
 				HorizontalTouchIconBar bar = (HorizontalTouchIconBar)Field(wm, "htib");
 				Assert.Equal(modules.Length, bar.Items.Count);
-				// From the last item back, so the bar scrolls both ways. The one-time measurement
-				// is left out: creating it shows its modal hint.
+				// The one-time measurement shows a modal hint when it is created.
+				Timer answer = CoreJobs.Answer(DialogResult.OK);
+				// From the last item back, so the bar scrolls both ways.
 				for (int id = modules.Length - 1; id >= 0; id--)
 				{
-					if (modules[id] == typeof(QuickMeasurement))
-						continue;
 					Tap(bar, id);
 					Assert.IsType(modules[id], wm.Controls[0]);
 					Assert.True(wm.Controls[0].Enabled);
 					Assert.False(((Control)Field(wm, "module_announcer")).Visible);
 					Assert.Equal(id, ConfigManager.lastmodule);
 				}
+				answer.Dispose();
 			}
 		}
 

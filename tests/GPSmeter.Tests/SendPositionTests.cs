@@ -6,15 +6,12 @@ using System.Windows.Forms;
 using DorsaVia.GPS;
 using GeoFramework.Gps.Nmea;
 using GPSmeter.Core;
-using InTheHand.WindowsMobile.PocketOutlook;
-using OpenNETCF.Phone.Sms;
 using Xunit;
 
 namespace GPSmeter.Tests
 {
 	/// <summary>
-	/// The dialogs compose the message from the current position. Their Send asks a modal Yes/No
-	/// first, so the tests send the composed message the way Send does after a Yes.
+	/// The dialogs compose the message from the current position and send it.
 	/// </summary>
 	[Collection("GPSinterface")]
 	public class SendPositionTests : IDisposable
@@ -52,6 +49,14 @@ namespace GPSmeter.Tests
 			return (Control)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
 		}
 
+		/// <summary>
+		/// The dialog's Send soft key.
+		/// </summary>
+		static void Send(Form f)
+		{
+			f.GetType().GetMethod("MI_action1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+		}
+
 		string Sent()
 		{
 			string file = Directory.GetFiles(Outbox).Except(before).Single();
@@ -67,35 +72,31 @@ namespace GPSmeter.Tests
 			string position = MeasurementsManager.FormatPosition(GPSinterface.CurrentPosition) + " - "
 				+ MeasurementsManager.FormatLength(GPSinterface.CurrentAltitude, true, false) + " - 84°";
 
-			using (SendSMSDialog sms = new SendSMSDialog())
+			// Send asks Yes/No, then tells it is done; both are answered.
+			using (System.Windows.Forms.Timer answer = CoreJobs.Answer(DialogResult.Yes))
 			{
-				// No contacts: the dialog starts with a typed number.
-				Assert.True(Field(sms, "TB_phone").Enabled);
-				Field(sms, "TB_phone").Text = "+41791234567";
-				Sms s = new Sms(SmsMode.Send);
-				s.SendMessage(new SmsAddress(Field(sms, "TB_phone").Text.Trim(), AddressType.International), Field(sms, "TB_message").Text.Trim());
-				s.Dispose();
-			}
-			string text = Sent();
-			Assert.Contains("+41791234567", text);
-			Assert.Contains(position, text);
+				using (SendSMSDialog sms = new SendSMSDialog())
+				{
+					// No contacts: the dialog starts with a typed number.
+					Assert.True(Field(sms, "TB_phone").Enabled);
+					Field(sms, "TB_phone").Text = "+41791234567";
+					Send(sms);
+				}
+				string text = Sent();
+				Assert.Contains("+41791234567", text);
+				Assert.Contains(position, text);
 
-			using (SendMailDialog mail = new SendMailDialog())
-			{
-				ComboBox account = (ComboBox)Field(mail, "COB_eaccount");
-				Assert.NotNull(account.SelectedItem);
-				EmailMessage email = new EmailMessage();
-				email.BodyText = Field(mail, "TB_message").Text.Trim();
-				email.Subject = "[DorsaVia GPSmeterPE] " + ConfigManager.myLanguageManager.Translate("My current position");
-				email.To.Add(new Recipient("me@example.org"));
-				OutlookSession session = new OutlookSession();
-				session.EmailAccounts[(string)account.SelectedItem].Send(email);
-				session.Dispose();
+				using (SendMailDialog mail = new SendMailDialog())
+				{
+					Assert.NotNull(((ComboBox)Field(mail, "COB_eaccount")).SelectedItem);
+					Field(mail, "TB_phone").Text = "me@example.org";
+					Send(mail);
+				}
+				text = Sent();
+				Assert.Contains("me@example.org", text);
+				Assert.Contains(position, text);
+				Assert.Contains("http://maps.google.com/maps?q=48.1173,11.5166666666667", text);
 			}
-			text = Sent();
-			Assert.Contains("me@example.org", text);
-			Assert.Contains(position, text);
-			Assert.Contains("http://maps.google.com/maps?q=48.1173,11.5166666666667", text);
 		}
 	}
 }
