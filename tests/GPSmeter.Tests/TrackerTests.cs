@@ -76,19 +76,13 @@ namespace GPSmeter.Tests
 		}
 
 		/// <summary>
-		/// The state the cost question's "Yes" leaves in checkBox1_CheckStateChanged: the box checked,
-		/// the timer on, the IDs locked. The question is a modal MessageBox with no setting that skips
-		/// it, so the box is checked with the handler detached and the rest set as the handler sets it.
+		/// A tap on the "enable" box, with the cost question answered "Yes". A click, not Checked:
+		/// Mono raises CheckStateChanged only from a click.
 		/// </summary>
-		private static void Enable(cytenixTracker_TAB tab)
+		private static void Click(cytenixTracker_TAB tab)
 		{
-			CheckBox box = Get<CheckBox>(tab, "checkBox1");
-			EventHandler handler = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), tab, typeof(cytenixTracker_TAB).GetMethod("checkBox1_CheckStateChanged", Private));
-			box.CheckStateChanged -= handler;
-			box.Checked = true;
-			box.CheckStateChanged += handler;
-			Get<System.Windows.Forms.Timer>(tab, "myTimer").Enabled = true;
-			Get<Control>(tab, "groupBox1").Enabled = false;
+			using (CoreJobs.Answer(DialogResult.Yes))
+				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(Get<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
 		}
 
 		/// <summary>The timer's ticks, one a second; the fifth (every 5 s, the first choice) uploads.</summary>
@@ -115,17 +109,16 @@ namespace GPSmeter.Tests
 			{
 				cytenixTracker_TAB tab = Open(dialog, "qx1", "car7");
 				Replay();
-				Enable(tab);
+				Click(tab);
+				Assert.False(Get<Control>(tab, "groupBox1").Enabled);
 				Tick(tab, 5);
 				WaitFor(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
 				Tick(tab, 1);
 				Assert.Equal("Last upload state: done", Get<Label>(tab, "LBL_laststate").Text);
 
-				// Unchecking sends the logout at once. A click, not Checked: Mono raises
-				// CheckStateChanged only from CheckState.
-				CheckBox box = Get<CheckBox>(tab, "checkBox1");
-				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(box, new object[] { EventArgs.Empty });
-				Assert.False(box.Checked);
+				// Unchecking sends the logout at once.
+				Click(tab);
+				Assert.False(Get<CheckBox>(tab, "checkBox1").Checked);
 				Assert.True(Get<Control>(tab, "groupBox1").Enabled);
 
 				string[] lines = File.ReadAllLines(server.LogFile);
@@ -146,14 +139,12 @@ namespace GPSmeter.Tests
 			{
 				cytenixTracker_TAB tab = Open(dialog, "qx1", " ");
 				Replay();
-				// The checkbox refuses an empty ID with a MessageBox; the ticks meet the upload's
-				// own check.
-				Tick(tab, 5);
-				// A post, had one started, would be answered well within this.
-				WaitFor(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none, 2);
-				Tick(tab, 1);
-
-				Assert.Equal("Last upload state: none", Get<Label>(tab, "LBL_laststate").Text);
+				// The box refuses an empty ID with a message and stays unchecked.
+				Click(tab);
+				Assert.False(Get<CheckBox>(tab, "checkBox1").Checked);
+				// No timer runs, so nothing is posted.
+				Assert.False(Get<System.Windows.Forms.Timer>(tab, "myTimer").Enabled);
+				Thread.Sleep(1000);
 				Assert.Equal("", File.ReadAllText(server.LogFile));
 			}
 		}

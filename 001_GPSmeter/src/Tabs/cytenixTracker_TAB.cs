@@ -441,7 +441,7 @@ namespace GPSmeter.Tabs {
         }
         // upload tracking position
         private void UpdatePosition(double lat, double lon, double alt, double spd, double dir) {
-            if (this.uploadData == null && this.TB_tid.Text.Trim().Length != 0) {
+            if (this.uploadData == null && this.TB_tid.Text.Trim() != null) {
                 this.uploadURL = "http://www.cytenix.net/tracker/control/update.php";
 
                 // prepare upload
@@ -464,7 +464,7 @@ namespace GPSmeter.Tabs {
 
         // upload online status without lat/lon ;)
         private void UpdateOnlinestatus() {
-            if (this.uploadData == null && this.TB_tid.Text.Trim().Length != 0) {
+            if (this.uploadData == null && this.TB_tid.Text.Trim() != null) {
                 this.uploadURL = "http://www.cytenix.net/tracker/control/update.php";
 
                 // prepare upload
@@ -490,7 +490,7 @@ namespace GPSmeter.Tabs {
                     // must be started first
                 }
             }
-            if (this.myTimer.Enabled && this.TB_tid.Text.Trim().Length != 0) {
+            if (this.myTimer.Enabled && this.TB_tid.Text.Trim() != null) {
                 this.uploadURL = "http://www.cytenix.net/tracker/control/logout.php";
 
                 // prepare upload
