@@ -114,7 +114,16 @@ namespace GPSmeter.Tests
 			return answer;
 		}
 
-		static string Sentence(string body)
+		/// <summary>
+		/// The private field of a form or control, as its own code sees it.
+		/// </summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		/// <summary>"$" + body + "*" + checksum.</summary>
+		public static string Sentence(string body)
 		{
 			int sum = 0;
 			foreach (char c in body)

@@ -28,20 +28,11 @@ namespace GPSmeter.Tests
 			GPSinterface.Stop();
 		}
 
-		/// <summary>"$" + body + "*" + checksum.</summary>
-		private static string Nmea(string body)
-		{
-			int sum = 0;
-			foreach (char c in body)
-				sum ^= c;
-			return "$" + body + "*" + sum.ToString("X2");
-		}
-
 		private static string Gga(double lat, double lon, double hdop)
 		{
 			Func<double, string, string> dm = (deg, digits) =>
 				((int)deg).ToString(digits, CultureInfo.InvariantCulture) + ((deg - (int)deg) * 60).ToString("00.00000", CultureInfo.InvariantCulture);
-			return Nmea("GPGGA,123519," + dm(lat, "00") + ",N," + dm(lon, "000") + ",E,1,08,"
+			return CoreJobs.Sentence("GPGGA,123519," + dm(lat, "00") + ",N," + dm(lon, "000") + ",E,1,08,"
 				+ hdop.ToString(CultureInfo.InvariantCulture) + ",545.4,M,46.9,M,,");
 		}
 
@@ -52,23 +43,16 @@ namespace GPSmeter.Tests
 				GPSinterface.Interpreter.ParseSentence(new NmeaSentence(sentence), false);
 		}
 
-		private static void WaitFor(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!condition() && DateTime.Now < end)
-				Thread.Sleep(50);
-		}
-
 		[Fact]
 		public void LogReplay_FeedsPositionAltitudeSpeedBearingFixAndSatellites()
 		{
-			string rmc = Nmea("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
-			string gga = Nmea("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
+			string rmc = CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			string gga = CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
 			string log = Path.GetTempFileName();
 			File.WriteAllLines(log, new[]
 			{
-				Nmea("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"),
-				Nmea("GPGSV,1,1,04,04,40,083,46,05,17,308,41,09,07,344,39,12,22,228,"),
+				CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"),
+				CoreJobs.Sentence("GPGSV,1,1,04,04,40,083,46,05,17,308,41,09,07,344,39,12,22,228,"),
 				"not a sentence",
 				gga, rmc, gga, rmc, gga, rmc
 			});
@@ -77,8 +61,8 @@ namespace GPSmeter.Tests
 				// The fix sound is read from the embedded resources while replaying; if they
 				// did not load, the replay would end at the first fix.
 				GPSinterface.StartLogfileParsing(log);
-				WaitFor(() => GPSinterface.IsLogfileParsing);
-				WaitFor(() => !GPSinterface.IsLogfileParsing);
+				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
 
 				Assert.Equal(Lat, GPSinterface.CurrentPosition.Latitude.DecimalDegrees, 9);
 				Assert.Equal(Lon, GPSinterface.CurrentPosition.Longitude.DecimalDegrees, 9);
@@ -133,10 +117,10 @@ namespace GPSmeter.Tests
 			fence.Start();
 			try
 			{
-				WaitFor(() => count() == 1);
+				CoreJobs.Until(() => count() == 1, 10);
 				// About 1 km south.
 				Feed(Gga(Lat - 0.009, Lon, 1.0));
-				WaitFor(() => count() == 2);
+				CoreJobs.Until(() => count() == 2, 10);
 
 				// A triangle with its apex 1.1 km north of the centre; the position south of
 				// its base stays outside.
@@ -146,10 +130,10 @@ namespace GPSmeter.Tests
 				triangle.Add(new Position(new Latitude(Lat + 0.01), new Longitude(Lon)));
 				fence.SetFence(triangle);
 				Feed(Gga(Lat + 0.002, Lon, 1.0));
-				WaitFor(() => count() == 3);
+				CoreJobs.Until(() => count() == 3, 10);
 				// Inside the triangle's bounding rectangle, outside the triangle.
 				Feed(Gga(Lat + 0.009, Lon + 0.008, 1.0));
-				WaitFor(() => count() == 4);
+				CoreJobs.Until(() => count() == 4, 10);
 			}
 			finally
 			{

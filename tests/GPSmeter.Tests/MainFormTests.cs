@@ -20,11 +20,6 @@ namespace GPSmeter.Tests
 	{
 		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 
-		static object Field(object o, string name)
-		{
-			return o.GetType().GetField(name, Hidden).GetValue(o);
-		}
-
 		static void Call(object o, Type type, string method, object argument)
 		{
 			type.GetMethod(method, Hidden).Invoke(o, new object[] { argument });
@@ -36,7 +31,7 @@ namespace GPSmeter.Tests
 		static void Tap(HorizontalTouchIconBar bar, int id)
 		{
 			bar.ActiveID = id;
-			int x = id * bar.ItemWidth - (int)Field(bar, "scroll") + bar.ItemWidth / 2;
+			int x = id * bar.ItemWidth - CoreJobs.Field<int>(bar, "scroll") + bar.ItemWidth / 2;
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, bar.Height / 2, 0);
 			Call(bar, typeof(Control), "OnMouseDown", e);
 			Call(bar, typeof(Control), "OnMouseUp", e);
@@ -51,7 +46,7 @@ namespace GPSmeter.Tests
 				typeof(Motion_TAB), typeof(GeoFence_TAB), typeof(Warnings_TAB), typeof(Device_TAB) };
 			using (GPSmeter_WM wm = new GPSmeter_WM())
 			{
-				HorizontalTouchIconBar bar = (HorizontalTouchIconBar)Field(wm, "htib");
+				HorizontalTouchIconBar bar = CoreJobs.Field<HorizontalTouchIconBar>(wm, "htib");
 				Assert.Equal(modules.Length, bar.Items.Count);
 				// The one-time measurement shows a modal hint when it is created.
 				Timer answer = CoreJobs.Answer(DialogResult.OK);
@@ -61,7 +56,7 @@ namespace GPSmeter.Tests
 					Tap(bar, id);
 					Assert.IsType(modules[id], wm.Controls[0]);
 					Assert.True(wm.Controls[0].Enabled);
-					Assert.False(((Control)Field(wm, "module_announcer")).Visible);
+					Assert.False(CoreJobs.Field<Control>(wm, "module_announcer").Visible);
 					Assert.Equal(id, ConfigManager.lastmodule);
 				}
 				answer.Dispose();
@@ -74,7 +69,7 @@ namespace GPSmeter.Tests
 			using (GPSmeter_WM wm = new GPSmeter_WM())
 			{
 				// keybd_event, FindWindow and ShowWindow come from coredll through the dllmap.
-				((MenuItem)Field(wm, "MI_screenoff")).PerformClick();
+				CoreJobs.Field<MenuItem>(wm, "MI_screenoff").PerformClick();
 				Assert.False(MeasurementsManager.KeepLightOn);
 				MeasurementsManager.KeepLightOn = true;
 				wm.Minimize();

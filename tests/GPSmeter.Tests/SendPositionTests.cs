@@ -44,11 +44,6 @@ namespace GPSmeter.Tests
 				Directory.Delete(Outbox);
 		}
 
-		static Control Field(Form f, string name)
-		{
-			return (Control)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-		}
-
 		/// <summary>
 		/// The dialog's Send soft key.
 		/// </summary>
@@ -78,8 +73,8 @@ namespace GPSmeter.Tests
 				using (SendSMSDialog sms = new SendSMSDialog())
 				{
 					// No contacts: the dialog starts with a typed number.
-					Assert.True(Field(sms, "TB_phone").Enabled);
-					Field(sms, "TB_phone").Text = "+41791234567";
+					Assert.True(CoreJobs.Field<Control>(sms, "TB_phone").Enabled);
+					CoreJobs.Field<Control>(sms, "TB_phone").Text = "+41791234567";
 					Send(sms);
 				}
 				string text = Sent();
@@ -88,8 +83,8 @@ namespace GPSmeter.Tests
 
 				using (SendMailDialog mail = new SendMailDialog())
 				{
-					Assert.NotNull(((ComboBox)Field(mail, "COB_eaccount")).SelectedItem);
-					Field(mail, "TB_phone").Text = "me@example.org";
+					Assert.NotNull(CoreJobs.Field<ComboBox>(mail, "COB_eaccount").SelectedItem);
+					CoreJobs.Field<Control>(mail, "TB_phone").Text = "me@example.org";
 					Send(mail);
 				}
 				text = Sent();

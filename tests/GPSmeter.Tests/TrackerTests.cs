@@ -35,38 +35,18 @@ namespace GPSmeter.Tests
 			GPSinterface.Stop();
 		}
 
-		private static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, Private).GetValue(owner);
-		}
-
-		private static void WaitFor(Func<bool> condition, int seconds)
-		{
-			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (!condition() && DateTime.Now < end)
-				Thread.Sleep(50);
-		}
-
-		private static string Nmea(string body)
-		{
-			int sum = 0;
-			foreach (char c in body)
-				sum ^= c;
-			return "$" + body + "*" + sum.ToString("X2");
-		}
-
 		/// <summary>Replays a short log with a 3D fix at 48.1173 N, 11.516667 E.</summary>
 		private static void Replay()
 		{
-			string gga = Nmea("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
-			string rmc = Nmea("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			string gga = CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
+			string rmc = CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
 			string log = Path.GetTempFileName();
-			File.WriteAllLines(log, new[] { Nmea("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc, gga, rmc, gga, rmc });
+			File.WriteAllLines(log, new[] { CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc, gga, rmc, gga, rmc });
 			try
 			{
 				GPSinterface.StartLogfileParsing(log);
-				WaitFor(() => GPSinterface.IsLogfileParsing, 10);
-				WaitFor(() => !GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
 				Assert.True(GPSinterface.GotFix3D);
 			}
 			finally
@@ -82,7 +62,7 @@ namespace GPSmeter.Tests
 		private static void Click(cytenixTracker_TAB tab)
 		{
 			using (CoreJobs.Answer(DialogResult.Yes))
-				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(Get<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
+				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(CoreJobs.Field<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
 		}
 
 		/// <summary>The timer's ticks, one a second; the fifth (every 5 s, the first choice) uploads.</summary>
@@ -95,9 +75,9 @@ namespace GPSmeter.Tests
 
 		private static cytenixTracker_TAB Open(qT_ConfigDialog dialog, string quid, string tid)
 		{
-			cytenixTracker_TAB tab = Get<cytenixTracker_TAB>(dialog, "cytenixTracker_TAB1");
-			Get<TextBox>(tab, "TB_quid").Text = quid;
-			Get<TextBox>(tab, "TB_tid").Text = tid;
+			cytenixTracker_TAB tab = CoreJobs.Field<cytenixTracker_TAB>(dialog, "cytenixTracker_TAB1");
+			CoreJobs.Field<TextBox>(tab, "TB_quid").Text = quid;
+			CoreJobs.Field<TextBox>(tab, "TB_tid").Text = tid;
 			return tab;
 		}
 
@@ -110,16 +90,16 @@ namespace GPSmeter.Tests
 				cytenixTracker_TAB tab = Open(dialog, "qx1", "car7");
 				Replay();
 				Click(tab);
-				Assert.False(Get<Control>(tab, "groupBox1").Enabled);
+				Assert.False(CoreJobs.Field<Control>(tab, "groupBox1").Enabled);
 				Tick(tab, 5);
-				WaitFor(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
+				CoreJobs.Until(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
 				Tick(tab, 1);
-				Assert.Equal("Last upload state: done", Get<Label>(tab, "LBL_laststate").Text);
+				Assert.Equal("Last upload state: done", CoreJobs.Field<Label>(tab, "LBL_laststate").Text);
 
 				// Unchecking sends the logout at once.
 				Click(tab);
-				Assert.False(Get<CheckBox>(tab, "checkBox1").Checked);
-				Assert.True(Get<Control>(tab, "groupBox1").Enabled);
+				Assert.False(CoreJobs.Field<CheckBox>(tab, "checkBox1").Checked);
+				Assert.True(CoreJobs.Field<Control>(tab, "groupBox1").Enabled);
 
 				string[] lines = File.ReadAllLines(server.LogFile);
 				Assert.Equal(2, lines.Length);
@@ -141,9 +121,9 @@ namespace GPSmeter.Tests
 				Replay();
 				// The box refuses an empty ID with a message and stays unchecked.
 				Click(tab);
-				Assert.False(Get<CheckBox>(tab, "checkBox1").Checked);
+				Assert.False(CoreJobs.Field<CheckBox>(tab, "checkBox1").Checked);
 				// No timer runs, so nothing is posted.
-				Assert.False(Get<System.Windows.Forms.Timer>(tab, "myTimer").Enabled);
+				Assert.False(CoreJobs.Field<System.Windows.Forms.Timer>(tab, "myTimer").Enabled);
 				Thread.Sleep(1000);
 				Assert.Equal("", File.ReadAllText(server.LogFile));
 			}
