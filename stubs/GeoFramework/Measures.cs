@@ -59,12 +59,12 @@ namespace GeoFramework
 		internal static readonly string[] SpeedSymbols = { "m/s", "km/h", "km/s", "kn", "ft/s", "mph" };
 
 		/// <summary>True when two values in a common unit are equal; NaN equals NaN, and
-		/// infinities equal themselves.</summary>
+		/// infinities equal themselves but no finite value.</summary>
 		internal static bool Same(double a, double b)
 		{
 			if (a == b || (double.IsNaN(a) && double.IsNaN(b)))
 				return true;
-			return System.Math.Abs(a - b) <= 1e-9 * System.Math.Max(System.Math.Abs(a), System.Math.Abs(b));
+			return !double.IsInfinity(a - b) && System.Math.Abs(a - b) <= 1e-9 * System.Math.Max(System.Math.Abs(a), System.Math.Abs(b));
 		}
 
 		/// <summary>True when the current region measures in metric units.</summary>

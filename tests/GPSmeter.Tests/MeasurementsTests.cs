@@ -147,6 +147,19 @@ namespace GPSmeter.Tests
 			}
 		}
 
+		[Fact]
+		public void TopSpeedIsTheFastestPointsNotTheLast()
+		{
+			Measurement m = new Measurement("Top speed", "");
+			foreach (double speed in new double[] { 0, 12, 8 })
+			{
+				MeasurementPoint p = new MeasurementPoint(new Position3D(new Latitude(47.1), new Longitude(8.1), Distance.Empty), DateTime.UtcNow);
+				p.Speed = new Speed(speed, SpeedUnit.MetersPerSecond);
+				m.Add(p);
+			}
+			Assert.Equal(12, m.MaximumSpeed.ToMetersPerSecond().Value);
+		}
+
 		/// <summary>
 		/// A measurement of three points made without the GPS, created at the given time (which
 		/// names its file).
