@@ -446,8 +446,8 @@ namespace DorsaVia.GPS
         }
 
         /// <summary>
-        /// Plain arithmetic mean with -1 meaning no heading; it does not wrap at north, so 350 and
-        /// 10 average to 180.
+        /// Mean of the headings taken as directions, with -1 meaning no heading; it wraps at
+        /// north, so 350 and 10 average to 0.
         /// </summary>
         public static double CurrentBearing
         {
@@ -455,15 +455,17 @@ namespace DorsaVia.GPS
             {
                 double cnt = 0;
                 double val = 0;
+                double cos = 0;
                 for (int i = 0; i < lastBearing.Length; i++)
                 {
                     if (lastBearing[i] != -1)
                     {
-                        val += lastBearing[i];
+                        val += Math.Sin(lastBearing[i] * Math.PI / 180);
+                        cos += Math.Cos(lastBearing[i] * Math.PI / 180);
                         cnt++;
                     }
                 }
-                if (cnt > 0) return val / cnt;
+                if (cnt > 0) return (Math.Atan2(val, cos) * 180 / Math.PI + 360) % 360;
                 return -1;
             }
         }

@@ -83,6 +83,32 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void CourseSwingingAroundNorth_GivesANortherlyBearing()
+		{
+			string log = Path.GetTempFileName();
+			List<string> lines = new List<string>();
+			foreach (string course in new[] { "358.0", "002.0", "358.0", "002.0", "358.0", "002.0" })
+			{
+				lines.Add(CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,"));
+				lines.Add(CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4," + course + ",230394,003.1,W"));
+			}
+			File.WriteAllLines(log, lines);
+			try
+			{
+				GPSinterface.StartLogfileParsing(log);
+				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
+
+				double bearing = GPSinterface.CurrentBearing;
+				Assert.True(bearing >= 358 || bearing <= 2, bearing.ToString(CultureInfo.InvariantCulture));
+			}
+			finally
+			{
+				File.Delete(log);
+			}
+		}
+
+		[Fact]
 		public void BadChecksumsAndPositionsAboveMaximumHdop_AreIgnored()
 		{
 			double maximum = GPSinterface.CurrentMaximumHDOP;
