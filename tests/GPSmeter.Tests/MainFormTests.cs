@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DorsaVia.Windows.Forms;
 using GeoFramework;
+using GPSmeter.Controls;
 using GPSmeter.Core;
 using GPSmeter.Tabs;
 using Xunit;
@@ -60,6 +61,22 @@ namespace GPSmeter.Tests
 					Assert.Equal(id, ConfigManager.lastmodule);
 				}
 				answer.Dispose();
+			}
+		}
+
+		[Fact]
+		public void StopwatchStoppedAfterASplit_ShowsTheTotal()
+		{
+			using (Stopwatch_CTRL watch = new Stopwatch_CTRL())
+			{
+				Action<string> press = button => Call(CoreJobs.Field<Control>(watch, button), typeof(Control), "OnClick", EventArgs.Empty);
+				Func<double, Func<bool>> past = s => () => { Application.DoEvents(); return CoreJobs.Field<TimeSpan>(watch, "myTS").TotalSeconds >= s; };
+				press("BTN_start");
+				CoreJobs.Until(past(1.2), 5);
+				press("BTN_pause");
+				CoreJobs.Until(past(2.4), 5);
+				press("BTN_stop");
+				Assert.Equal(Stopwatch_CTRL.FormatTimespan(CoreJobs.Field<TimeSpan>(watch, "myTS")), CoreJobs.Field<Label>(watch, "LBL_T").Text);
 			}
 		}
 

@@ -226,6 +226,7 @@ namespace GPSmeter.Controls
         {
             myTimer.Enabled = false;
             split = false;
+            FillData();
             LBL_full.Text = "";
 
             ReformatButtons();
