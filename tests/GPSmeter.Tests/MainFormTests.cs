@@ -81,6 +81,28 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void GraphOfAConstantSpeed_DrawsItsLineInside()
+		{
+			// Recorded without the GPS: every point's speed is 0.
+			Measurement m = MeasurementsTests.Track("Flat", new DateTime(2001, 2, 3, 4, 5, 8));
+			MeasurementsManager.Add(m);
+			try
+			{
+				using (ProgressGraphic_CTRL graph = new ProgressGraphic_CTRL())
+				{
+					// A resize redraws the current measurement's graph.
+					graph.Size = new System.Drawing.Size(240, 150);
+					foreach (System.Drawing.Point p in CoreJobs.Field<System.Drawing.Point[]>(graph, "pointsToDraw"))
+						Assert.InRange(p.Y, 0, graph.Height);
+				}
+			}
+			finally
+			{
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(m));
+			}
+		}
+
+		[Fact]
 		public void ScreenOffAndRunInBackgroundReturn()
 		{
 			using (GPSmeter_WM wm = new GPSmeter_WM())

@@ -876,6 +876,10 @@ namespace GPSmeter.Controls
                         // Verschiebe um X/3 vom Mitel weg
 
                         dminmaxY = (maxY - minY);
+                        // Flat data (constant speed, level altitude) take a range of 3, so the
+                        // line runs through the middle instead of GetY dividing by zero.
+                        if (dminmaxY == 0)
+                            dminmaxY = 3;
 
 
                         // The range is padded by a third of itself above and below, so the data
