@@ -103,6 +103,30 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void TableOfFewPoints_PagesByOneRow()
+		{
+			Measurement m = MeasurementsTests.Track("Table", new DateTime(2001, 2, 3, 4, 5, 9));
+			m.Status = Measurement.MeasurementStatus.Stopped;
+			MeasurementsManager.Add(m);
+			try
+			{
+				using (MEdit_TAB table = new MEdit_TAB())
+				{
+					// With a handle the refill thread fills the grid on this thread, as in the program.
+					IntPtr handle = table.Handle;
+					Label info = CoreJobs.Field<Label>(table, "LBL_info");
+					Call(CoreJobs.Field<Control>(table, "BTN_right_slow"), typeof(Control), "OnClick", EventArgs.Empty);
+					CoreJobs.Until(() => { Application.DoEvents(); return info.Text.EndsWith("[3]"); }, 5);
+					Assert.Equal("2 - 3 [3]", info.Text);
+				}
+			}
+			finally
+			{
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(m));
+			}
+		}
+
+		[Fact]
 		public void ScreenOffAndRunInBackgroundReturn()
 		{
 			using (GPSmeter_WM wm = new GPSmeter_WM())

@@ -170,8 +170,8 @@ namespace GPSmeter.Tabs
 
               // A page covers ten percent of the points, and endIndex is inclusive. For 250 points
               // and startIndex 50, the page runs from 50 to 75, which is 26 rows, capped at the
-              // last point.
-              int endIndex = this.startIndex + (int)(Measurement.Count * 0.1);
+              // last point. Fewer than ten points still give pages of two rows.
+              int endIndex = this.startIndex + Math.Max(1, (int)(Measurement.Count * 0.1));
               if (endIndex > Measurement.Count - 1)
               {
                 endIndex = Measurement.Count - 1;
@@ -445,9 +445,8 @@ namespace GPSmeter.Tabs
           {
             return;
           }
-          // Slow paging steps by ten percent of the points, truncated. With fewer than ten points
-          // the step is 0 and the page stays where it is.
-          this.startIndex -= (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.1);
+          // Slow paging steps by ten percent of the points, truncated, and at least one point.
+          this.startIndex -= Math.Max(1, (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.1));
           if (this.startIndex < 0)
           {
             this.startIndex = 0;
@@ -468,7 +467,7 @@ namespace GPSmeter.Tabs
           }
           // Fast paging steps by a quarter of the points, so 200 points give a step of 50. The
           // start is clamped at 0.
-          this.startIndex -= (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.25);
+          this.startIndex -= Math.Max(1, (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.25));
           if (this.startIndex < 0)
           {
             this.startIndex = 0;
@@ -488,7 +487,7 @@ namespace GPSmeter.Tabs
             return;
           }
           // The start is clamped to the last point, so a page never starts past the end.
-          this.startIndex += (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.25);
+          this.startIndex += Math.Max(1, (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.25));
           if (this.startIndex > GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count - 1)
           {
             this.startIndex = GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count - 1;
@@ -507,7 +506,7 @@ namespace GPSmeter.Tabs
           {
             return;
           }
-          this.startIndex += (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.1);
+          this.startIndex += Math.Max(1, (int)(GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count * 0.1));
           if (this.startIndex > GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count - 1)
           {
             this.startIndex = GPSmeter.Core.MeasurementsManager.CurrentMeasurement.Count - 1;
