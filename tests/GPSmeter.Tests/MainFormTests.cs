@@ -65,6 +65,17 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void GpsModuleStatusList_IsSeveralRowsHigh()
+		{
+			using (GPSmeter_WM wm = new GPSmeter_WM())
+			{
+				Tap(CoreJobs.Field<HorizontalTouchIconBar>(wm, "htib"), ConfigManager.tibi_gps_position);
+				ListBox list = CoreJobs.Field<ListBox>(wm.Controls[0], "RawDataListBox");
+				Assert.True(list.Height >= 5 * list.ItemHeight, list.Height + " px");
+			}
+		}
+
+		[Fact]
 		public void StopwatchStoppedAfterASplit_ShowsTheTotal()
 		{
 			using (Stopwatch_CTRL watch = new Stopwatch_CTRL())

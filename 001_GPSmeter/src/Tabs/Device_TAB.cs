@@ -818,6 +818,7 @@ namespace GPSmeter.Tabs
 			this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
+			this.AutoScrollMinSize = new System.Drawing.Size(0, 336);
 			this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(222)), ((System.Byte)(222)), ((System.Byte)(222)));
 			this.Controls.Add(this.RawDataListBox);
 			this.Controls.Add(this.PNL_buttons);
