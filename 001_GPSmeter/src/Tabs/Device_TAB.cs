@@ -603,6 +603,7 @@ namespace GPSmeter.Tabs
 			// 
 			this.RawDataListBox.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.RawDataListBox.Font = new System.Drawing.Font("Tahoma", 7F, System.Drawing.FontStyle.Regular);
+			this.RawDataListBox.ForeColor = System.Drawing.Color.Black;
 			this.RawDataListBox.Location = new System.Drawing.Point(2, 180);
 			this.RawDataListBox.Name = "RawDataListBox";
 			this.RawDataListBox.Size = new System.Drawing.Size(236, 145);
