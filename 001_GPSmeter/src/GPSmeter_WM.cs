@@ -1338,12 +1338,14 @@ namespace GPSmeter
 					// GPX. Reordering the filter means changing these checks too.
 					if(openFileDialog1.FilterIndex == 1)
 					{
-						// The done handler is attached for each import started here.
+						// Detached first, so the done handler is attached once however many imports run.
+						GPSmeter.Core.ImportManager.ImportDoneKML -=new GPSmeter.Core.ImportManager.d_importDoneKML(ImportManager_ImportDoneKML);
 						GPSmeter.Core.ImportManager.ImportDoneKML +=new GPSmeter.Core.ImportManager.d_importDoneKML(ImportManager_ImportDoneKML);
 						GPSmeter.Core.ImportManager.parseKML(openFileDialog1.FileName);
 					}
 					if(openFileDialog1.FilterIndex == 2)
 					{
+						GPSmeter.Core.ImportManager.ImportDoneGPX -=new GPSmeter.Core.ImportManager.d_importDoneGPX(ImportManager_ImportDoneGPX);
 						GPSmeter.Core.ImportManager.ImportDoneGPX +=new GPSmeter.Core.ImportManager.d_importDoneGPX(ImportManager_ImportDoneGPX);
 						GPSmeter.Core.ImportManager.parseGPX(openFileDialog1.FileName);
 					}
@@ -1351,13 +1353,23 @@ namespace GPSmeter
 			}
 		}
 
+		/// <summary>
+		/// Raised on the import's thread, so the box is marshalled to the form's thread with Invoke.
+		/// </summary>
 		private void ImportManager_ImportDoneKML(string fromFile)
 		{
-			MessageBox.Show(ConfigManager.myLanguageManager.Translate("Importing from file <X> done!").Replace("<X>",fromFile), ConfigManager.myLanguageManager.Translate("Done."), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new GPSmeter.Core.ImportManager.d_importDoneKML(ImportManager_ImportDoneKML), new Object[] { fromFile });
+			}
+			else
+			{
+				MessageBox.Show(ConfigManager.myLanguageManager.Translate("Importing from file <X> done!").Replace("<X>",fromFile), ConfigManager.myLanguageManager.Translate("Done."), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+			}
 		}
 		private void ImportManager_ImportDoneGPX(string fromFile)
 		{
-			MessageBox.Show(ConfigManager.myLanguageManager.Translate("Importing from file <X> done!").Replace("<X>",fromFile), ConfigManager.myLanguageManager.Translate("Done."), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+			ImportManager_ImportDoneKML(fromFile);
 		}
 
 		/// <summary>
