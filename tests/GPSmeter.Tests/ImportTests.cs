@@ -16,7 +16,8 @@ namespace GPSmeter.Tests
 				"<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\">" +
 				"<wpt lat=\"46.123456\" lon=\"7.654321\"><name>GPX point</name><desc>by the lake</desc></wpt>" +
 				"<trk><name>GPX track</name><trkseg>" +
-				"<trkpt lat=\"46.5\" lon=\"7.25\">\n <ele>512</ele><time>2020-05-06T07:08:09Z</time></trkpt>" +
+				// The first point's children follow its start tag without whitespace.
+				"<trkpt lat=\"46.5\" lon=\"7.25\"><ele>512</ele><time>2020-05-06T07:08:09Z</time></trkpt>" +
 				"<trkpt lat=\"46.501\" lon=\"7.252\">\n <ele>515</ele><time>2020-05-06T07:08:19Z</time></trkpt>" +
 				"</trkseg></trk></gpx>");
 			ManualResetEvent done = new ManualResetEvent(false);

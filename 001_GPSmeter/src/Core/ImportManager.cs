@@ -121,7 +121,6 @@ namespace GPSmeter.Core
 													// aborts the rest of the file.
 													double lat = Functions.parseDoubleValue(reader.GetAttribute("lat"));
 													double lon = Functions.parseDoubleValue(reader.GetAttribute("lon"));
-													reader.Read();
 													// A point without "time" gets the import time, and
 													// one without "ele" gets elevation 0.
 													DateTime time = DateTime.Now;
