@@ -12,29 +12,34 @@ namespace GPSmeter.Tests
 		[Fact]
 		public void GpxTrackAndWaypointAreImported()
 		{
-			string file = Write("import.gpx",
-				"<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\">" +
-				"<wpt lat=\"46.123456\" lon=\"7.654321\"><name>GPX point</name><desc>by the lake</desc></wpt>" +
+			ImportGpx("<wpt lat=\"46.123456\" lon=\"7.654321\"><name>GPX point</name><desc>by the lake</desc></wpt>" +
 				"<trk><name>GPX track</name><trkseg>" +
 				// The first point's children follow its start tag without whitespace.
 				"<trkpt lat=\"46.5\" lon=\"7.25\"><ele>512</ele><time>2020-05-06T07:08:09Z</time></trkpt>" +
 				"<trkpt lat=\"46.501\" lon=\"7.252\">\n <ele>515</ele><time>2020-05-06T07:08:19Z</time></trkpt>" +
-				"</trkseg></trk></gpx>");
-			ManualResetEvent done = new ManualResetEvent(false);
-			ImportManager.d_importDoneGPX handler = delegate { done.Set(); };
-			ImportManager.ImportDoneGPX += handler;
+				"</trkseg></trk>");
+			Check("GPX track", new double[] { 46.5, 7.25, 512, 46.501, 7.252, 515 }, "GPX point", 46.123456, 7.654321);
+		}
+
+		[Fact]
+		public void GpxTracksImportedInOneSecondKeepTheirOwnFiles()
+		{
+			ImportGpx("<trk><name>GPX one</name></trk><trk><name>GPX two</name></trk>");
+			Measurement one = MeasurementsManager.Get(1);
+			Measurement two = MeasurementsManager.Get(0);
 			try
 			{
-				ImportManager.parseGPX(file);
-				Assert.True(done.WaitOne(10000));
+				Assert.Equal("GPX one", one.Name);
+				Assert.Equal("GPX two", two.Name);
+				Assert.NotEqual(one.DBFilename, two.DBFilename);
+				Assert.True(File.Exists(one.DBFilename));
+				Assert.True(File.Exists(two.DBFilename));
 			}
 			finally
 			{
-				ImportManager.ImportDoneGPX -= handler;
-				File.Delete(file);
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(one));
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(two));
 			}
-
-			Check("GPX track", new double[] { 46.5, 7.25, 512, 46.501, 7.252, 515 }, "GPX point", 46.123456, 7.654321);
 		}
 
 		[Fact]
@@ -102,6 +107,27 @@ namespace GPSmeter.Tests
 			{
 				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(m));
 				WaypointsManager.RemoveAt(Array.IndexOf(WaypointsTests.All(), w));
+			}
+		}
+
+		/// <summary>
+		/// Imports the elements as a GPX file and waits until the import is done.
+		/// </summary>
+		static void ImportGpx(string elements)
+		{
+			string file = Write("import.gpx", "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\">" + elements + "</gpx>");
+			ManualResetEvent done = new ManualResetEvent(false);
+			ImportManager.d_importDoneGPX handler = delegate { done.Set(); };
+			ImportManager.ImportDoneGPX += handler;
+			try
+			{
+				ImportManager.parseGPX(file);
+				Assert.True(done.WaitOne(10000));
+			}
+			finally
+			{
+				ImportManager.ImportDoneGPX -= handler;
+				File.Delete(file);
 			}
 		}
 

@@ -233,6 +233,7 @@ namespace GPSmeter.Core
 					}
 					return dbFilename;
 				}
+				set{ dbFilename = value; }
 			}
 
 			public bool Changed;

@@ -218,6 +218,11 @@ namespace GPSmeter.Core
             if (myMeasurements == null)
                 myMeasurements = new List<Measurement>();
 
+            // Two measurements created in the same second would share a file; the later one gets a free name.
+            string filename = measurement.DBFilename;
+            for (int k = 1; myMeasurements.Exists(delegate(Measurement m) { return m.DBFilename == filename; }); k++)
+                filename = measurement.DBFilename.Substring(0, measurement.DBFilename.Length - 4) + "_" + k + ".msr";
+            measurement.DBFilename = filename;
             myMeasurements.Insert(0, measurement);
             CurrentMeasurementID = 0;
         }
