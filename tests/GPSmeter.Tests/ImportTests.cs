@@ -18,7 +18,7 @@ namespace GPSmeter.Tests
 				"<trkpt lat=\"46.5\" lon=\"7.25\"><ele>512</ele><time>2020-05-06T07:08:09Z</time></trkpt>" +
 				"<trkpt lat=\"46.501\" lon=\"7.252\">\n <ele>515</ele><time>2020-05-06T07:08:19Z</time></trkpt>" +
 				"</trkseg></trk>");
-			Check("GPX track", new double[] { 46.5, 7.25, 512, 46.501, 7.252, 515 }, "GPX point", 46.123456, 7.654321);
+			Check("GPX track", new double[] { 46.5, 7.25, 512, 46.501, 7.252, 515 }, "GPX point", "by the lake", 46.123456, 7.654321);
 		}
 
 		[Fact]
@@ -47,7 +47,7 @@ namespace GPSmeter.Tests
 		{
 			string file = Write("import.kml",
 				"<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://earth.google.com/kml/2.1\"><Document>" +
-				"<Placemark><name>KML point</name><Point><coordinates>9.5,45.25,300</coordinates></Point></Placemark>" +
+				"<Placemark><name>KML point</name><description>under the bridge</description><Point><coordinates>9.5,45.25,300</coordinates></Point></Placemark>" +
 				"<Placemark><name>KML line</name><LineString><coordinates>9.1,45.1,100\n 9.2,45.2,200 9.3,45.3</coordinates></LineString></Placemark>" +
 				"</Document></kml>");
 			ManualResetEvent done = new ManualResetEvent(false);
@@ -64,14 +64,14 @@ namespace GPSmeter.Tests
 				File.Delete(file);
 			}
 
-			Check("KML line", new double[] { 45.1, 9.1, 100, 45.2, 9.2, 200, 45.3, 9.3, 0 }, "KML point", 45.25, 9.5);
+			Check("KML line", new double[] { 45.1, 9.1, 100, 45.2, 9.2, 200, 45.3, 9.3, 0 }, "KML point", "under the bridge", 45.25, 9.5);
 		}
 
 		/// <summary>
 		/// The imported measurement holds the points (lat, lon, alt each) and the imported
-		/// waypoint the position; both were saved, and are deleted here.
+		/// waypoint the description and position; both were saved, and are deleted here.
 		/// </summary>
-		static void Check(string track, double[] points, string point, double lat, double lon)
+		static void Check(string track, double[] points, string point, string description, double lat, double lon)
 		{
 			Measurement m = null;
 			for (int i = 0; i < MeasurementsManager.Count; i++)
@@ -98,6 +98,7 @@ namespace GPSmeter.Tests
 					Assert.Equal(points[3 * i + 2], m.Get(i).Altitude.ToMeters().Value, 0);
 				}
 
+				Assert.Equal(description, w.Description);
 				Assert.Equal(lat, w.Latitude.DecimalDegrees, 9);
 				Assert.Equal(lon, w.Longitude.DecimalDegrees, 9);
 				Assert.False(w.Changed);

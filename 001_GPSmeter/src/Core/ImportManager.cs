@@ -307,7 +307,7 @@ namespace GPSmeter.Core
 											reader.Read();
 											name = reader.Value;
 										}
-										if(reader.Name.Equals("desc"))
+										if(reader.Name.Equals("desc") || reader.Name.Equals("description"))
 										{
 											reader.Read();
 											desc = reader.Value;
