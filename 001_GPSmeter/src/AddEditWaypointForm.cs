@@ -10,8 +10,9 @@ namespace GPSmeter
 	public partial class AddEditWaypointForm : Form
 	{
 		/// <summary>
-		/// -1 marks a new waypoint. Only Set(int) with an ID that WaypointsManager finds changes
-		/// it, and MI_save_Click uses it to choose between Add and Replace.
+		/// -1 marks a new waypoint. Set() and Set(Position3D) put it back, Set(int) with an ID that
+		/// WaypointsManager finds changes it, and MI_save_Click uses it to choose between Add and
+		/// Replace.
 		/// </summary>
 		private int myWypID = -1;
 		
@@ -29,12 +30,14 @@ namespace GPSmeter
 		public void Set()
 		{
 			DH.Text = ConfigManager.myLanguageManager.Translate("Add waypoint");
+			myWypID = -1;
 			FillWithWaypointData(new Waypoint());
 		}
 		
 		public void Set(GeoFramework.Position3D pos)
 		{
 			DH.Text = ConfigManager.myLanguageManager.Translate("Add waypoint");
+			myWypID = -1;
             FillWithWaypointData(new Waypoint(pos));
 		}
 		
@@ -83,11 +86,7 @@ namespace GPSmeter
             coordsEnterControl1.Position = wyp.Position;
 			coordsEnterControl1.Altitude = wyp.Altitude;
             
-			// With no image, any picture already in the box is left as it is.
-			if(wyp.Image != null)
-			{
-				pictureBox1.Image = wyp.Image;	
-			}
+			pictureBox1.Image = wyp.Image;
 		}
 		
 		/// <summary>

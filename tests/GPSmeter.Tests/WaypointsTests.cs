@@ -126,6 +126,32 @@ namespace GPSmeter.Tests
 			}
 		}
 
+		[Fact]
+		public void WaypointAddedAfterAnEditIsNew()
+		{
+			Waypoint w = new Waypoint(Position(46.5, 7.5, 1200), "Edited", "");
+			w.Image = new Bitmap(4, 4);
+			WaypointsManager.Add(w);
+			int index = WaypointsManager.Count - 1;
+			using (AddEditWaypointForm form = new AddEditWaypointForm())
+			{
+				form.Set(index);
+				// Shortcuts > "Add POI/waypoint here" opens the form the edit used.
+				form.Set(Position(46.25, 7.75, 1300));
+				CoreJobs.Field<System.Windows.Forms.MenuItem>(form, "MI_save").PerformClick();
+			}
+			try
+			{
+				Assert.Same(w, WaypointsManager.Get(index));
+				Assert.Null(WaypointsManager.Get(index + 1).Image);
+			}
+			finally
+			{
+				WaypointsManager.RemoveAt(index + 1);
+				WaypointsManager.RemoveAt(index);
+			}
+		}
+
 		internal static Position3D Position(double lat, double lon, double alt)
 		{
 			return new Position3D(new Latitude(lat), new Longitude(lon), new Distance(alt, DistanceUnit.Meter));
