@@ -223,6 +223,7 @@ namespace GPSmeter.Controls
 			// 
 			// COB_utm_zoneletter
 			// 
+			this.COB_utm_zoneletter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.COB_utm_zoneletter.Location = new System.Drawing.Point(161, 55);
 			this.COB_utm_zoneletter.Name = "COB_utm_zoneletter";
 			this.COB_utm_zoneletter.Size = new System.Drawing.Size(50, 22);
@@ -231,6 +232,7 @@ namespace GPSmeter.Controls
 			// 
 			// COB_utm_zone
 			// 
+			this.COB_utm_zone.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.COB_utm_zone.Location = new System.Drawing.Point(105, 55);
 			this.COB_utm_zone.Name = "COB_utm_zone";
 			this.COB_utm_zone.Size = new System.Drawing.Size(50, 22);
