@@ -244,6 +244,20 @@ namespace GPSmeter
         /// </summary>
         private void MI_save_Click(object sender, System.EventArgs e)
         {
+            // At least one active module is required. Otherwise nothing is written, the dialog
+            // stays open and restart stays false.
+            int anzahlmodule = 0;
+            for (int i = 0; i < this.listBox21.Items.Count; i++)
+            {
+                if ((int)this.listBox21.Items[i].Tag >= 0)
+                    anzahlmodule++;
+            }
+            if (anzahlmodule < 1)
+            {
+                MessageBox.Show(ConfigManager.myLanguageManager.Translate("You need to activate at least one module to keep GPSmeter running."), ConfigManager.myLanguageManager.Translate("Caution!"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                return;
+            }
+
             // Any module not matched as active below keeps -1.
             ConfigManager.tibi_measurements_position = -1;
             ConfigManager.tibi_mapview_position = -1;
@@ -259,7 +273,6 @@ namespace GPSmeter
             ConfigManager.tibi_warnings_position = -1;
             ConfigManager.tibi_gps_position = -1;
 
-            int anzahlmodule = 0;
             for (int i = 0; i < this.listBox21.Items.Count; i++)
             {
                 // Only the sign of Tag matters here. Its numeric value is ignored, and the list
@@ -267,101 +280,79 @@ namespace GPSmeter
                 if ((int)this.listBox21.Items[i].Tag >= 0) //At first we need to evaluate the new module order and active state of the items
                 {
                     // These checks are independent ifs, so two keys with the same translation
-                    // would both take index i and be counted twice.
+                    // would both take index i.
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Measurements")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_measurements_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Map view")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_mapview_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Points of interests")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_pois_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Measurment values")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_mvalues_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Compare Mode")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_compare_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Graphical view")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_graphics_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Stopwatch")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_stopwatch_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Tabular view")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_tabview_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("One-time measurement")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_onetime_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Motion")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_motion_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("GeoFence")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_geofence_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("Warnings")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_warnings_position = i;
                     }
 
                     if (this.listBox21.Items[i].Text.CompareTo(ConfigManager.myLanguageManager.Translate("GPS")) == 0)
                     {
-                        anzahlmodule++;
                         ConfigManager.tibi_gps_position = i;
                     }
                 }
             }
 
-            // At least one active module is required. Otherwise the dialog stays open and restart
-            // stays false.
-            if (anzahlmodule < 1)
-            {
-                MessageBox.Show(ConfigManager.myLanguageManager.Translate("You need to activate at least one module to keep GPSmeter running."), ConfigManager.myLanguageManager.Translate("Caution!"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-            }
-            else
-            {
-                ConfigManager.lastmodule = 0;
+            ConfigManager.lastmodule = 0;
 
-                // The caller is expected to restart the app when RestartNow is true.
-                this.restart = true;
-                this.Close();
-            }
+            // The caller is expected to restart the app when RestartNow is true.
+            this.restart = true;
+            this.Close();
         }
 
         private void MI_cancel_Click(object sender, System.EventArgs e)

@@ -64,6 +64,27 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void TouchBarSaveWithEveryModuleOffChangesNothing()
+		{
+			using (TouchBarConfig_Dialog d = new TouchBarConfig_Dialog())
+			{
+				Call(d, typeof(Form), "OnLoad", EventArgs.Empty);
+				OpenNETCF.Windows.Forms.ListBox2 list = CoreJobs.Field<OpenNETCF.Windows.Forms.ListBox2>(d, "listBox21");
+				for (int i = 0; i < list.Items.Count; i++)
+				{
+					list.SelectedIndex = i;
+					Call(CoreJobs.Field<Button>(d, "BTN_toggle"), typeof(Control), "OnClick", EventArgs.Empty);
+				}
+				// "Caution!" is answered.
+				Timer answer = CoreJobs.Answer(DialogResult.OK);
+				CoreJobs.Field<MenuItem>(d, "MI_save").PerformClick();
+				answer.Dispose();
+			}
+			Assert.Equal(0, ConfigManager.tibi_measurements_position);
+			Assert.Equal(12, ConfigManager.tibi_gps_position);
+		}
+
+		[Fact]
 		public void ScreenOffAndRunInBackgroundReturn()
 		{
 			using (GPSmeter_WM wm = new GPSmeter_WM())
