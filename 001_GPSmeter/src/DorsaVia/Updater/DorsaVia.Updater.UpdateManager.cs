@@ -23,7 +23,7 @@ namespace DorsaVia.Updater
 		{
 			/// <summary>This version is the newest (or newer than the server's).</summary>
 			Updated,
-			/// <summary>A newer version exists; the user was told unless the check was silent.</summary>
+			/// <summary>A newer version exists; the user was told.</summary>
 			UpdateAvailable,
 			/// <summary>The server could not be reached or gave no version.</summary>
 			UpdateCheckFailed,
@@ -41,8 +41,9 @@ namespace DorsaVia.Updater
 
 		/// <summary>
 		/// Asks the server for the newest version of the product with the given custom tag and
-		/// compares it with major.minor.patch. When a newer one exists and silent is false, a
-		/// message names it and where to get it (with a sound when sounds is true).
+		/// compares it with major.minor.patch. When a newer one exists, a message names it and where
+		/// to get it (with a sound when sounds is true). The other outcomes are the caller's to tell;
+		/// silent marks the check at start, whose caller tells none.
 		/// </summary>
 		public static UpdateResult DoUpdateCheck(string prodid, string custom, int major, int minor, int patch, string lang, bool sounds, bool silent)
 		{
@@ -76,12 +77,9 @@ namespace DorsaVia.Updater
 			if (order <= 0)
 				return UpdateResult.Updated;
 
-			if (!silent)
-			{
-				if (sounds)
-					SystemSounds.Asterisk.Play();
-				MessageBox.Show(String.Format("Version {0} is available at {1}.", answer, DownloadUrl), "Update", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-			}
+			if (sounds)
+				SystemSounds.Asterisk.Play();
+			MessageBox.Show(String.Format("Version {0} is available at {1}.", answer, DownloadUrl), "Update", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 			return UpdateResult.UpdateAvailable;
 		}
 	}
