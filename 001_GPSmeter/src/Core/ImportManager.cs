@@ -121,7 +121,6 @@ namespace GPSmeter.Core
 													// aborts the rest of the file.
 													double lat = Functions.parseDoubleValue(reader.GetAttribute("lat"));
 													double lon = Functions.parseDoubleValue(reader.GetAttribute("lon"));
-													reader.Read();
 													// A point without "time" gets the import time, and
 													// one without "ele" gets elevation 0.
 													DateTime time = DateTime.Now;
@@ -308,7 +307,7 @@ namespace GPSmeter.Core
 											reader.Read();
 											name = reader.Value;
 										}
-										if(reader.Name.Equals("desc"))
+										if(reader.Name.Equals("desc") || reader.Name.Equals("description"))
 										{
 											reader.Read();
 											desc = reader.Value;
