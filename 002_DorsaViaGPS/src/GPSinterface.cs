@@ -636,6 +636,9 @@ namespace DorsaVia.GPS
             catch (Exception) { }
             connected = false;
             Interpreter.Stop();
+            // At the end of the log no fix is left; Stop, which cleared the flag, has reset already.
+            if (isLogfileParsing)
+                Interpreter.Reset();
             isLogfileParsing = false;
         }
 

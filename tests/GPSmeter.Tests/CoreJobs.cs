@@ -87,12 +87,13 @@ namespace GPSmeter.Tests
 		}
 
 		/// <summary>
-		/// Ends a replay and clears the GPS state.
+		/// Ends a replay and clears the GPS state. Stop clears IsLogfileParsing at once; the
+		/// replay's thread has closed its log when it reports the GPS disconnected.
 		/// </summary>
 		public static void StopGps()
 		{
 			GPSinterface.Stop();
-			Until(() => !GPSinterface.IsLogfileParsing, 5);
+			Until(() => !GPSinterface.IsConnected, 5);
 		}
 
 		/// <summary>

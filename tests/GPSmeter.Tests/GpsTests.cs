@@ -44,9 +44,9 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
-		public void LogReplay_FeedsPositionAltitudeSpeedBearingFixAndSatellites()
+		public void LogReplay_FeedsPositionAltitudeSpeedBearingFixAndSatellites_UntilItsEnd()
 		{
-			string rmc = CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			Func<string, string> rmc = time => CoreJobs.Sentence("GPRMC," + time + ",A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
 			string gga = CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
 			string log = Path.GetTempFileName();
 			File.WriteAllLines(log, new[]
@@ -54,15 +54,16 @@ namespace GPSmeter.Tests
 				CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"),
 				CoreJobs.Sentence("GPGSV,1,1,04,04,40,083,46,05,17,308,41,09,07,344,39,12,22,228,"),
 				"not a sentence",
-				gga, rmc, gga, rmc, gga, rmc
+				gga, rmc("123519"), gga, rmc("123519"), gga, rmc("123520"),
+				// The log is read for a second more after its last fix.
+				"", "", "", "", "", "", "", "", "", ""
 			});
 			try
 			{
 				// The fix sound is read from the embedded resources while replaying; if they
 				// did not load, the replay would end at the first fix.
 				GPSinterface.StartLogfileParsing(log);
-				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
-				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => GPSinterface.UtcDateTime == new DateTime(1994, 3, 23, 12, 35, 20, DateTimeKind.Utc), 10);
 
 				Assert.Equal(Lat, GPSinterface.CurrentPosition.Latitude.DecimalDegrees, 9);
 				Assert.Equal(Lon, GPSinterface.CurrentPosition.Longitude.DecimalDegrees, 9);
@@ -74,7 +75,11 @@ namespace GPSmeter.Tests
 				Assert.Equal(1.8, GPSinterface.CurrentVDOP.Value);
 				Assert.Equal(3, GPSinterface.FixedSatellites);
 				Assert.Equal(4, GPSinterface.Satellites.Count);
-				Assert.Equal(new DateTime(1994, 3, 23, 12, 35, 19, DateTimeKind.Utc), GPSinterface.UtcDateTime);
+
+				// At the end of the log the interpreter is stopped: no fix, no position.
+				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
+				Assert.False(GPSinterface.GotFix2D);
+				Assert.Null(GPSinterface.CurrentPosition);
 			}
 			finally
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -35,18 +36,20 @@ namespace GPSmeter.Tests
 			GPSinterface.Stop();
 		}
 
-		/// <summary>Replays a short log with a 3D fix at 48.1173 N, 11.516667 E.</summary>
+		/// <summary>
+		/// Replays a log with a 3D fix at 48.1173 N, 11.516667 E up to its last fix (at 12:35:20);
+		/// the log is read for 3 s more, so the fix stays.
+		/// </summary>
 		private static void Replay()
 		{
 			string gga = CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
-			string rmc = CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			Func<string, string> rmc = time => CoreJobs.Sentence("GPRMC," + time + ",A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
 			string log = Path.GetTempFileName();
-			File.WriteAllLines(log, new[] { CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc, gga, rmc, gga, rmc });
+			File.WriteAllLines(log, new[] { CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc("123519"), gga, rmc("123519"), gga, rmc("123520") }.Concat(Enumerable.Repeat("", 30)));
 			try
 			{
 				GPSinterface.StartLogfileParsing(log);
-				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
-				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => GPSinterface.UtcDateTime.Second == 20, 10);
 				Assert.True(GPSinterface.GotFix3D);
 			}
 			finally
