@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using DorsaVia.OnlineMaps;
+using GPSmeter.Controls;
 using Xunit;
 
 namespace GPSmeter.Tests
@@ -54,6 +57,24 @@ namespace GPSmeter.Tests
 				}
 			}
 			Assert.True(road);
+		}
+
+		[Fact]
+		public void MapViewWithCacheOnlyFetchesNoTile()
+		{
+			ConfigManager.LoadConfigData();
+			ConfigManager.onlinemaps_usecacheonly = true;
+			using (TrackGraphic_CTRL map = new TrackGraphic_CTRL())
+			{
+				map.OnlineMapMode = TrackGraphic_CTRL.OnlineMapModes.Road;
+				map.ClearAllCaches();
+				map.Size = new Size(240, 160);
+				map.DrawToBitmap(new Bitmap(240, 160), map.ClientRectangle);
+				// A download is listed from its start until it ends.
+				HttpMapSession road = CoreJobs.Field<VirtualEarthMapSession>(map, "tm_ROAD");
+				Assert.Empty((HashSet<Key>)typeof(HttpMapSession).GetField("myDownloads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(road));
+			}
+			ConfigManager.LoadConfigData();
 		}
 
 		[Fact]

@@ -984,7 +984,8 @@ namespace GPSmeter.Controls
                 if (ommode != OnlineMapModes.none)
                 {
                     // Tiles can arrive on another thread. The callback marshals Invalidate onto
-                    // the UI thread with Invoke.
+                    // the UI thread with Invoke. With cache-only on, the session fetches none.
+                    TMS.UseCacheOnly = ConfigManager.onlinemaps_usecacheonly;
                     ret = TMS.DrawMap(gRender, 0, 0, offi.Width, offi.Height, new WaitCallback(delegate(object o)
                     {
                         this.Invoke(new EventHandler(delegate(object sender, EventArgs args)

@@ -22,9 +22,9 @@ namespace DorsaVia.OnlineMaps
 
 		/// <summary>
 		/// Gives the tile from memory or from the file cache. Otherwise it starts the download,
-		/// unless one is running for that tile, and returns null; once the tile is stored,
-		/// callback(state) is invoked on the worker thread. A failed download calls nothing, so
-		/// the next request tries again.
+		/// unless one is running for that tile or UseCacheOnly is set, and returns null; once the
+		/// tile is stored, callback(state) is invoked on the worker thread. A failed download calls
+		/// nothing, so the next request tries again.
 		/// </summary>
 		public override TileData GetTile(Key key, IMapRenderer renderer, WaitCallback callback, object state)
 		{
@@ -48,6 +48,9 @@ namespace DorsaVia.OnlineMaps
 				StoreTile(key, tile);
 				return tile;
 			}
+
+			if (UseCacheOnly)
+				return null;
 
 			lock (myDownloads)
 			{

@@ -185,6 +185,11 @@ namespace DorsaVia.OnlineMaps
 		#region Tiles
 
 		/// <summary>
+		/// When set, only the tiles at hand are drawn; none is fetched.
+		/// </summary>
+		public bool UseCacheOnly { get; set; }
+
+		/// <summary>
 		/// Gives the tile if it is at hand. Otherwise it returns null and may fetch the tile; when
 		/// the tile arrives, callback(state) is invoked on a worker thread.
 		/// </summary>
