@@ -1145,7 +1145,8 @@ namespace GPSmeter
 		/// <summary>
 		/// Closing is never cancelled. The splash stays up for two seconds before saving. Config is
 		/// saved first. Measurements and GPS are stopped before waypoints and measurements are
-		/// written. Any exception skips the remaining steps but the window still closes.
+		/// written, then the map's tile caches are cleared if "Auto clear cache" is on. Any
+		/// exception skips the remaining steps but the window still closes.
 		/// </summary>
 		private void GPSmeterPE_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -1168,6 +1169,10 @@ namespace GPSmeter
 
 				GPSmeter.Core.WaypointsManager.SaveWaypoints(true);
 				GPSmeter.Core.MeasurementsManager.SaveMeasurements(true);
+
+				// Tiles are cached only by an opened map view.
+				if (ConfigManager.onlinemaps_autoclearcache && trackview_TAB != null)
+					trackview_TAB.ClearAllCaches();
 
 				// The taskbar icon is hidden before exit.
 				notifyIcon1.Visible = false;

@@ -77,7 +77,7 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
-		public void ExitSavesSettingsMeasurementsAndWaypoints()
+		public void ExitSavesSettingsMeasurementsAndWaypointsAndClearsTheTileCache()
 		{
 			string cfg = Path.Combine(Functions.Homepath, "GPSmeter.cfg");
 			File.Delete(cfg);
@@ -87,10 +87,16 @@ namespace GPSmeter.Tests
 			// Changed since its last save, as the import leaves it.
 			w.Name = "Exit";
 			WaypointsManager.Add(w);
+			// A tile the map view cached, to be cleared with "Auto clear cache" on.
+			ConfigManager.onlinemaps_autoclearcache = true;
+			string tile = Path.Combine(Functions.Homepath, "_mapcache", "VirtualEarthMapSession", "0_0_0.tile");
+			Directory.CreateDirectory(Path.GetDirectoryName(tile));
+			File.WriteAllText(tile, "");
 			try
 			{
 				using (GPSmeter_WM wm = new GPSmeter_WM())
 				{
+					Tap(CoreJobs.Field<HorizontalTouchIconBar>(wm, "htib"), ConfigManager.tibi_mapview_position);
 					ConfigManager.lastmodule = 7;
 					// Menu > Exit closes the form, which runs this handler.
 					Call(wm, typeof(Form), "OnClosing", new CancelEventArgs());
@@ -98,6 +104,7 @@ namespace GPSmeter.Tests
 				Assert.True(File.Exists(m.DBFilename));
 				Assert.True(File.Exists(w.Filename));
 				Assert.True(File.Exists(cfg));
+				Assert.False(File.Exists(tile));
 				ConfigManager.lastmodule = 0;
 				ConfigManager.LoadConfigData();
 				Assert.Equal(7, ConfigManager.lastmodule);

@@ -383,6 +383,9 @@ namespace GPSmeter.Tabs
 		public void ZoomOut()
 		{this.trackGraphic_CTRL1.ZoomOut();}
 
+		public void ClearAllCaches()
+		{this.trackGraphic_CTRL1.ClearAllCaches();}
+
 		private void CMI_move_Click(object sender, System.EventArgs e)
 		{this.trackGraphic_CTRL1.CurrentMode = GPSmeter.Controls.TrackGraphic_CTRL.WorkingModes.Move;}
 
