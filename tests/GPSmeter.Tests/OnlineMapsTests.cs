@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using DorsaVia.OnlineMaps;
 using GPSmeter.Controls;
 using Xunit;
@@ -73,6 +74,25 @@ namespace GPSmeter.Tests
 				// A download is listed from its start until it ends.
 				HttpMapSession road = CoreJobs.Field<VirtualEarthMapSession>(map, "tm_ROAD");
 				Assert.Empty((HashSet<Key>)typeof(HttpMapSession).GetField("myDownloads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(road));
+			}
+			ConfigManager.LoadConfigData();
+		}
+
+		[Fact]
+		public void ZoomStripZoomsInOnItsUpperHalfAndOutOnItsLower()
+		{
+			ConfigManager.LoadConfigData();
+			using (TrackGraphic_CTRL map = new TrackGraphic_CTRL())
+			{
+				map.Size = new Size(240, 160);
+				// The strip is loaded with the first paint, at the left edge, vertically centred.
+				map.DrawToBitmap(new Bitmap(240, 160), map.ClientRectangle);
+				int zoom = ConfigManager.mapview_lastzoom;
+				MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+				down.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 50, 0) });
+				Assert.Equal(zoom + 1, ConfigManager.mapview_lastzoom);
+				down.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 110, 0) });
+				Assert.Equal(zoom, ConfigManager.mapview_lastzoom);
 			}
 			ConfigManager.LoadConfigData();
 		}
