@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
+using GPSmeter.Controls;
 using GPSmeter.Core;
 using Xunit;
 
@@ -44,6 +46,45 @@ namespace GPSmeter.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void BrokenOverlayIsRemovedAndReportedOnce()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "gpsmeter-broken.ovl");
+			File.WriteAllText(file, "<overlay><name>Broken</name></overlay>");
+			ConfigManager.LoadConfigData();
+			int boxes = 0;
+			using (Form form = new Form())
+			using (TrackGraphic_CTRL map = new TrackGraphic_CTRL())
+			using (Timer answer = new Timer())
+			{
+				form.Controls.Add(map);
+				form.Show();
+				// Enabling starts the map's repaint timer, as the map view does.
+				map.Enabled = false;
+				map.Enabled = true;
+				OverlayImage o = new OverlayImage();
+				o.LoadFromFile(file);
+				map.AddOverlayImage(o);
+				// The boxes are answered after 2 s, while the map's timer runs on.
+				answer.Interval = 2000;
+				answer.Tick += delegate
+				{
+					foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+						if (f.Modal)
+						{
+							boxes++;
+							f.DialogResult = DialogResult.OK;
+						}
+				};
+				answer.Start();
+				System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+				while (sw.ElapsedMilliseconds < 3000)
+					Application.DoEvents();
+			}
+			File.Delete(file);
+			Assert.Equal(1, boxes);
 		}
 	}
 }

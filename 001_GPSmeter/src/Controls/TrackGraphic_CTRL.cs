@@ -1052,11 +1052,17 @@ namespace GPSmeter.Controls
                         }
 
                         // Failed overlays are removed from the highest index down, so earlier
-                        // removals do not shift indexes still to be removed.
+                        // removals do not shift indexes still to be removed. All are removed
+                        // before the first message, as the timer paints again under the modal box.
+                        List<string> failed = new List<string>();
                         for (int i = errorlist.Count - 1; i >= 0; i--)
                         {
-                            MessageBox.Show(ConfigManager.myLanguageManager.Translate("Could not load overlay image <FILENAME>. Please recheck your overlay file and keep as much as possible memory free.").Replace("<FILENAME>", this.CustomOIs[errorlist[i]].Filename), ConfigManager.myLanguageManager.Translate("Error loading overlay!"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                            failed.Add(this.CustomOIs[errorlist[i]].Filename);
                             this.CustomOIs.RemoveAt(errorlist[i]);
+                        }
+                        foreach (string filename in failed)
+                        {
+                            MessageBox.Show(ConfigManager.myLanguageManager.Translate("Could not load overlay image <FILENAME>. Please recheck your overlay file and keep as much as possible memory free.").Replace("<FILENAME>", filename), ConfigManager.myLanguageManager.Translate("Error loading overlay!"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                         }
                     }
                     catch (Exception) { ;}
