@@ -1,7 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using GeoFramework;
+using GPSmeter.Tabs;
 using Xunit;
 
 namespace GPSmeter.Tests
@@ -66,6 +69,25 @@ namespace GPSmeter.Tests
 			Assert.Equal(47.5, ConfigManager.GeoFenceCenter.Latitude.DecimalDegrees);
 			Assert.Equal(8.25, ConfigManager.GeoFenceCenter.Longitude.DecimalDegrees);
 			Assert.Equal(250, ConfigManager.GeoFenceRadius.ToMeters().Value);
+		}
+
+		[Fact]
+		public void GeoFenceTabActivatesTheFenceSavedBeforeTheStart()
+		{
+			ConfigManager.GeoFence.SetFence(new Position(new Latitude(47.5), new Longitude(8.25)), Distance.FromMeters(250));
+			ConfigManager.SaveConfigData();
+			ConfigManager.LoadConfigData();
+			using (GeoFence_TAB tab = new GeoFence_TAB())
+			{
+				// Taps on "Circular fence" and Activate.
+				MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+				click.Invoke(CoreJobs.Field<RadioButton>(tab, "RAB_circular"), new object[] { EventArgs.Empty });
+				click.Invoke(CoreJobs.Field<Button>(tab, "BTN_action"), new object[] { EventArgs.Empty });
+				Assert.True(ConfigManager.GeoFence.IsRunning);
+				ConfigManager.GeoFence.Stop();
+			}
+			Assert.Equal(47.5, ConfigManager.GeoFence.CurrentCenter.Latitude.DecimalDegrees);
+			Assert.Equal(250, ConfigManager.GeoFence.CurrentRadius.ToMeters().Value);
 		}
 
 		[Fact]

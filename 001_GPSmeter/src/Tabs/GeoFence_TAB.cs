@@ -31,8 +31,8 @@ namespace GPSmeter.Tabs
 		private System.Windows.Forms.Label LBL_center;
 		private System.Windows.Forms.Label LBL_radiushead;
         private System.Windows.Forms.Label LBL_outofbounds;
-		private GeoFramework.Distance radius = GeoFramework.Distance.FromMeters(1000);
-		private GeoFramework.Position center = GeoFramework.Position.Random();
+		private GeoFramework.Distance radius = ConfigManager.GeoFence.CurrentRadius;
+		private GeoFramework.Position center = ConfigManager.GeoFence.CurrentCenter;
 
 		private EnterCoords_Dialog ecd;
 		private EnterDistance_Dialog edd;
