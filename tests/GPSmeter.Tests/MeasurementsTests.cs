@@ -73,6 +73,26 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void SpeedLimitsAreInKilometresPerHour()
+		{
+			// 36 km/h (10 m/s) against a top speed of 20 km/h, with speed in the top row.
+			CoreJobs.ReplayTrack(47.0, 8.0, 20);
+			ConfigManager.TopRowInfoID = 1;
+			ConfigManager.limits_topspeed_activated = true;
+			ConfigManager.limits_topspeed = 20;
+			try
+			{
+				using (GPSmeter.Controls.TopRow_CTRL row = new GPSmeter.Controls.TopRow_CTRL())
+					Assert.True(row.AlarmActive);
+			}
+			finally
+			{
+				CoreJobs.StopGps();
+				ConfigManager.LoadConfigData();
+			}
+		}
+
+		[Fact]
 		public void DeletingRemovesTheFileAndUnloadingKeepsThePoints()
 		{
 			Measurement m = Track("Unload", new DateTime(2001, 2, 3, 4, 5, 6));

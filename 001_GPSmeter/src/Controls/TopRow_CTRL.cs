@@ -347,7 +347,7 @@ namespace GPSmeter.Controls {
                             // switch is on. The speed alarm outranks the altitude alarm, and both
                             // are checked only while a GPS reading is the chosen mode, the GPS is
                             // connected and a 3D position exists.
-                            if (ConfigManager.limits_lowspeed_activated && (GPSinterface.CurrentSpeed.Value < ConfigManager.limits_lowspeed) || (ConfigManager.limits_topspeed_activated && (GPSinterface.CurrentSpeed.Value > ConfigManager.limits_topspeed))) {
+                            if (ConfigManager.limits_lowspeed_activated && (GPSinterface.CurrentSpeed.ToKilometersPerHour().Value < ConfigManager.limits_lowspeed) || (ConfigManager.limits_topspeed_activated && (GPSinterface.CurrentSpeed.ToKilometersPerHour().Value > ConfigManager.limits_topspeed))) {
                                 alarmActive = true;
 
                                 if (DateTime.Now.Second % 2 == 0) {

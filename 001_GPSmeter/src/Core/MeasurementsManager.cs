@@ -335,9 +335,9 @@ namespace GPSmeter.Core
                         alarming = true;
                     else if (ConfigManager.limits_lowaltitude_activated && GPSinterface.CurrentAltitude.Value < ConfigManager.limits_lowaltitude)
                         alarming = true;
-                    else if (ConfigManager.limits_lowspeed_activated && GPSinterface.CurrentSpeed.Value < ConfigManager.limits_lowspeed)
+                    else if (ConfigManager.limits_lowspeed_activated && GPSinterface.CurrentSpeed.ToKilometersPerHour().Value < ConfigManager.limits_lowspeed)
                         alarming = true;
-                    else if (ConfigManager.limits_topspeed_activated && GPSinterface.CurrentSpeed.Value > ConfigManager.limits_topspeed)
+                    else if (ConfigManager.limits_topspeed_activated && GPSinterface.CurrentSpeed.ToKilometersPerHour().Value > ConfigManager.limits_topspeed)
                         alarming = true;
                     else
                     {
