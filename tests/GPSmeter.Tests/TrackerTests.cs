@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -68,7 +69,7 @@ namespace GPSmeter.Tests
 				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(CoreJobs.Field<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
 		}
 
-		/// <summary>The timer's ticks, one a second; the fifth (every 5 s, the first choice) uploads.</summary>
+		/// <summary>The timer's ticks, one a second; the tick that ends the chosen interval uploads.</summary>
 		private static void Tick(cytenixTracker_TAB tab, int count)
 		{
 			MethodInfo tick = typeof(cytenixTracker_TAB).GetMethod("myTimer_Tick", Private);
@@ -91,10 +92,15 @@ namespace GPSmeter.Tests
 			using (qT_ConfigDialog dialog = new qT_ConfigDialog())
 			{
 				cytenixTracker_TAB tab = Open(dialog, "qx1", "car7");
+				// Every 10 seconds, kept through the cost question, which disables the shown dialog.
+				dialog.Show();
+				CoreJobs.Field<ComboBox>(tab, "comboBox1").SelectedIndex = 1;
 				Replay();
 				Click(tab);
 				Assert.False(CoreJobs.Field<Control>(tab, "groupBox1").Enabled);
-				Tick(tab, 5);
+				Tick(tab, 9);
+				Assert.Null(CoreJobs.Field<StringBuilder>(tab, "uploadData"));
+				Tick(tab, 1);
 				CoreJobs.Until(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
 				Tick(tab, 1);
 				Assert.Equal("Last upload state: done", CoreJobs.Field<Label>(tab, "LBL_laststate").Text);

@@ -296,13 +296,14 @@ namespace GPSmeter.Tabs {
         #region Localize
         // localize tab
         private void Localize() {
-            // fill upload interval combo box
+            // fill upload interval combo box, keeping the interval chosen
+            int interval = this.comboBox1.SelectedIndex;
             this.comboBox1.Items.Clear();
             this.comboBox1.Items.Add(ConfigManager.myLanguageManager.Translate("every <X> seconds").Replace("<X>", "5"));
             this.comboBox1.Items.Add(ConfigManager.myLanguageManager.Translate("every <X> seconds").Replace("<X>", "10"));
             this.comboBox1.Items.Add(ConfigManager.myLanguageManager.Translate("every <X> seconds").Replace("<X>", "15"));
             this.comboBox1.Items.Add(ConfigManager.myLanguageManager.Translate("every <X> seconds").Replace("<X>", "30"));
-            this.comboBox1.SelectedIndex = 0;
+            this.comboBox1.SelectedIndex = Math.Max(interval, 0);
             // localize header
             this.LBL_infoheader.Text = ConfigManager.myLanguageManager.Translate("Information at <X>").Replace("<X>", "http://www.cytenix.net");
             this.checkBox1.Text = ConfigManager.myLanguageManager.Translate("cytenix|TRACKER enabled");
