@@ -1476,6 +1476,8 @@ namespace GPSmeter
 			
 			GPSinterface.PositionSoundsEnabled = ConfigManager.positionsound;
 			GPSinterface.FixSoundsEnabled = ConfigManager.systemsounds;
+			GPSinterface.SetMaximumHDOP(ConfigManager.maxhdop);
+			GPSinterface.SetMaximumVDOP(ConfigManager.maxvdop);
 
 			// The GeoFence getter takes its sound flag from GeoFence_alarms alone, so with system
 			// sounds off the alarm sound has to be turned off again here.

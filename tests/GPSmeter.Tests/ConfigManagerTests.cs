@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using DorsaVia.GPS;
 using GeoFramework;
 using GPSmeter.Tabs;
 using Xunit;
@@ -88,6 +89,17 @@ namespace GPSmeter.Tests
 			}
 			Assert.Equal(47.5, ConfigManager.GeoFence.CurrentCenter.Latitude.DecimalDegrees);
 			Assert.Equal(250, ConfigManager.GeoFence.CurrentRadius.ToMeters().Value);
+		}
+
+		[Fact]
+		public void StoredPrecisionLimitsApplyFromTheStart()
+		{
+			ConfigManager.maxhdop = 2;
+			ConfigManager.maxvdop = 3;
+			ConfigManager.SaveConfigData();
+			ConfigManager.LoadConfigData();
+			Assert.Equal(2, GPSinterface.CurrentMaximumHDOP);
+			Assert.Equal(3, GPSinterface.CurrentMaximumVDOP);
 		}
 
 		[Fact]
