@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -35,18 +37,20 @@ namespace GPSmeter.Tests
 			GPSinterface.Stop();
 		}
 
-		/// <summary>Replays a short log with a 3D fix at 48.1173 N, 11.516667 E.</summary>
+		/// <summary>
+		/// Replays a log with a 3D fix at 48.1173 N, 11.516667 E up to its last fix (at 12:35:20);
+		/// the log is read for 3 s more, so the fix stays.
+		/// </summary>
 		private static void Replay()
 		{
 			string gga = CoreJobs.Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,1.2,545.4,M,46.9,M,,");
-			string rmc = CoreJobs.Sentence("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
+			Func<string, string> rmc = time => CoreJobs.Sentence("GPRMC," + time + ",A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
 			string log = Path.GetTempFileName();
-			File.WriteAllLines(log, new[] { CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc, gga, rmc, gga, rmc });
+			File.WriteAllLines(log, new[] { CoreJobs.Sentence("GPGSA,A,3,04,05,09,,,,,,,,,,2.0,1.2,1.8"), gga, rmc("123519"), gga, rmc("123519"), gga, rmc("123520") }.Concat(Enumerable.Repeat("", 30)));
 			try
 			{
 				GPSinterface.StartLogfileParsing(log);
-				CoreJobs.Until(() => GPSinterface.IsLogfileParsing, 10);
-				CoreJobs.Until(() => !GPSinterface.IsLogfileParsing, 10);
+				CoreJobs.Until(() => GPSinterface.UtcDateTime.Second == 20, 10);
 				Assert.True(GPSinterface.GotFix3D);
 			}
 			finally
@@ -65,7 +69,7 @@ namespace GPSmeter.Tests
 				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(CoreJobs.Field<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
 		}
 
-		/// <summary>The timer's ticks, one a second; the fifth (every 5 s, the first choice) uploads.</summary>
+		/// <summary>The timer's ticks, one a second; the tick that ends the chosen interval uploads.</summary>
 		private static void Tick(cytenixTracker_TAB tab, int count)
 		{
 			MethodInfo tick = typeof(cytenixTracker_TAB).GetMethod("myTimer_Tick", Private);
@@ -88,10 +92,15 @@ namespace GPSmeter.Tests
 			using (qT_ConfigDialog dialog = new qT_ConfigDialog())
 			{
 				cytenixTracker_TAB tab = Open(dialog, "qx1", "car7");
+				// Every 10 seconds, kept through the cost question, which disables the shown dialog.
+				dialog.Show();
+				CoreJobs.Field<ComboBox>(tab, "comboBox1").SelectedIndex = 1;
 				Replay();
 				Click(tab);
 				Assert.False(CoreJobs.Field<Control>(tab, "groupBox1").Enabled);
-				Tick(tab, 5);
+				Tick(tab, 9);
+				Assert.Null(CoreJobs.Field<StringBuilder>(tab, "uploadData"));
+				Tick(tab, 1);
 				CoreJobs.Until(() => tab.LastUploadState != cytenixTracker_TAB.UploadStates.none && !tab.Uploading, 10);
 				Tick(tab, 1);
 				Assert.Equal("Last upload state: done", CoreJobs.Field<Label>(tab, "LBL_laststate").Text);
