@@ -454,18 +454,18 @@ namespace DorsaVia.GPS
             get
             {
                 double cnt = 0;
-                double val = 0;
+                double sin = 0;
                 double cos = 0;
                 for (int i = 0; i < lastBearing.Length; i++)
                 {
                     if (lastBearing[i] != -1)
                     {
-                        val += Math.Sin(lastBearing[i] * Math.PI / 180);
+                        sin += Math.Sin(lastBearing[i] * Math.PI / 180);
                         cos += Math.Cos(lastBearing[i] * Math.PI / 180);
                         cnt++;
                     }
                 }
-                if (cnt > 0) return (Math.Atan2(val, cos) * 180 / Math.PI + 360) % 360;
+                if (cnt > 0) return (Math.Atan2(sin, cos) * 180 / Math.PI + 360) % 360;
                 return -1;
             }
         }
