@@ -243,7 +243,7 @@ namespace GPSmeter
             this.BTN_search.Name = "BTN_search";
             this.BTN_search.Size = new System.Drawing.Size(128, 24);
             this.BTN_search.TabIndex = 2;
-            this.BTN_search.Text = "Clear";
+            this.BTN_search.Text = "Search";
             this.BTN_search.Click += new System.EventHandler(this.BTN_search_Click);
             // 
             // BTN_clear

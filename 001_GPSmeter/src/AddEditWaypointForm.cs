@@ -73,7 +73,7 @@ namespace GPSmeter
 			BTN_cur.Text = ConfigManager.myLanguageManager.Translate("Use current GPS position");
 			
 			BTN_clear.Text = ConfigManager.myLanguageManager.Translate("Clear");
-			// This replaces the designer's "Clear" text on this button, since LocalizeForm runs on
+			// This replaces the designer's text on this button, since LocalizeForm runs on
 			// Load.
 			BTN_search.Text = ConfigManager.myLanguageManager.Translate("Search") + "...";
 		}
