@@ -153,6 +153,7 @@ namespace GPSmeter.Controls
                     // left as it is.
                     value1 = "";
                     value2 = "";
+                    oldcount = -1;
                 }
 
                  
@@ -176,7 +177,8 @@ namespace GPSmeter.Controls
         private void Area_CTRL_Resize(object sender, EventArgs e)
         {
             if (offi != null) offi.Dispose();
-            offi = new Bitmap(this.Width, this.Height);
+            offi = null;
+            if (this.Width > 0 && this.Height > 0) offi = new Bitmap(this.Width, this.Height);
         }
  
         #endregion
