@@ -664,10 +664,14 @@ namespace GPSmeter.Controls
 			if (offi != null)
 			{
 				offi.Dispose();
+				offi = null;
 			}
 
-			// The offscreen bitmap always matches the control size. The old one is released first.
-			offi = new Bitmap(Width, Height);
+			// The offscreen bitmap matches the control size while that size is not empty. The old one is released first.
+			if ((Width > 0) && (Height > 0))
+			{
+				offi = new Bitmap(Width, Height);
+			}
 		}
 
 		/// <summary> 
