@@ -200,7 +200,9 @@ namespace GPSmeter.Controls
             // The bitmap must match the control size. The old one is disposed before it is
             // replaced.
             if (offi != null) offi.Dispose();
-            offi = new Bitmap(this.Width, this.Height);
+            offi = null;
+            if (this.Width > 0 && this.Height > 0)
+                offi = new Bitmap(this.Width, this.Height);
         }
 
         protected override void Dispose(bool disposing)
