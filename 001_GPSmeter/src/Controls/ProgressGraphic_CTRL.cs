@@ -904,7 +904,7 @@ namespace GPSmeter.Controls
                         }
                         else
                         {
-                            pointsToDraw = new Point[endID - startID];
+                            pointsToDraw = new Point[endID - startID + 1];
                         }
 
                         for (int i = 0; i < pointsToDraw.Length; i++)
@@ -1090,6 +1090,8 @@ namespace GPSmeter.Controls
         {
             if (Enabled)
             {
+                ResetImage();
+
                 RecalculateValues();
 
                 Invalidate();
