@@ -343,7 +343,7 @@ namespace GPSmeter.Controls
                             SizeF size1 = g.MeasureString(GPSinterface.Interpreter.Satellites[i].PseudorandomNumber + "", txtFont1);
                             // Shrinks the font one point at a time until the number fits the
                             // marker, which is 11% of the control's size.
-                            while (size1.Width > boxWidth || size1.Height > boxHeight)
+                            while ((size1.Width > boxWidth || size1.Height > boxHeight) && txtFont1.Size > 1)
                             {
                                 txtFont1 = new Font(FontFamily.GenericMonospace, (float)txtFont1.Size - 1, FontStyle.Regular);
                                 size1 = g.MeasureString(GPSinterface.Interpreter.Satellites[i].PseudorandomNumber + "", txtFont1);
@@ -358,9 +358,9 @@ namespace GPSmeter.Controls
                             {
                                 txtFont1 = new Font(FontFamily.GenericMonospace, (float)txtFont1.Size - 1, FontStyle.Regular);
                             }
-                            // Elevation maps linearly onto the radius: 45° gives factor 0.5,
-                            // halfway between the centre and the rim.
-                            double factor = GPSinterface.Interpreter.Satellites[i].Elevation.DecimalDegrees / 90.0;
+                            // Elevation maps linearly onto the radius, 90° at the centre and 0° at
+                            // the rim: 45° gives factor 0.5, halfway between the centre and the rim.
+                            double factor = 1.0 - GPSinterface.Interpreter.Satellites[i].Elevation.DecimalDegrees / 90.0;
 
                             Point center1 = CalculateEndpoint(
                                 (double)GPSinterface.Interpreter.Satellites[i].Azimuth.DecimalDegrees,
@@ -466,7 +466,7 @@ namespace GPSmeter.Controls
                 {
                     Font txtFont1 = new Font(FontFamily.GenericMonospace, max_font_size, FontStyle.Regular);
                     SizeF size1 = offg.MeasureString(GPSinterface.Interpreter.Satellites[i].PseudorandomNumber + "", txtFont1);
-                    while (size1.Width > boxwidth)
+                    while (size1.Width > boxwidth && txtFont1.Size > 2)
                     {
                         txtFont1 = new Font(FontFamily.GenericMonospace, (float)txtFont1.Size - 1, FontStyle.Regular);
                         size1 = offg.MeasureString(GPSinterface.Interpreter.Satellites[i].PseudorandomNumber + "", txtFont1);
@@ -558,7 +558,7 @@ namespace GPSmeter.Controls
         {
             if(offi != null)
                 offi.Dispose();
-            offi = new Bitmap(this.Width, this.Height);
+            offi = (this.Width > 0 && this.Height > 0) ? new Bitmap(this.Width, this.Height) : null;
         }
         #endregion
     }
