@@ -219,7 +219,8 @@ namespace GPSmeter.Controls
         private void Tendency_CTRL_Resize(object sender, EventArgs e)
         {
             if (offi != null) offi.Dispose();
-            offi = new Bitmap(Width, Height);
+            offi = null;
+            if (Width > 0 && Height > 0) offi = new Bitmap(Width, Height);
         }
 
 
