@@ -225,7 +225,7 @@ namespace GPSmeter.Controls
         private void Time_CTRL_Resize(object sender, EventArgs e)
         {
             if (offi != null) offi.Dispose();
-            offi = new Bitmap(Width, Height);
+            offi = (Width > 0 && Height > 0) ? new Bitmap(Width, Height) : null;
         }
 
         
