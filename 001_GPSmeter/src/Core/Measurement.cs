@@ -351,6 +351,8 @@ namespace GPSmeter.Core
 			{
 				if(!this.isMeasuring)
 				{
+					if(myThread!=null && myThread.IsAlive && myThread!=Thread.CurrentThread)
+						myThread.Join();
 					this.isMeasuring=true;
 					myThread = new Thread(new ThreadStart(this.Runner));
 					myThread.IsBackground = true;
@@ -492,6 +494,10 @@ namespace GPSmeter.Core
 				// Measurement stop reached
 
 				this.isMeasuring=false; // remind the status for later purpose
+
+				Thread pendingSave = mySaveThread;
+				if(pendingSave!=null && pendingSave.IsAlive && pendingSave!=Thread.CurrentThread)
+					pendingSave.Join();
 
 				this.MyStatus=MeasurementStatus.Stopped;
 				
@@ -1169,6 +1175,7 @@ namespace GPSmeter.Core
 							{
 								sr.Close();			// when the framework header is wrong the file is also wrong
 								File.Move(this.DBFilename, this.DBFilename + ".INVALID");
+								this.MyStatus=MeasurementStatus.Unloaded;
 								return;
 							}
 						}
@@ -1176,6 +1183,7 @@ namespace GPSmeter.Core
 						{
 							sr.Close();			// there is no line, file is wrong
 							File.Move(this.DBFilename, this.DBFilename + ".INVALID");
+							this.MyStatus=MeasurementStatus.Unloaded;
 							return;
 						}
 
@@ -1338,6 +1346,8 @@ namespace GPSmeter.Core
 						}
 
 					}				// if(File.Exists(this.DBFilename))
+					else
+						this.MyStatus=MeasurementStatus.Unloaded;
 				}
 
 				catch(Exception)
@@ -1452,6 +1462,7 @@ namespace GPSmeter.Core
 							this.MyStatus=MeasurementStatus.AutoSaving;
 						else
 							this.MyStatus=MeasurementStatus.Saving;
+						this.Changed=false;
 						
 						StreamWriter sw = new StreamWriter(this.DBFilename, false, System.Text.Encoding.Unicode);
 
@@ -1528,7 +1539,7 @@ namespace GPSmeter.Core
 							lastAutoSaveCount = ccount;
 						}
 					}
-					catch(Exception){}
+					catch(Exception){ this.Changed=true; }
 
 				}	// if(this.Changed==true)
 
@@ -1543,7 +1554,6 @@ namespace GPSmeter.Core
 					this.myStatus=ost;
 
 				statusChanged = true;
-				this.Changed=false;
 			}
 
 		#endregion
