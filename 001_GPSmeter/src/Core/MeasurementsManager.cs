@@ -19,6 +19,7 @@ namespace GPSmeter.Core
         static Thread myThread;
 
 		static List<Measurement> myMeasurements = new List<Measurement>();
+        static readonly object listLock = new object();
         /// <summary>
         /// -1 means no measurement is selected.
         /// </summary>
@@ -209,8 +210,11 @@ namespace GPSmeter.Core
 
             // The newest measurement is always at index 0. Every existing index shifts up by one,
             // so stored indexes become stale.
-            myMeasurements.Insert(0, new Measurement());
-            CurrentMeasurementID = 0;
+            lock (listLock)
+            {
+                myMeasurements.Insert(0, new Measurement());
+                CurrentMeasurementID = 0;
+            }
         }
 
         public static void Add(Measurement measurement)
@@ -223,8 +227,11 @@ namespace GPSmeter.Core
             for (int k = 1; myMeasurements.Exists(delegate(Measurement m) { return m.DBFilename == filename; }); k++)
                 filename = measurement.DBFilename.Substring(0, measurement.DBFilename.Length - 4) + "_" + k + ".msr";
             measurement.DBFilename = filename;
-            myMeasurements.Insert(0, measurement);
-            CurrentMeasurementID = 0;
+            lock (listLock)
+            {
+                myMeasurements.Insert(0, measurement);
+                CurrentMeasurementID = 0;
+            }
         }
 
         public static void AddAndStart()
@@ -233,8 +240,11 @@ namespace GPSmeter.Core
                 myMeasurements = new List<Measurement>();
 
             Measurement dummy = new Measurement();
-            myMeasurements.Insert(0, dummy);
-            CurrentMeasurementID = 0;
+            lock (listLock)
+            {
+                myMeasurements.Insert(0, dummy);
+                CurrentMeasurementID = 0;
+            }
 
             // Start is called only after the new entry has become the current one.
             CurrentMeasurement.Start();
@@ -412,16 +422,22 @@ namespace GPSmeter.Core
             // as Reset left it, which is empty.
             if (Directory.Exists(pathToLoad))
             {
-                myMeasurements = new List<Measurement>();
+                List<Measurement> loaded = new List<Measurement>();
                 string[] files = Directory.GetFiles(pathToLoad, "*.msr");
                 for (int i = 0; i < files.Length;i++)
                 {
                     Measurement m = new Measurement();
                     m.Load(files[i]);
-                    // Add inserts at index 0 and selects it. The loaded list ends up in the
-                    // reverse of the order Directory.GetFiles returned, and the current
-                    // measurement is the last file read.
-                    Add(m);
+                    // Each file is inserted at index 0 of a local list, so the loaded list ends
+                    // up in the reverse of the order Directory.GetFiles returned. It is appended
+                    // in one step, and if nothing is selected the first entry becomes current.
+                    loaded.Insert(0, m);
+                }
+                lock (listLock)
+                {
+                    myMeasurements.AddRange(loaded);
+                    if (CurrentMeasurementID < 0)
+                        CurrentMeasurementID = 0;
                 }
             }
             isloading = false;
@@ -1231,8 +1247,8 @@ namespace GPSmeter.Core
             try
             {
                
-                // Identical points return 0 directly. Otherwise rounding can push the Acos
-                // argument just above 1, and Math.Acos then yields NaN.
+                // Identical points return 0 directly. Rounding can push the Acos argument just
+                // above 1, so it is kept within [-1, 1] before Math.Acos is called.
                 if ((lat1 == lat2) && (long1 == long2))
                     return 0;
 
@@ -1245,7 +1261,8 @@ namespace GPSmeter.Core
                 
                 // The central angle comes from the dot product of the two points as unit vectors.
                 // Multiplying by R gives the distance in the same units as R.
-                double d = System.Math.Acos(System.Math.Cos(lat1) * System.Math.Cos(long1) * System.Math.Cos(lat2) * System.Math.Cos(long2) + System.Math.Cos(lat1) * System.Math.Sin(long1) * System.Math.Cos(lat2) * System.Math.Sin(long2) + System.Math.Sin(lat1) * System.Math.Sin(lat2)) * R;
+                double c = System.Math.Cos(lat1) * System.Math.Cos(long1) * System.Math.Cos(lat2) * System.Math.Cos(long2) + System.Math.Cos(lat1) * System.Math.Sin(long1) * System.Math.Cos(lat2) * System.Math.Sin(long2) + System.Math.Sin(lat1) * System.Math.Sin(lat2);
+                double d = System.Math.Acos(System.Math.Max(-1.0, System.Math.Min(1.0, c))) * R;
 
                 return d;
             }
