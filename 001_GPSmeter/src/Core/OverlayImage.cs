@@ -220,18 +220,23 @@ namespace GPSmeter.Core
 						// right.
 						double lat = Math.Abs (ConvertLatitude (new Latitude (myPoints [i].Latitude)) - ConvertLatitude (new Latitude (myPoints [h].Latitude)));
 						int dY = Math.Abs (myPoints [i].ImagePoint.Y - myPoints [h].ImagePoint.Y);
+						int dX = Math.Abs (myPoints [i].ImagePoint.X - myPoints [h].ImagePoint.X);
+						if (dY == 0 || dX == 0)
+							continue;
 						latMin += ConvertLatitude (new Latitude (myPoints [i].Latitude)) - ((lat * (myImage.Height - myPoints [i].ImagePoint.Y)) / dY);
 						latMax += ConvertLatitude (new Latitude (myPoints [i].Latitude)) + ((lat * (myPoints [i].ImagePoint.Y)) / dY);
 
 						double lon = Math.Abs (myPoints [i].Longitude - myPoints [h].Longitude);
-						int dX = Math.Abs (myPoints [i].ImagePoint.X - myPoints [h].ImagePoint.X);
 						lonMin += myPoints [i].Longitude - ((lon * myPoints [i].ImagePoint.X) / dX);
 						lonMax += myPoints [i].Longitude + ((lon * (myImage.Width - myPoints [i].ImagePoint.X)) / dX);
 
 						amount += 1;
 					}
 				}
-				// Divides by the pair count n(n-1)/2, e.g. 3 for three points, and turns Mercator
+				if (amount == 0)
+					return;
+				// Divides by the pairs used, n(n-1)/2 (3 for three points) when no two points share a row or
+				// column, and turns Mercator
 				// y back into degrees; longitude is averaged linearly.
 				latMin = Latitude.FromRadians (ReConvertLatitude (latMin / amount)).DecimalDegrees;
 				latMax = Latitude.FromRadians (ReConvertLatitude (latMax / amount)).DecimalDegrees;
