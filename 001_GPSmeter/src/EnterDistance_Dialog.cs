@@ -96,6 +96,12 @@ namespace GPSmeter
 		{
 			try
 			{
+				// Text written by RefillAltitude is rounded; alti keeps its exact value.
+				if ( altrefilling && altitudeOk )
+				{
+					MI_action1.Enabled = true;
+					return;
+				}
 				// Empty or malformed text throws here, which disables Done.
 				double current = double.Parse ( Functions.ReplaceFloatPointChar ( TB_alt.Text.Trim() ) );
 				// On conserve les unités
@@ -129,9 +135,9 @@ namespace GPSmeter
 					string tempunit = "";
 
 					// Each value is rounded for display (whole feet or metres, three decimals
-					// otherwise). Writing TB_alt.Text raises TextChanged, which parses it back
-					// into alti, so the rounded value becomes the stored one. For example, 100 ft
-					// shown in metres is 30.48, displayed as "30", and alti becomes 30 m.
+					// otherwise). Writing TB_alt.Text raises TextChanged, which leaves alti as it
+					// is, so only the display is rounded. For example, 100 ft shown in metres is
+					// 30.48, displayed as "30", and alti stays 30.48 m.
 					switch ( alti.Units )
 					{
 						case  DistanceUnit.Foot :
