@@ -511,18 +511,20 @@ namespace GPSmeter
 				int count=0;
 				double sum=0;
 				
+				double sumCos=0;
 				for(int i=0;i<lastBearing.Length;i++)
 				{
 					if(lastBearing[i]!=-1)
 					{
 
-						sum+=lastBearing[i];
+						sum+=Math.Sin(lastBearing[i]*Math.PI/180.0);
+						sumCos+=Math.Cos(lastBearing[i]*Math.PI/180.0);
 						count++;
 					}
 				}
 				
 				if(count!=0)
-					return sum/(double)count;
+					return (Math.Atan2(sum,sumCos)*180.0/Math.PI+360.0)%360.0;
 				else
 					return -1;
 			}
