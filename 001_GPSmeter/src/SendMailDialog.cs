@@ -22,6 +22,8 @@ namespace GPSmeter
         private ComboBox COB_contacts;
         private DorsaVia.Windows.Forms.DialogHeader DH;
         private ComboBox COB_eaccount;
+        private InTheHand.WindowsMobile.PocketOutlook.OutlookSession contactSession;
+        private InTheHand.WindowsMobile.PocketOutlook.ContactFolder contactFolder;
 
         protected override void Dispose(bool disposing)
         {
@@ -30,6 +32,16 @@ namespace GPSmeter
                 if ((this.components != null))
                 {
                     this.components.Dispose();
+                }
+                if (contactFolder != null)
+                {
+                    contactFolder.Dispose();
+                    contactFolder = null;
+                }
+                if (contactSession != null)
+                {
+                    contactSession.Dispose();
+                    contactSession = null;
                 }
             }
             base.Dispose(disposing);
@@ -195,8 +207,9 @@ namespace GPSmeter
                     COB_contacts.Items.Add(contacts.Items[i]);
                 }
             }
-            contacts.Dispose();
-            session.Dispose();
+            // The folder and session stay open while the stored contacts are in use.
+            contactFolder = contacts;
+            contactSession = session;
             // With at least one contact, database mode is preselected on the first one; otherwise
             // the dialog starts in custom mode.
             if (COB_contacts.Items.Count > 0)
