@@ -297,6 +297,7 @@ namespace GPSmeter.Tabs
                 {
                     this.Controls[j].Location = new Point(wx * this.Controls[j].Width + hrest + wx * hrest, wy * this.Controls[j].Height + vrest + wy * vrest);
                     this.Controls[j].Visible = true;
+                    this.Controls[j].Enabled = this.Enabled;
                     j++;
                     // This stops once every panel is placed, for when the grid has more slots than
                     // panels.
