@@ -153,7 +153,7 @@ namespace GPSmeter.Tabs
                 // loads only clear its rows.
                 dt = new DataTable();
 
-                DataColumn column = new DataColumn("ID", System.Type.GetType("System.Int16"));
+                DataColumn column = new DataColumn("ID", System.Type.GetType("System.Int32"));
                 dt.Columns.Add(column);
                 dt.Columns.Add(ConfigManager.myLanguageManager.Translate("Timestamp"));
                 dt.Columns.Add(ConfigManager.myLanguageManager.Translate("Location"));
@@ -180,7 +180,7 @@ namespace GPSmeter.Tabs
               // The bar range is the index range itself, so the loop index can be assigned
               // directly as its value.
               progressBar1.Minimum = startIndex;
-              progressBar1.Maximum = endIndex;
+              progressBar1.Maximum = Math.Max(startIndex, endIndex);
               progressBar1.Show();
               DataRow dr;
               GPSmeter.Core.MeasurementPoint mp;
@@ -199,7 +199,7 @@ namespace GPSmeter.Tabs
 
                 dr = dt.NewRow();
                 mp = Measurement.Get(i);
-                dr[ConfigManager.myLanguageManager.Translate("ID")] = i + 1;
+                dr["ID"] = i + 1;
                 dr[ConfigManager.myLanguageManager.Translate("Timestamp")] = mp.Timestamp.ToShortDateString() + " " + mp.Timestamp.ToLongTimeString();
                 dr[ConfigManager.myLanguageManager.Translate("Location")] = GPSmeter.Core.MeasurementsManager.FormatPosition(mp);
                 dr[ConfigManager.myLanguageManager.Translate("Altitude")] = GPSmeter.Core.MeasurementsManager.FormatLength(mp.Altitude, true, false);
