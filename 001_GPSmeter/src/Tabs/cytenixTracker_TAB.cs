@@ -483,10 +483,11 @@ namespace GPSmeter.Tabs {
 
         // send offline status (logout) synchronously
         private void Logout() {
-            if (this.uploadData == null) {
+            if (this.uploadData != null) {
                 // abort uploading thread
                 try {
                     this.uploadThread.Abort();
+                    this.uploadThread.Join();
                 } catch (Exception) {
                     // must be started first
                 }
