@@ -32,10 +32,10 @@ namespace DorsaVia.GPS
         private static Distance[] lastAltitude = new Distance[3];
         private static DateTime[] lastAltitudeTS = new DateTime[3];
         /// <summary>
-        /// Starts as three zeros, not -1, so until three moving headings arrive the zeros are
-        /// counted in CurrentBearing's mean.
+        /// Starts as three -1 values, so until three moving headings arrive the empty slots are
+        /// skipped in CurrentBearing's mean.
         /// </summary>
-        private static double[] lastBearing = new double[3];
+        private static double[] lastBearing = new double[] { -1, -1, -1 };
         private static bool fixsounds = true;
         private static bool positionsounds = false;
         private static string logfile = "";
@@ -283,15 +283,24 @@ namespace DorsaVia.GPS
         }
 
         /// <summary>
-        /// Always divides by 3, so until three altitudes have arrived the empty slots count as
-        /// zero. Example: 120 m, 0, 0 gives 40 m.
+        /// Mean of the slots that have received an altitude, so empty slots are skipped.
+        /// Example: 120 m and two empty slots give 120 m.
         /// </summary>
         private static Distance AltitudeAveraged
         {
             get
             {
-                double val = lastAltitude[0].ToMeters().Value + lastAltitude[1].ToMeters().Value + lastAltitude[2].ToMeters().Value;
-                return new Distance(val / 3, DistanceUnit.Meter);
+                double val = 0.0;
+                int cnt = 0;
+                for (int i = 0; i < lastAltitude.Length; i++)
+                {
+                    if (lastAltitudeTS[i] != DateTime.MinValue)
+                    {
+                        val += lastAltitude[i].ToMeters().Value;
+                        cnt++;
+                    }
+                }
+                return new Distance(cnt > 0 ? val / cnt : 0, DistanceUnit.Meter);
             }
         }
 
