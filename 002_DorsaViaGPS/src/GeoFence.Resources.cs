@@ -205,12 +205,13 @@ namespace DorsaVia.GPS
 
         private void Logout()
         {
-            if (uploadData == null)
+            if (uploadData != null)
             {
                // last update, perform brutal abort
                try
                {
                    uploadThread.Abort();
+                   uploadThread.Join();
                } catch (Exception)
                {}
             }
