@@ -94,6 +94,7 @@ namespace OverlayCalibrator
 			{
 				this.lati = value.Latitude;
 				this.longi = value.Longitude;
+				positionOk = true;
 				// Fills all three tabs, not only the visible one.
 				this.Refill(true);
 			}
@@ -136,6 +137,10 @@ namespace OverlayCalibrator
 							{
 								this.longi= Longitude.Parse(Core.ReplaceFloatPointChar(TB_lon.Text.Trim()));
 							}
+						}
+						else
+						{
+							throw new FormatException();
 						}
 					}
 
