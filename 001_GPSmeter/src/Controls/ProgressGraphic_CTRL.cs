@@ -602,7 +602,12 @@ namespace GPSmeter.Controls
         private void DrawImage()
         {
             // The bitmap is kept between rebuilds and is created again only after ResetImage has
-            // disposed it. The new bitmap takes the Width and Height current at that moment.
+            // disposed it. The new bitmap takes the Width and Height current at that moment, and
+            // a control of no width or height draws nothing.
+            if (Width <= 0 || Height <= 0)
+            {
+                return;
+            }
             if (offi == null)
 	        {
                 offi = new Bitmap(Width, Height);

@@ -167,8 +167,9 @@ namespace GPSmeter.Controls
             }
 
 
-            // The buffer is rebuilt at the new size so it always matches the control.
-            offi = new Bitmap(this.Width, this.Height);
+            // The buffer is rebuilt at the new size so it always matches the control, while that
+            // size is not empty.
+            offi = (this.Width > 0 && this.Height > 0) ? new Bitmap(this.Width, this.Height) : null;
         }
     }
 }

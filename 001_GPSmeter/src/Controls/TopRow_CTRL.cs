@@ -536,7 +536,7 @@ namespace GPSmeter.Controls {
                 i_offi.Dispose();
             }
 
-            i_offi = new Bitmap(this.Width, this.Height);
+            i_offi = (this.Width > 0 && this.Height > 0) ? new Bitmap(this.Width, this.Height) : null;
         }
 
         private void TopRow_CTRL_Click(object sender, EventArgs e) {
