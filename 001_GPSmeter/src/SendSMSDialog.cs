@@ -27,12 +27,19 @@ namespace GPSmeter
         private System.Windows.Forms.RadioButton RAB_po;
         private System.Windows.Forms.RadioButton RAB_custom;
         private System.Windows.Forms.Label LBL_charcount;
+        private OutlookSession contactSession;
+        private ContactFolder contactFolder;
 
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (contactFolder != null))
+            {
+                contactFolder.Dispose();
+                contactSession.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -183,8 +190,9 @@ namespace GPSmeter
             for (int i = 0; i < myFolder.Items.Count; i++)
                 if (myFolder.Items[i].MobileTelephoneNumber != null && myFolder.Items[i].MobileTelephoneNumber.Length > 0)
                     COB_contacts.Items.Add(myFolder.Items[i]);
-            myFolder.Dispose();
-            mySession.Dispose();
+            // The folder and session stay open while the stored contacts are in use.
+            contactFolder = myFolder;
+            contactSession = mySession;
             // choose one for beginning
             if (COB_contacts.Items.Count > 0)
             {
