@@ -23,7 +23,7 @@ namespace GPSmeter
 
 		
 		//stores the last 3 bearings
-		private static double[] lastBearing = new double[3];
+		private static double[] lastBearing = new double[] { -1, -1, -1 };
 		
 		//store the last 3 speeds
 		private static Speed[] lastSpeed=new Speed[3];
