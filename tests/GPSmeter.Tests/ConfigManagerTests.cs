@@ -89,6 +89,13 @@ namespace GPSmeter.Tests
 			}
 			Assert.Equal(47.5, ConfigManager.GeoFence.CurrentCenter.Latitude.DecimalDegrees);
 			Assert.Equal(250, ConfigManager.GeoFence.CurrentRadius.ToMeters().Value);
+
+			// The radius dialog hands back the radius it was given, not its rounded display.
+			using (EnterDistance_Dialog radius = new EnterDistance_Dialog())
+			{
+				radius.Distance = Distance.FromMeters(250.4);
+				Assert.Equal(250.4, radius.Distance.ToMeters().Value, 9);
+			}
 		}
 
 		[Fact]

@@ -73,6 +73,22 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void StopAndResumeAtOnceKeepOneClock()
+		{
+			Measurement m = new Measurement("Clock", "");
+			m.Start();
+			System.Threading.Thread.Sleep(300);
+			m.Stop(false);
+			m.Resume();
+			System.Threading.Thread.Sleep(2000);
+			m.Stop(false);
+			CoreJobs.Until(() => m.Status == Measurement.MeasurementStatus.Stopped, 5);
+			// One measuring thread counts about 2.3 s; a second one left running would count
+			// the 2 s after the resume twice.
+			Assert.InRange(m.MeteringTime.TotalSeconds, 2.0, 3.3);
+		}
+
+		[Fact]
 		public void SpeedLimitsAreInKilometresPerHour()
 		{
 			// 36 km/h (10 m/s) against a top speed of 20 km/h, with speed in the top row.
@@ -107,6 +123,16 @@ namespace GPSmeter.Tests
 			m.LoadFull();
 			CoreJobs.Until(() => m.Count == 3 && m.Status != Measurement.MeasurementStatus.Loading, 5);
 			Assert.Equal(points, Points(m));
+
+			// A file without the measurement header is set aside, and the measurement is left
+			// unloaded rather than loading for ever.
+			string junk = Path.Combine(Path.GetTempPath(), "gpsmeter-junk.msr");
+			File.WriteAllText(junk, "no header", System.Text.Encoding.Unicode);
+			Measurement j = new Measurement();
+			j.Load(junk);
+			CoreJobs.Until(() => j.Status == Measurement.MeasurementStatus.Unloaded, 5);
+			Assert.True(File.Exists(junk + ".INVALID"));
+			File.Delete(junk + ".INVALID");
 
 			MeasurementsManager.RemoveAt(IndexOf(m));
 			Assert.False(File.Exists(m.DBFilename));

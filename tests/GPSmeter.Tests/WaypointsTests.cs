@@ -83,7 +83,7 @@ namespace GPSmeter.Tests
 		[Fact]
 		public void ExportAllWritesEveryWaypoint()
 		{
-			Waypoint a = new Waypoint(Position(46.5, 7.5, 1200), "A", "first");
+			Waypoint a = new Waypoint(Position(46.5, 7.5, 1200), "A & <B>", "first & <last>");
 			Waypoint b = new Waypoint(Position(-33.75, 151.25, 12), "B", "second");
 			// Made in the same millisecond, both would have the same file.
 			b.Filename = a.Filename;
@@ -115,6 +115,11 @@ namespace GPSmeter.Tests
 				Assert.StartsWith("B;second;", csv[n - 1]);
 				Assert.EndsWith(";" + (-33.75) + ";" + 151.25 + ";" + 12, csv[n - 1]);
 				Assert.Equal("7.5,46.5,1200", placemarks[n - 2].InnerText);
+				// Markup characters in names and descriptions are written as text.
+				XmlNode placemark = kml.GetElementsByTagName("Placemark")[n - 2];
+				Assert.Equal("A & <B>", placemark["name"].InnerText);
+				Assert.Equal("first & <last>", placemark["description"].InnerText);
+				Assert.Equal("A & <B>", wpts[n - 2]["name"].InnerText);
 			}
 			finally
 			{
