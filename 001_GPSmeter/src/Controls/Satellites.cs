@@ -418,7 +418,7 @@ namespace GPSmeter.Controls
                 Font txtFont1 = new Font(FontFamily.GenericMonospace, 15, FontStyle.Regular);
                 string text = GPSinterface.Interpreter.Satellites.Count + " found / " + GPSinterface.Interpreter.Satellites.TrackedSatellites.Count + " tracked / " + GPSinterface.Interpreter.Satellites.FixedSatellites.Count + " fixed";
                 SizeF size1 = offg.MeasureString(text, txtFont1);
-                while (size1.Width > clientrect.Width || size1.Height > clientrect.Height)
+                while ((size1.Width > clientrect.Width || size1.Height > clientrect.Height) && txtFont1.Size > 2)
                 {
                     txtFont1 = new Font(FontFamily.GenericMonospace, (float)txtFont1.Size - 1, FontStyle.Regular);
                     size1 = offg.MeasureString(text, txtFont1);
