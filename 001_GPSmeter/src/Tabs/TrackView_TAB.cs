@@ -143,7 +143,7 @@ namespace GPSmeter.Tabs
 						pos = GPSmeter.Core.MeasurementsManager.CurrentMeasurement.GetMarker(i);
 
 						// IDs are shown 1-based: marker 0 appears as ID 1.
-						currentrow[ConfigManager.myLanguageManager.Translate("ID")]	= i+1;
+						currentrow["ID"]	= i+1;
 						currentrow[ConfigManager.myLanguageManager.Translate("Latitude")] = GPSmeter.Core.MeasurementsManager.FormatLatitude(pos.Latitude.DecimalDegrees);
 						currentrow[ConfigManager.myLanguageManager.Translate("Longitude")] = GPSmeter.Core.MeasurementsManager.FormatLongitude(pos.Longitude.DecimalDegrees);
 						currentrow[ConfigManager.myLanguageManager.Translate("Location")] = GPSmeter.Core.MeasurementsManager.FormatPosition(pos);
