@@ -10,7 +10,7 @@ server=$!
 trap 'kill $server' EXIT
 export MONO_IOMAP=all
 export http_proxy=http://127.0.0.1:$PORT
-exe=001_GPSmeter/bin/Debug/net48/GPSmeter.exe
+exe=GPSmeter/bin/Debug/net48/GPSmeter.exe
 if [ -n "$DISPLAY" ]; then
 	mono "$exe"
 else

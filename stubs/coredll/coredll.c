@@ -1,8 +1,8 @@
 /*
  * Stands in for the three functions the program calls in coredll.dll, the Windows CE system library
- * (see the DllImports in 001_GPSmeter/src/GPSmeter_WM.Designer.cs). There is no key lock to press and
+ * (see the DllImports in GPSmeter/src/GPSmeter_WM.Designer.cs). There is no key lock to press and
  * no Windows CE window to find or minimise here: each does nothing and returns 0 / false.
- * Built by 001_GPSmeter/GPSmeter.csproj into libcoredll.so, which the program's App.config maps
+ * Built by GPSmeter/GPSmeter.csproj into libcoredll.so, which the program's App.config maps
  * coredll.dll and CoreDll.dll to for Mono.
  */
 #include <stdint.h>
