@@ -526,11 +526,10 @@ namespace DorsaVia.GPS
                     // Rate against the start of the averaging window. Example: live 12 m/s, mean
                     // 10 m/s, window 2 s gives 1 m/s².
                     long difference = DateTime.Now.Ticks - SpeedAveragedDT.Ticks;
-                    // Ticks are 100 ns, so dividing by 10,000,000 yields seconds despite the name
-                    // ms.
-                    double ms = difference / 10000000.0;
+                    // Ticks are 100 ns, so dividing by 10,000,000 yields seconds.
+                    double seconds = difference / 10000000.0;
                     double spd = Interpreter.Speed.ToMetersPerSecond().Value - SpeedAveraged.ToMetersPerSecond().Value;
-                    if (ms != 0) return new Speed(spd / ms, SpeedUnit.MetersPerSecond);
+                    if (seconds != 0) return new Speed(spd / seconds, SpeedUnit.MetersPerSecond);
                 }
                 return Speed.AtRest;
             }
@@ -544,11 +543,11 @@ namespace DorsaVia.GPS
                 if (IsMoving)
                 {
                     long difference = DateTime.Now.Ticks - AltitudeAveragedDT.Ticks;
-                    double ms = difference / 10000000.0;
+                    double seconds = difference / 10000000.0;
                     // Uses the raw interpreter altitude, without AltitudeOffset, against the
                     // averaged one; the offset would cancel anyway only if applied to both.
-                    double spd = Interpreter.Altitude.ToMeters().Value - AltitudeAveraged.ToMeters().Value;
-                    if (ms != 0) return new Speed(spd / ms, SpeedUnit.MetersPerSecond);
+                    double climb = Interpreter.Altitude.ToMeters().Value - AltitudeAveraged.ToMeters().Value;
+                    if (seconds != 0) return new Speed(climb / seconds, SpeedUnit.MetersPerSecond);
                 }
                 return Speed.AtRest;
             }

@@ -15,11 +15,11 @@ namespace GPSmeter
 	/// </summary>
 	public class EnterDistance_Dialog : System.Windows.Forms.Form
 	{
-		private bool altitudeOk = false;
-		private bool altrefilling = false;
+		private bool distanceOk = false;
+		private bool refilling = false;
 
 		// Altimeter
-		private Distance alti = Distance.FromMeters ( 0 );
+		private Distance distance = Distance.FromMeters ( 0 );
 
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.MainMenu mainMenu1;
@@ -57,7 +57,7 @@ namespace GPSmeter
 
 		private void EnterDistance_Dialog_Load ( object sender, System.EventArgs e )
 		{
-			this.RefillAltitude();
+			this.RefillDistance();
 
 			MI_action1.Text = ConfigManager.myLanguageManager.Translate ( "Done" );
 			MI_action2.Text = ConfigManager.myLanguageManager.Translate ( "Cancel" );
@@ -74,20 +74,20 @@ namespace GPSmeter
 		{
 			get
 			{
-				// Unparsable text yields Distance.Invalid. After Cancel, alti itself is Invalid,
+				// Unparsable text yields Distance.Invalid. After Cancel, distance itself is Invalid,
 				// so either branch returns Invalid.
-				if ( altitudeOk )
-					return alti;
+				if ( distanceOk )
+					return distance;
 				else
 					return Distance.Invalid;
 			}
 			set
 			{
-				alti = value;
+				distance = value;
 				// This is set before refilling so the given value is shown instead of the "0"
 				// placeholder.
-				altitudeOk = true;
-				this.RefillAltitude();
+				distanceOk = true;
+				this.RefillDistance();
 			}
 		}
 		#endregion
@@ -96,8 +96,8 @@ namespace GPSmeter
 		{
 			try
 			{
-				// Text written by RefillAltitude is rounded; alti keeps its exact value.
-				if ( altrefilling && altitudeOk )
+				// Text written by RefillDistance is rounded; distance keeps its exact value.
+				if ( refilling && distanceOk )
 				{
 					MI_action1.Enabled = true;
 					return;
@@ -105,14 +105,14 @@ namespace GPSmeter
 				// Empty or malformed text throws here, which disables Done.
 				double current = double.Parse ( Functions.ReplaceFloatPointChar ( TB_alt.Text.Trim() ) );
 				// On conserve les unités
-				alti = new Distance ( current, alti.Units );
+				distance = new Distance ( current, distance.Units );
 				MI_action1.Enabled = true;
-				altitudeOk = true;
+				distanceOk = true;
 			}
 			catch ( Exception )
 			{
 				// Parse pas correct
-				altitudeOk = false;
+				distanceOk = false;
 				MI_action1.Enabled = false;
 			}
 		}
@@ -123,49 +123,49 @@ namespace GPSmeter
 			Unit is displayed and value of altitude too.
 			</summary>
 		*/
-		private void	RefillAltitude ()
+		private void	RefillDistance ()
 		{
 			// Guards against re-entry while the text box and label are being rewritten.
-			if (! altrefilling )
+			if (! refilling )
 			{
-				altrefilling = true;
-				if ( altitudeOk )
+				refilling = true;
+				if ( distanceOk )
 				{
 					string temp = "";
 					string tempunit = "";
 
 					// Each value is rounded for display (whole feet or metres, three decimals
-					// otherwise). Writing TB_alt.Text raises TextChanged, which leaves alti as it
+					// otherwise). Writing TB_alt.Text raises TextChanged, which leaves distance as it
 					// is, so only the display is rounded. For example, 100 ft shown in metres is
-					// 30.48, displayed as "30", and alti stays 30.48 m.
-					switch ( alti.Units )
+					// 30.48, displayed as "30", and distance stays 30.48 m.
+					switch ( distance.Units )
 					{
 						case  DistanceUnit.Foot :
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Feet" ); 
-							temp = Math.Round ( alti.Value, 0 ).ToString();
+							temp = Math.Round ( distance.Value, 0 ).ToString();
 							break;
 						case  DistanceUnit.Meter :
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Meters" ); 
-							temp = Math.Round ( alti.Value , 0 ).ToString();
+							temp = Math.Round ( distance.Value , 0 ).ToString();
 							break;
 						case  DistanceUnit.Kilometer :
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Kilometers" ); 
-							temp = Math.Round ( alti.Value , 3 ).ToString();
+							temp = Math.Round ( distance.Value , 3 ).ToString();
 							break;
 						case  DistanceUnit.NauticalMile :
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Nautical miles" ); 
-							temp = Math.Round ( alti.Value , 3 ).ToString();
+							temp = Math.Round ( distance.Value , 3 ).ToString();
 							break;
 						case  DistanceUnit.StatuteMile :
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Miles" ); 
-							temp = Math.Round ( alti.Value , 3 ).ToString();
+							temp = Math.Round ( distance.Value , 3 ).ToString();
 							break;
 						default :
 							// Any other unit is converted to metres here, so merely displaying the
-							// value changes alti's unit.
-							alti = alti.ToMeters();
+							// value changes distance's unit.
+							distance = distance.ToMeters();
 							tempunit = ConfigManager.myLanguageManager.Translate ( "Meters" ); 
-							temp = Math.Round ( alti.Value , 0 ).ToString();
+							temp = Math.Round ( distance.Value , 0 ).ToString();
 							break;
 					}
 					TB_alt.Text = temp;
@@ -173,12 +173,12 @@ namespace GPSmeter
 				}
 				else
 				{
-					// If this differs from the current text, TextChanged parses "0", sets alti to
+					// If this differs from the current text, TextChanged parses "0", sets distance to
 					// zero in the current unit and marks it valid.
 					TB_alt.Text = "0";
-					LBL_alt_unit.Text = "[" + MeasurementsManager.FormatLength_unitonly ( new Distance ( 0,  alti.Units ), true ) + "]";
+					LBL_alt_unit.Text = "[" + MeasurementsManager.FormatLength_unitonly ( new Distance ( 0,  distance.Units ), true ) + "]";
 				}
-				altrefilling = false;
+				refilling = false;
 			}
 		}
 
@@ -192,31 +192,31 @@ namespace GPSmeter
 		{
 			// When the text does not parse, the unit is not cycled. The display is only refreshed,
 			// which resets it to "0".
-			if ( altitudeOk )
+			if ( distanceOk )
 			{
-				switch ( alti.Units )
+				switch ( distance.Units )
 				{
 					case  GeoFramework.DistanceUnit.Foot :
-						this.alti = alti.ToMeters();
+						this.distance = distance.ToMeters();
 						break;
 					case  GeoFramework.DistanceUnit.Meter :
-						this.alti = alti.ToKilometers();
+						this.distance = distance.ToKilometers();
 						break;
 					case  GeoFramework.DistanceUnit.Kilometer :
-						this.alti = alti.ToNauticalMiles();
+						this.distance = distance.ToNauticalMiles();
 						break;
 					case  GeoFramework.DistanceUnit.NauticalMile :
-						this.alti = alti.ToStatuteMiles();
+						this.distance = distance.ToStatuteMiles();
 						break;
 					case  GeoFramework.DistanceUnit.StatuteMile :
-						this.alti = alti.ToFeet();
+						this.distance = distance.ToFeet();
 						break;
 					default :
-						this.alti = alti.ToMeters();
+						this.distance = distance.ToMeters();
 						break;
 				}
 			}
-			this.RefillAltitude();
+			this.RefillDistance();
 		}
 
 		#region MENUS
@@ -237,7 +237,7 @@ namespace GPSmeter
 		 */
 		private void MI_action2_Click ( object sender, System.EventArgs e )
 		{
-			alti = Distance.Invalid;
+			distance = Distance.Invalid;
 			this.Close();
 		}
 		#endregion

@@ -509,7 +509,7 @@ namespace GPSmeter
 			get
 			{
 				int count=0;
-				double sum=0;
+				double sumSin=0;
 				
 				double sumCos=0;
 				for(int i=0;i<lastBearing.Length;i++)
@@ -517,14 +517,14 @@ namespace GPSmeter
 					if(lastBearing[i]!=-1)
 					{
 
-						sum+=Math.Sin(lastBearing[i]*Math.PI/180.0);
+						sumSin+=Math.Sin(lastBearing[i]*Math.PI/180.0);
 						sumCos+=Math.Cos(lastBearing[i]*Math.PI/180.0);
 						count++;
 					}
 				}
 				
 				if(count!=0)
-					return (Math.Atan2(sum,sumCos)*180.0/Math.PI+360.0)%360.0;
+					return (Math.Atan2(sumSin,sumCos)*180.0/Math.PI+360.0)%360.0;
 				else
 					return -1;
 			}

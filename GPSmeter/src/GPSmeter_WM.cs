@@ -610,19 +610,19 @@ namespace GPSmeter
 			// Every created tab is disabled first, so only the tab brought to front stays enabled.
 			PauseInvisibleTabs();
 
-			bool freund = false;
+			bool alreadyAdded = false;
 			for (int i = 0; i < this.Controls.Count; i++)
 			{
 				if (this.Controls[i] == newc)
 				{
 					this.Controls[i].Enabled = true;
 					this.Controls[i].BringToFront();
-					freund = true;
+					alreadyAdded = true;
 					break;
 				}
 			}
 			// A tab is added to Controls only once and is reused on later switches.
-			if (!freund)
+			if (!alreadyAdded)
 			{
 				this.Controls.Add(newc);
 				newc.Dock = DockStyle.Fill;
@@ -959,9 +959,9 @@ namespace GPSmeter
 		/// Stores the choice in startmaximized. Activated reapplies it each time the window regains
 		/// focus, and the menu check mark is read back from WindowState.
 		/// </summary>
-		private void SetFullscreen(bool yono)
+		private void SetFullscreen(bool fullscreen)
 		{
-			ConfigManager.startmaximized = yono;
+			ConfigManager.startmaximized = fullscreen;
 			if(ConfigManager.startmaximized)
 			{
 				this.WindowState = FormWindowState.Maximized;
@@ -1098,17 +1098,17 @@ namespace GPSmeter
 		/// </summary>
 		private void MI_updatenow_Click(object sender, System.EventArgs e)
 		{
-			bool letssee = true;
+			bool doCheck = true;
 			if (!DorsaVia.Updater.UpdateManager.IsConnected())
 			{
 				DialogResult dr = System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Do you want to establish an internet connection? (This may cause additional charges!)"), ConfigManager.myLanguageManager.Translate("Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 				if(dr == DialogResult.No)
 				{
-					letssee=false;
+					doCheck=false;
 				}
 			}
 
-			if(letssee)
+			if(doCheck)
 			{
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 				System.Windows.Forms.Cursor.Show();

@@ -447,30 +447,30 @@ namespace GPSmeter
             // Active rows are drawn in black.
             if ((int)this.listBox21.Items[e.Index].Tag >= 0)
             {
-                Font arial15 = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Regular);
+                Font itemFont = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Regular);
                 // The text is measured with the list font (Tahoma 12) but drawn with a 12-point
                 // sans-serif font, so the centring only holds while the two heights are close. For
                 // example, a 20 px text height in a 32 px row is drawn 6 px below the row top.
                 SizeF textSize = e.Graphics.MeasureString(this.listBox21.Items[e.Index].Text, e.Font);
-                e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, arial15, new SolidBrush(Color.Black), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
-                arial15.Dispose();
+                e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, itemFont, new SolidBrush(Color.Black), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
+                itemFont.Dispose();
             }
             else
             {
-                Font arial15 = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Regular);
+                Font itemFont = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Regular);
                 SizeF textSize = e.Graphics.MeasureString(this.listBox21.Items[e.Index].Text, e.Font);
 
                 // An inactive row that is also selected uses a darker tone than light grey, so it
                 // stays readable on the orange background.
                 if (e.Index == this.listBox21.SelectedIndex)
                 {
-                    e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, arial15, new SolidBrush(Color.FromArgb(150, 100, 50)), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
+                    e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, itemFont, new SolidBrush(Color.FromArgb(150, 100, 50)), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
                 }
                 else
                 {
-                    e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, arial15, new SolidBrush(Color.LightGray), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
+                    e.Graphics.DrawString(this.listBox21.Items[e.Index].Text, itemFont, new SolidBrush(Color.LightGray), 5, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
                 }
-                arial15.Dispose();
+                itemFont.Dispose();
             }
         }
 

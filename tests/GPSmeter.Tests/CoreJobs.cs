@@ -126,10 +126,10 @@ namespace GPSmeter.Tests
 		/// <summary>"$" + body + "*" + checksum.</summary>
 		public static string Sentence(string body)
 		{
-			int sum = 0;
+			int checksum = 0;
 			foreach (char c in body)
-				sum ^= c;
-			return "$" + body + "*" + sum.ToString("X2");
+				checksum ^= c;
+			return "$" + body + "*" + checksum.ToString("X2");
 		}
 
 		static string Angle(double value, int degreeDigits, string positive, string negative)

@@ -407,29 +407,29 @@ namespace GPSmeter.Controls
 
 						// print number
 						string str;
-						Font font_bold = myfont;
+						Font labelFont = myfont;
 						switch (step)
 						{
 							case 0:
 								// The cardinal label is the upper-cased first letter of the
 								// translated direction name.
 								str = ConfigManager.myLanguageManager.Translate("North").Substring(0,1).ToUpper();
-								font_bold = myfont_bold;
+								labelFont = myfont_bold;
 								break;
 
 							case 90:
 								str = ConfigManager.myLanguageManager.Translate("East").Substring(0,1).ToUpper();
-								font_bold = myfont_bold;
+								labelFont = myfont_bold;
 								break;
 
 							case 180:
 								str = ConfigManager.myLanguageManager.Translate("South").Substring(0,1).ToUpper();
-								font_bold = myfont_bold;
+								labelFont = myfont_bold;
 								break;
 
 							case 270:
 								str = ConfigManager.myLanguageManager.Translate("West").Substring(0,1).ToUpper();
-								font_bold = myfont_bold;
+								labelFont = myfont_bold;
 								break;
 
 							default:
@@ -437,11 +437,11 @@ namespace GPSmeter.Controls
 								break;
 						}
 
-						SizeF size = g.MeasureString(str, font_bold);
+						SizeF size = g.MeasureString(str, labelFont);
 						Point diff = CalculateTextpositionDifference(size, step);
 
 						// calculate new position
-						g.DrawString(str, font_bold, new SolidBrush(ForeColor), point3.X - diff.X, point3.Y - diff.Y);
+						g.DrawString(str, labelFont, new SolidBrush(ForeColor), point3.X - diff.X, point3.Y - diff.Y);
 					}
 					// thin
 					else if (step % smallStep == 0)

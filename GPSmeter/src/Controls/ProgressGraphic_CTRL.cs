@@ -652,21 +652,21 @@ namespace GPSmeter.Controls
                 new SolidBrush(ForeColor),
                 Width / 2 - (int)(s.Width / 2), (int)(Height - s.Height - 1));
 
-            string test = ConfigManager.myLanguageManager.Translate("unzoomed");
+            string label = ConfigManager.myLanguageManager.Translate("unzoomed");
             if (zoomedValue > 1)
             {
-                test = zoomedValue + "x Zoom";
+                label = zoomedValue + "x Zoom";
             }
-            s = g.MeasureString(test, f);
-            g.DrawString(test, f,
+            s = g.MeasureString(label, f);
+            g.DrawString(label, f,
                 new SolidBrush(ForeColor),
                 2, (int)(Height - s.Height - 1));
 
-            test = ConfigManager.myLanguageManager.Translate("Live view!");
+            label = ConfigManager.myLanguageManager.Translate("Live view!");
             if (LiveView)
             {
-                s = g.MeasureString(test, f);
-                g.DrawString(test, f,
+                s = g.MeasureString(label, f);
+                g.DrawString(label, f,
                     new SolidBrush(Color.Red),
                     Width - s.Width - 2, (int)(Height - s.Height - 1));
             }

@@ -461,9 +461,9 @@ namespace GPSmeter.Controls {
                 i_offi = new Bitmap(this.Width, this.Height);
             }
 
-            int paddy = 0;
+            int iconPadding = 0;
             if (gpsStatusIcon1.Visible) {
-                paddy = gpsStatusIcon1.Width;
+                iconPadding = gpsStatusIcon1.Width;
             }
 
             Graphics g = Graphics.FromImage(i_offi);
@@ -482,12 +482,12 @@ namespace GPSmeter.Controls {
             SizeF size2 = g.MeasureString(modecontent, f2);
 
             // Mode text 1
-            g.DrawString(modetext, f, new SolidBrush(Color.FromArgb(111, 111, 111)), (this.Width - size1.Width - gpsStatusIcon1.Width) / 2 + 1 + paddy, 1);
-            g.DrawString(modetext, f, new SolidBrush(this.ForeColor), (this.Width - size1.Width - gpsStatusIcon1.Width) / 2 + paddy, 0);
+            g.DrawString(modetext, f, new SolidBrush(Color.FromArgb(111, 111, 111)), (this.Width - size1.Width - gpsStatusIcon1.Width) / 2 + 1 + iconPadding, 1);
+            g.DrawString(modetext, f, new SolidBrush(this.ForeColor), (this.Width - size1.Width - gpsStatusIcon1.Width) / 2 + iconPadding, 0);
 
             // Mode text 2
-            g.DrawString(modecontent, f2, new SolidBrush(Color.FromArgb(111, 111, 111)), (this.Width - size2.Width - gpsStatusIcon1.Width) / 2 + 1 + paddy, (int)size1.Height + 1);
-            g.DrawString(modecontent, f2, new SolidBrush(this.ForeColor), (this.Width - size2.Width - gpsStatusIcon1.Width) / 2 + paddy, (int)size1.Height);
+            g.DrawString(modecontent, f2, new SolidBrush(Color.FromArgb(111, 111, 111)), (this.Width - size2.Width - gpsStatusIcon1.Width) / 2 + 1 + iconPadding, (int)size1.Height + 1);
+            g.DrawString(modecontent, f2, new SolidBrush(this.ForeColor), (this.Width - size2.Width - gpsStatusIcon1.Width) / 2 + iconPadding, (int)size1.Height);
 
             e.Graphics.DrawImage(i_offi, 0, 0);
 

@@ -804,14 +804,14 @@ namespace GPSmeter.Controls
 
                     // Each label is the first letter of the translated word in upper case, such as
                     // "[W] 12km".
-                    string xfoobar = "[" + ConfigManager.myLanguageManager.Translate("Width").ToUpper()[0] + "] " + FormatLength(distWidth) + "\r\n[" + ConfigManager.myLanguageManager.Translate("Height").ToUpper()[0] + "] " + FormatLength(distHeight) + "\r\n[" + ConfigManager.myLanguageManager.Translate("Radius").ToUpper()[0] + "] " + FormatLength(Radius);
-                    xfoobar += "\r\n[Zoom] " + TMS.Zoom;
+                    string legendText = "[" + ConfigManager.myLanguageManager.Translate("Width").ToUpper()[0] + "] " + FormatLength(distWidth) + "\r\n[" + ConfigManager.myLanguageManager.Translate("Height").ToUpper()[0] + "] " + FormatLength(distHeight) + "\r\n[" + ConfigManager.myLanguageManager.Translate("Radius").ToUpper()[0] + "] " + FormatLength(Radius);
+                    legendText += "\r\n[Zoom] " + TMS.Zoom;
                     // A 1×1 bitmap only supplies a Graphics to measure the text. The legend bitmap
                     // is then made 4 px larger than the text.
                     Image itemp = new Bitmap(1, 1);
                     Graphics gtemp = Graphics.FromImage(itemp);
 
-                    SizeF sf = gtemp.MeasureString(xfoobar, f);
+                    SizeF sf = gtemp.MeasureString(legendText, f);
 
                     gtemp.Dispose();
                     itemp.Dispose();
@@ -824,13 +824,13 @@ namespace GPSmeter.Controls
                     {
                         g.FillRectangle(new SolidBrush(Color.LightGray), 0, 0, (int)sf.Width + 5, (int)sf.Height + 5);
                         g.DrawRectangle(new Pen(Color.Gray), 0, 0, (int)sf.Width + 3, (int)sf.Height + 3);
-                        g.DrawString(xfoobar, f, new SolidBrush(Color.Black), 2, 2);
+                        g.DrawString(legendText, f, new SolidBrush(Color.Black), 2, 2);
                     }
                     else
                     {
                         g.FillRectangle(new SolidBrush(Color.LightGray), 0, 0, (int)sf.Width + 3, (int)sf.Height + 3);
                         g.DrawRectangle(new Pen(Color.Gray), 0, 0, (int)sf.Width + 3, (int)sf.Height + 3);
-                        g.DrawString(xfoobar, f, new SolidBrush(Color.Black), 1, 1);
+                        g.DrawString(legendText, f, new SolidBrush(Color.Black), 1, 1);
                     }
 
                     g.Dispose();

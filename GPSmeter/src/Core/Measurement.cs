@@ -1572,13 +1572,13 @@ namespace GPSmeter.Core
 						// Ticks are 100 ns, so dividing by 10,000,000 gives seconds. Example: 1500
 						// m in 600 s give 2.5 m/s. Always the ground distance, whatever
 						// showgndroutes selects.
-						double s2 = this.MeteringTime.Ticks/10000000.0;
-						if(s2==0)
+						double seconds = this.MeteringTime.Ticks/10000000.0;
+						if(seconds==0)
 							return Speed.AtRest;
 						else
 						{
 							double dst = this.Distance2D.ToMeters().Value;
-							return new Speed(dst/s2, SpeedUnit.MeterPerSecond);
+							return new Speed(dst/seconds, SpeedUnit.MeterPerSecond);
 						}
 					}
 					else
@@ -1597,13 +1597,13 @@ namespace GPSmeter.Core
 					{
 						// Example: 600 s of metering with 100 s standing leave 500 s, so 1500 m
 						// give 3 m/s.
-						double s2 = this.MeteringTime.Subtract(this.NoMoveTime).Ticks/10000000.0;
-						if(s2==0)
+						double seconds = this.MeteringTime.Subtract(this.NoMoveTime).Ticks/10000000.0;
+						if(seconds==0)
 							return Speed.AtRest;
 						else
 						{
 							double dst = this.Distance2D.ToMeters().Value;
-							return new Speed(dst/s2, SpeedUnit.MeterPerSecond);
+							return new Speed(dst/seconds, SpeedUnit.MeterPerSecond);
 						}
 					}
 					else

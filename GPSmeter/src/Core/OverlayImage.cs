@@ -423,9 +423,9 @@ namespace GPSmeter.Core
 						myImage.Save (s, System.Drawing.Imaging.ImageFormat.Jpeg);
 						StringBuilder sb = new StringBuilder ();
 						DorsaVia.Base64Encoder encode = new DorsaVia.Base64Encoder (s.ToArray ());
-						char[] rege = encode.GetEncoded ();
-						for (int i = 0; i < rege.Length; i++) {
-							sb.Append (rege [i]);
+						char[] base64Chars = encode.GetEncoded ();
+						for (int i = 0; i < base64Chars.Length; i++) {
+							sb.Append (base64Chars [i]);
 						}
 						// CDATA keeps the base64 text as the single node the loader reads after
 						// the image tag.

@@ -13,7 +13,7 @@ namespace DorsaVia.OnlineMaps
 		/// </summary>
 		protected override Uri GetUriForKey ( Key key )
 		{
-			StringBuilder url = new StringBuilder ( key.Zoom );
+			StringBuilder tileCode = new StringBuilder ( key.Zoom );
 			for (int i = 0; i < key.Zoom; i++) {
 				char c = 'q';
 				if (key.X % 2 == 1)
@@ -29,10 +29,9 @@ namespace DorsaVia.OnlineMaps
 				key.Y = key.Y / 2;
 				// Inserted at the front because the lowest bit is read first; zoom 1 with X=1, Y=0
 				// gives "r", sent as "tr".
-				url.Insert ( 0, c.ToString () );
+				tileCode.Insert ( 0, c.ToString () );
 			}
-			string tileUrl = url.ToString ();
-			return new Uri ( String.Format ( "http://khm{0}.google.com/kh?n=404&v=&t=t{1}", (myCurrentTileServer % 4), tileUrl ) );
+			return new Uri ( String.Format ( "http://khm{0}.google.com/kh?n=404&v=&t=t{1}", (myCurrentTileServer % 4), tileCode.ToString () ) );
 		}
 	}
 }
