@@ -147,10 +147,7 @@ namespace GPSmeter
 		/// <returns>the float point character.</returns>
 		public static string GetFloatPointCharacter()
 		{
-			System.Globalization.NumberFormatInfo nfi = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
-			// check for float point character
-			string floatChar = nfi.NumberDecimalSeparator;
-			return floatChar;
+			return System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 		}
 
 		/// <summary>
@@ -188,17 +185,15 @@ namespace GPSmeter
 			// and throws.
 			val = val.Replace(".", GetFloatPointCharacter());
 
-			double _val = -1;
 			try
 			{
-				_val = double.Parse(val);
+				return double.Parse(val);
 			}
 			catch(Exception)
 			{
 				// Every parse failure, overflow included, is reported as a plain FormatException.
 				throw new FormatException();
 			}
-			return _val;
 		}
 
 		/// <summary>

@@ -91,8 +91,8 @@ namespace GPSmeter.Controls
 
                 // Main value
                 SizeF size = g.MeasureString(value1, valuefont);
-                g.DrawString(value1, valuefont, new SolidBrush(Color.White), (int)((this.Width - size.Width) / 2) + 1, (int)((this.Height) / 2 - (int)(size.Height) / 2) - 2 + 1);
-                g.DrawString(value1, valuefont, new SolidBrush(ForeColor), (int)((this.Width - size.Width) / 2), (int)((this.Height) / 2 - (int)(size.Height) / 2) - 2);
+                g.DrawString(value1, valuefont, new SolidBrush(Color.White), (int)((this.Width - size.Width) / 2) + 1, (this.Height) / 2 - (int)(size.Height) / 2 - 2 + 1);
+                g.DrawString(value1, valuefont, new SolidBrush(ForeColor), (int)((this.Width - size.Width) / 2), (this.Height) / 2 - (int)(size.Height) / 2 - 2);
 
                 // Unit
                 size = g.MeasureString(value2, littlefontBold);

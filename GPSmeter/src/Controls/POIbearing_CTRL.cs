@@ -152,8 +152,8 @@ namespace GPSmeter.Controls
                 SizeF size = g.MeasureString(value, valuefont);
                 // Each text is drawn twice. White at +1,+1 makes a shadow, then ForeColor goes on
                 // top. The value is centred horizontally and sits 2 px above the vertical middle.
-                g.DrawString(value, valuefont, new SolidBrush(Color.White), (int)((this.Width - size.Width) / 2)+1, (int)((this.Height) / 2 - (int)(size.Height) / 2) - 2 + 1);
-                g.DrawString(value, valuefont, new SolidBrush(this.ForeColor), (int)((this.Width - size.Width) / 2), (int)((this.Height) / 2 - (int)(size.Height) / 2) - 2);
+                g.DrawString(value, valuefont, new SolidBrush(Color.White), (int)((this.Width - size.Width) / 2)+1, (this.Height) / 2 - (int)(size.Height) / 2 - 2 + 1);
+                g.DrawString(value, valuefont, new SolidBrush(this.ForeColor), (int)((this.Width - size.Width) / 2), (this.Height) / 2 - (int)(size.Height) / 2 - 2);
                 size = g.MeasureString(unit, littlefontBold);
                 // The unit line sits 2 px above the bottom edge.
                 g.DrawString(unit, littlefontBold, new SolidBrush(Color.White), (int)((this.Width - size.Width) / 2) +1, this.Height - size.Height - 2 + 1);

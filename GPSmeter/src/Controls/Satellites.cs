@@ -376,8 +376,8 @@ namespace GPSmeter.Controls
 
                             g.FillEllipse(
                                 new SolidBrush(box_color),
-                                center1.X - (int)(boxWidth / 2),
-                                center1.Y - (int)(boxHeight / 2),
+                                center1.X - boxWidth / 2,
+                                center1.Y - boxHeight / 2,
                                 boxWidth,
                                 boxHeight
                             );
@@ -393,8 +393,8 @@ namespace GPSmeter.Controls
 
                             g.DrawEllipse(
                                 new Pen(this.ForeColor),
-                                center1.X - (int)(boxWidth / 2),
-                                center1.Y - (int)(boxHeight / 2),
+                                center1.X - boxWidth / 2,
+                                center1.Y - boxHeight / 2,
                                 boxWidth,
                                 boxHeight
                             );

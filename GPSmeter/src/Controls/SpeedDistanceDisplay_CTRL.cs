@@ -56,10 +56,10 @@ namespace GPSmeter.Controls
             
                 // Greys the value when the fix it depends on is missing: altitude needs a 3D fix,
                 // speed needs a 2D fix.
-                if (((int)myMode == (int)Mode.CurrentAltitude) && !DorsaVia.GPS.GPSinterface.GotFix3D)
+                if ((myMode == Mode.CurrentAltitude) && !DorsaVia.GPS.GPSinterface.GotFix3D)
                     maincolor = System.Drawing.Color.LightGray;
 
-                if (((int)myMode == (int)Mode.CurrentSpeed) && !DorsaVia.GPS.GPSinterface.GotFix2D)
+                if ((myMode == Mode.CurrentSpeed) && !DorsaVia.GPS.GPSinterface.GotFix2D)
                     maincolor = System.Drawing.Color.LightGray;
 
 
@@ -79,14 +79,14 @@ namespace GPSmeter.Controls
                 // at x = 70. Vertically it sits 2 px above centre.
                 g.DrawString(value1, mainf,
                   new SolidBrush(System.Drawing.Color.White),
-                  (int)(((float)this.Width - size.Width) / 2) + 1,
-                  (int)((float)(this.Height/2)-(float)size.Height/2)-2 + 1);
+                  (int)((this.Width - size.Width) / 2) + 1,
+                  (int)(this.Height/2-size.Height/2)-2 + 1);
                 
                 
                 g.DrawString(value1, mainf,
                     new SolidBrush(maincolor),
-                    (int)(((float)this.Width - size.Width) / 2),
-                    (int)((float)(this.Height/2)-(float)size.Height/2)-2);
+                    (int)((this.Width - size.Width) / 2),
+                    (int)(this.Height/2-size.Height/2)-2);
 
 
                 size = g.MeasureString(value2, font);
@@ -94,13 +94,13 @@ namespace GPSmeter.Controls
                 // Bottom line, placed 2 px above the lower edge.
                 g.DrawString(value2, font,
                   new SolidBrush(System.Drawing.Color.White),
-                (int)(((float)this.Width - size.Width) / 2) + 1,
-                (float)this.Height - size.Height - 2 + 1);
+                (int)((this.Width - size.Width) / 2) + 1,
+                this.Height - size.Height - 2 + 1);
 
                 g.DrawString(value2, font,
                     new SolidBrush(maincolor),
-                    (int)(((float)this.Width - size.Width) / 2), 
-                    (float)this.Height - size.Height - 2);
+                    (int)((this.Width - size.Width) / 2), 
+                    this.Height - size.Height - 2);
 
                 e.Graphics.DrawImage(offi, 0, 0);
                 
@@ -264,7 +264,7 @@ namespace GPSmeter.Controls
         {
             try 
             {
-                if ((int)myMode == (int)Mode.CurrentSpeed)
+                if (myMode == Mode.CurrentSpeed)
                     this.Text = ConfigManager.myLanguageManager.Translate("Speed");
 
                 if (myMode ==  Mode.CurrentAltitude)
@@ -277,7 +277,7 @@ namespace GPSmeter.Controls
                     this.Text = "Øv " + ConfigManager.myLanguageManager.Translate("moving only");
 
 
-                if ((int)myMode == (int)Mode.CurrentSpeed)
+                if (myMode == Mode.CurrentSpeed)
                     this.Speed = DorsaVia.GPS.GPSinterface.CurrentSpeed;
 
                 if (myMode ==  Mode.CurrentAltitude)

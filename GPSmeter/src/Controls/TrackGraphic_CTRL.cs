@@ -1165,7 +1165,7 @@ namespace GPSmeter.Controls
                 {
                     // The mode icon is 1/12 of the width, or 1/16 on landscape screens: 240 px
                     // wide gives 20 px, and 320 px in landscape also gives 20 px.
-                    int ico_width = (int)(this.Width / 12);
+                    int ico_width = this.Width / 12;
                     Rectangle r = Screen.PrimaryScreen.Bounds;
                     if (r.Width > Screen.PrimaryScreen.Bounds.Height)
                     {

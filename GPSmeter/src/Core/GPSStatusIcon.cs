@@ -100,7 +100,7 @@ namespace GPSmeter.Core
 			// border
 			canvasGraphics.DrawRectangle(new Pen(this.BorderColor), 0, 0, this.Width - 1, this.Height - 1);	
 			// line gps
-			canvasGraphics.DrawRectangle(new Pen(this.BorderColor), 0, 0, (int)(this.Width / 7.5), (int)(this.Height / 5));
+			canvasGraphics.DrawRectangle(new Pen(this.BorderColor), 0, 0, (int)(this.Width / 7.5), this.Height / 5);
 			// color of gps symbol
 			if(GPSinterface.IsConnected == true)
 			{

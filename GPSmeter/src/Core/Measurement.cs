@@ -1506,8 +1506,8 @@ namespace GPSmeter.Core
 						sw.WriteLine("'duration';'" + Functions.PrepareForSave(this.MeteringTime) + "'");
 						sw.WriteLine("'distance3D';'" + Functions.PrepareForSave(this.Distance3D.ToMeters().Value) + "'");
 						sw.WriteLine("'distance2D';'" + Functions.PrepareForSave(this.Distance2D.ToMeters().Value) + "'");
-						sw.WriteLine("'delayTimeMS';'" + Functions.PrepareForSave((long)this.delayTimeMS) + "'");
-						sw.WriteLine("'count';'" + Functions.PrepareForSave((long)ccount) + "'");
+						sw.WriteLine("'delayTimeMS';'" + Functions.PrepareForSave(this.delayTimeMS) + "'");
+						sw.WriteLine("'count';'" + Functions.PrepareForSave(ccount) + "'");
 
 						StringBuilder sb = new StringBuilder();
 						int i;

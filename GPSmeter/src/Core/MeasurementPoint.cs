@@ -70,8 +70,7 @@ namespace GPSmeter.Core
             Position3D pos = GPSinterface.CurrentPosition3D;
             if (pos != null)
             {
-                MeasurementPoint mp = new MeasurementPoint(pos,GPSinterface.UtcDateTime.ToUniversalTime());
-                return (mp);
+                return new MeasurementPoint(pos,GPSinterface.UtcDateTime.ToUniversalTime());
             }
             else
                 return (null);

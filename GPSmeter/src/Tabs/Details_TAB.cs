@@ -274,17 +274,17 @@ namespace GPSmeter.Tabs
         private void Details_TAB_Resize(object sender, EventArgs e)
         {
             //Resize the controls on the screen
-            int x = (int)Math.Floor((double)(this.Width / controlContainer_CTRL1.Width));
+            int x = this.Width / controlContainer_CTRL1.Width;
             // These count the whole panels that fit in each direction. At the 334 x 285 design
             // size that is 3 columns and 4 rows, giving 12 slots for 11 panels.
-            int y = (int)Math.Floor((double)(this.Height / controlContainer_CTRL1.Height));
+            int y = this.Height / controlContainer_CTRL1.Height;
 
             //Devide rest of space between controls
-            int hrest = (int)Math.Floor((double)((this.Width - x * controlContainer_CTRL1.Width) / (x + 1)));
+            int hrest = (this.Width - x * controlContainer_CTRL1.Width) / (x + 1);
             // Leftover space becomes equal gaps before, between and after the panels. (334 - 330)
             // / 4 = 1 and (285 - 264) / 5 = 4, so columns start at 1, 112 and 223, and rows at 4,
             // 74, 144 and 214.
-            int vrest = (int)Math.Floor((double)((this.Height - y * controlContainer_CTRL1.Height) / (y + 1)));
+            int vrest = (this.Height - y * controlContainer_CTRL1.Height) / (y + 1);
 
 
             // Slots are filled down each column before moving right. The order is that of the
@@ -320,8 +320,8 @@ namespace GPSmeter.Tabs
         /// </summary>
         private void Details_TAB_EnabledChanged(object sender, EventArgs e)
         {
-            int x = (int)Math.Floor((double)(this.Width / controlContainer_CTRL1.Width));
-            int y = (int)Math.Floor((double)(this.Height / controlContainer_CTRL1.Height));
+            int x = this.Width / controlContainer_CTRL1.Width;
+            int y = this.Height / controlContainer_CTRL1.Height;
 
             int j = 0;
             for (int wx = 0; wx < x; wx++)

@@ -148,7 +148,7 @@ namespace GPSmeter.Tabs
 			// 
 			// PNL_menubar
 			// 
-			this.PNL_menubar.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(222)), ((System.Byte)(222)), ((System.Byte)(222)));
+			this.PNL_menubar.BackColor = System.Drawing.Color.FromArgb(222, 222, 222);
 			this.PNL_menubar.Controls.Add(this.BTN_info);
 			this.PNL_menubar.Controls.Add(this.BTN_switch);
 			this.PNL_menubar.Controls.Add(this.BTN_live);
@@ -215,7 +215,7 @@ namespace GPSmeter.Tabs
 			// 
 			// Graphicals_TAB
 			// 
-			this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(222)), ((System.Byte)(222)), ((System.Byte)(222)));
+			this.BackColor = System.Drawing.Color.FromArgb(222, 222, 222);
 			this.Controls.Add(this.progressGraphic_CTRL1);
 			this.Controls.Add(this.PNL_separator_top);
 			this.Controls.Add(this.PNL_menubar);
@@ -233,7 +233,7 @@ namespace GPSmeter.Tabs
 		/// </summary>
 		private void SetButtonColors(GPSmeter.Core.MyButton button)
 		{
-			Color grey = System.Drawing.Color.FromArgb(((System.Byte)(222)), ((System.Byte)(222)), ((System.Byte)(222)));
+			Color grey = System.Drawing.Color.FromArgb(222, 222, 222);
 			button.ActiveBackColor = grey;
 			button.ActiveBorderColor = grey;
 			button.BackColor = grey;

@@ -39,8 +39,8 @@ namespace GPSmeter.Tabs {
     private void Stopwatch_TAB_Resize(object sender, EventArgs e) {
       // Counts the whole columns and rows that fit, using panel 1's size for every panel. A tab
       // smaller than one panel gives 0, and all panels are hidden.
-      int tp1 = (int)Math.Floor((double)(this.Width / stopwatch_CTRL1.Width));
-      int tp2 = (int)Math.Floor((double)(this.Height / stopwatch_CTRL1.Height));
+      int tp1 = this.Width / stopwatch_CTRL1.Width;
+      int tp2 = this.Height / stopwatch_CTRL1.Height;
       // Spreads the spare space as equal gaps. At 240x190 with 230x69 panels this gives 1 column
       // and 2 rows, gaps of 5 and (190-138)/3 = 17, so panels sit at y 17 and 103.
       int espaciomediohor = (int)Math.Floor((double)(this.Width - tp1 * stopwatch_CTRL1.Width) / (tp1 + 1));
