@@ -526,8 +526,8 @@ namespace DorsaVia.GPS
                     // Rate against the start of the averaging window. Example: live 12 m/s, mean
                     // 10 m/s, window 2 s gives 1 m/s².
                     long difference = DateTime.Now.Ticks - SpeedAveragedDT.Ticks;
-                    // Ticks are 100 ns, so dividing by 10,000,000 yields seconds.
-                    double seconds = difference / 10000000.0;
+                    // Ticks are 100 ns, so dividing by TicksPerSecond yields seconds.
+                    double seconds = difference / (double)TimeSpan.TicksPerSecond;
                     double spd = Interpreter.Speed.ToMetersPerSecond().Value - SpeedAveraged.ToMetersPerSecond().Value;
                     if (seconds != 0) return new Speed(spd / seconds, SpeedUnit.MetersPerSecond);
                 }
@@ -543,7 +543,7 @@ namespace DorsaVia.GPS
                 if (IsMoving)
                 {
                     long difference = DateTime.Now.Ticks - AltitudeAveragedDT.Ticks;
-                    double seconds = difference / 10000000.0;
+                    double seconds = difference / (double)TimeSpan.TicksPerSecond;
                     // Uses the raw interpreter altitude, without AltitudeOffset, against the
                     // averaged one; the offset would cancel anyway only if applied to both.
                     double climb = Interpreter.Altitude.ToMeters().Value - AltitudeAveraged.ToMeters().Value;

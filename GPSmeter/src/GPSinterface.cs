@@ -605,7 +605,7 @@ namespace GPSmeter
 					
 					long timediff = now.Ticks-SpeedAveragedDT.Ticks;
 					// A tick is 100 ns, so 10,000,000 ticks make one second.
-					double tsecs = timediff/10000000.0;
+					double tsecs = timediff/(double)TimeSpan.TicksPerSecond;
 					
 					Speed diffspd=myinterpreter.Speed.ToMetersPerSecond();
 					double diff;
@@ -642,7 +642,7 @@ namespace GPSmeter
 					DateTime now = DateTime.Now;
 					
 					long timediff = now.Ticks-AltitudeAveragedDT.Ticks;
-					double tsecs = timediff/10000000.0;
+					double tsecs = timediff/(double)TimeSpan.TicksPerSecond;
 					
 					Distance diffdst=myinterpreter.Altitude.ToMeters();
 					double diff;

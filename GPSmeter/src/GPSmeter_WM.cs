@@ -1115,7 +1115,7 @@ namespace GPSmeter
 
 				// int.Parse throws if major, minor or patch is not a plain integer string, and
 				// nothing here catches it.
-				DorsaVia.Updater.UpdateManager.UpdateResult ur = DorsaVia.Updater.UpdateManager.DoUpdateCheck("1404", ConfigManager.VersionCustom, int.Parse(ConfigManager.major), int.Parse(ConfigManager.minor), int.Parse(ConfigManager.patch), ConfigManager.LangID, ConfigManager.systemsounds, false);
+				DorsaVia.Updater.UpdateManager.UpdateResult ur = DorsaVia.Updater.UpdateManager.DoUpdateCheck(ConfigManager.prodid, ConfigManager.VersionCustom, int.Parse(ConfigManager.major), int.Parse(ConfigManager.minor), int.Parse(ConfigManager.patch), ConfigManager.LangID, ConfigManager.systemsounds, false);
 				
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 				System.Windows.Forms.Cursor.Hide();

@@ -51,7 +51,7 @@ namespace GPSmeter
             {
                 try
                 {
-                    UpdateManager.DoUpdateCheck("1404", ConfigManager.VersionCustom,
+                    UpdateManager.DoUpdateCheck(ConfigManager.prodid, ConfigManager.VersionCustom,
                        int.Parse(ConfigManager.major), int.Parse(ConfigManager.minor), int.Parse(ConfigManager.patch),
                        ConfigManager.LangID, ConfigManager.systemsounds, true);
                 }

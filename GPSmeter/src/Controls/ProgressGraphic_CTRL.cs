@@ -1130,7 +1130,7 @@ namespace GPSmeter.Controls
                 {
                     // This is a one-second fallback (10,000,000 ticks) for when there are fewer
                     // than two points.
-                    return new TimeSpan(10000000);
+                    return new TimeSpan(TimeSpan.TicksPerSecond);
                 }
             }
         }

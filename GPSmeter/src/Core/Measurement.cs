@@ -1569,10 +1569,10 @@ namespace GPSmeter.Core
 				{
 					if(this.Count>1)
 					{
-						// Ticks are 100 ns, so dividing by 10,000,000 gives seconds. Example: 1500
+						// Ticks are 100 ns, so dividing by TicksPerSecond gives seconds. Example: 1500
 						// m in 600 s give 2.5 m/s. Always the ground distance, whatever
 						// showgndroutes selects.
-						double seconds = this.MeteringTime.Ticks/10000000.0;
+						double seconds = this.MeteringTime.Ticks/(double)TimeSpan.TicksPerSecond;
 						if(seconds==0)
 							return Speed.AtRest;
 						else
@@ -1597,7 +1597,7 @@ namespace GPSmeter.Core
 					{
 						// Example: 600 s of metering with 100 s standing leave 500 s, so 1500 m
 						// give 3 m/s.
-						double seconds = this.MeteringTime.Subtract(this.NoMoveTime).Ticks/10000000.0;
+						double seconds = this.MeteringTime.Subtract(this.NoMoveTime).Ticks/(double)TimeSpan.TicksPerSecond;
 						if(seconds==0)
 							return Speed.AtRest;
 						else

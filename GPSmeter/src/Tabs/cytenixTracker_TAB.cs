@@ -356,7 +356,7 @@ namespace GPSmeter.Tabs {
                 IPHostEntry oIPHost = Dns.GetHostEntry(strHostName);
                 string strAddress = oIPHost.AddressList[0].ToString();
                 // Is there a valid IP address other than the loopback device?
-                if (strAddress.CompareTo(IPAddress.Parse("127.0.0.1").ToString()) != 0) {
+                if (strAddress.CompareTo(IPAddress.Loopback.ToString()) != 0) {
                     ipok = true;
                 }
             } catch (Exception) {
