@@ -324,15 +324,6 @@ namespace GPSmeter.Core
 		}
 
 
-        private static string EscapeXml(string text)
-        {
-            if (text == null)
-            {
-                return text;
-            }
-            return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
-        }
-
         /// <summary>
         /// Преобразует в формат google Kml Placemark
         /// </summary>
@@ -343,9 +334,9 @@ namespace GPSmeter.Core
             String lon, lat, alt;
 
             waypointKmlString.Append("<Placemark><name>");
-            waypointKmlString.Append(EscapeXml(Name));
+            waypointKmlString.Append(System.Security.SecurityElement.Escape(Name));
             waypointKmlString.Append("</name><description>");
-            waypointKmlString.Append(EscapeXml(Description));
+            waypointKmlString.Append(System.Security.SecurityElement.Escape(Description));
 			waypointKmlString.Append("</description><Style><IconStyle><Icon><href>root://icons/palette-4.png</href><x>160</x><y>128</y><w>32</w><h>32</h></Icon></IconStyle></Style><LookAt><longitude>");
             // Numbers are formatted with the current culture, so a comma decimal separator is
             // turned into a dot for KML.
@@ -395,7 +386,7 @@ namespace GPSmeter.Core
             alt = alt.Replace(",", ".");
             waypointGpxString.Append(alt);
             waypointGpxString.Append("</ele><name>");
-            waypointGpxString.Append(EscapeXml(Name));
+            waypointGpxString.Append(System.Security.SecurityElement.Escape(Name));
             // The description is placed in CDATA, so markup characters in it are not parsed as
             // XML.
             waypointGpxString.Append("</name><desc><![CDATA[");
