@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DorsaVia.GPS;
 using GeoFramework;
@@ -81,9 +80,8 @@ namespace GPSmeter.Tests
 			using (GeoFence_TAB tab = new GeoFence_TAB())
 			{
 				// Taps on "Circular fence" and Activate.
-				MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-				click.Invoke(CoreJobs.Field<RadioButton>(tab, "RAB_circular"), new object[] { EventArgs.Empty });
-				click.Invoke(CoreJobs.Field<Button>(tab, "BTN_action"), new object[] { EventArgs.Empty });
+				CoreJobs.Call(CoreJobs.Field<RadioButton>(tab, "RAB_circular"), typeof(Control), "OnClick", EventArgs.Empty);
+				CoreJobs.Call(CoreJobs.Field<Button>(tab, "BTN_action"), typeof(Control), "OnClick", EventArgs.Empty);
 				Assert.True(ConfigManager.GeoFence.IsRunning);
 				ConfigManager.GeoFence.Stop();
 			}

@@ -123,6 +123,15 @@ namespace GPSmeter.Tests
 			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
 		}
 
+		/// <summary>
+		/// Calls the hidden method of type (an event raiser such as OnClick) on o, as the control's
+		/// own input would.
+		/// </summary>
+		public static void Call(object o, Type type, string method, object argument)
+		{
+			type.GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(o, new object[] { argument });
+		}
+
 		/// <summary>"$" + body + "*" + checksum.</summary>
 		public static string Sentence(string body)
 		{

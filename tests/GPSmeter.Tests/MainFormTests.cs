@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DorsaVia.Windows.Forms;
 using GeoFramework;
@@ -19,13 +18,6 @@ namespace GPSmeter.Tests
 	[Collection("GPSinterface")]
 	public class MainFormTests
 	{
-		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		static void Call(object o, Type type, string method, object argument)
-		{
-			type.GetMethod(method, Hidden).Invoke(o, new object[] { argument });
-		}
-
 		/// <summary>
 		/// A tap on item id: pressed and released on the item, after scrolling it into view.
 		/// </summary>
@@ -34,8 +26,8 @@ namespace GPSmeter.Tests
 			bar.ActiveID = id;
 			int x = id * bar.ItemWidth - CoreJobs.Field<int>(bar, "scroll") + bar.ItemWidth / 2;
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, bar.Height / 2, 0);
-			Call(bar, typeof(Control), "OnMouseDown", e);
-			Call(bar, typeof(Control), "OnMouseUp", e);
+			CoreJobs.Call(bar, typeof(Control), "OnMouseDown", e);
+			CoreJobs.Call(bar, typeof(Control), "OnMouseUp", e);
 		}
 
 		[Fact]
@@ -80,7 +72,7 @@ namespace GPSmeter.Tests
 		{
 			using (Stopwatch_CTRL watch = new Stopwatch_CTRL())
 			{
-				Action<string> press = button => Call(CoreJobs.Field<Control>(watch, button), typeof(Control), "OnClick", EventArgs.Empty);
+				Action<string> press = button => CoreJobs.Call(CoreJobs.Field<Control>(watch, button), typeof(Control), "OnClick", EventArgs.Empty);
 				Func<double, Func<bool>> past = s => () => { Application.DoEvents(); return CoreJobs.Field<TimeSpan>(watch, "myTS").TotalSeconds >= s; };
 				press("BTN_start");
 				CoreJobs.Until(past(1.2), 5);
@@ -126,7 +118,7 @@ namespace GPSmeter.Tests
 					// With a handle the refill thread fills the grid on this thread, as in the program.
 					IntPtr handle = table.Handle;
 					Label info = CoreJobs.Field<Label>(table, "LBL_info");
-					Call(CoreJobs.Field<Control>(table, "BTN_right_slow"), typeof(Control), "OnClick", EventArgs.Empty);
+					CoreJobs.Call(CoreJobs.Field<Control>(table, "BTN_right_slow"), typeof(Control), "OnClick", EventArgs.Empty);
 					CoreJobs.Until(() => { Application.DoEvents(); return info.Text.EndsWith("[3]"); }, 5);
 					Assert.Equal("2 - 3 [3]", info.Text);
 				}
@@ -142,12 +134,12 @@ namespace GPSmeter.Tests
 		{
 			using (TouchBarConfig_Dialog d = new TouchBarConfig_Dialog())
 			{
-				Call(d, typeof(Form), "OnLoad", EventArgs.Empty);
+				CoreJobs.Call(d, typeof(Form), "OnLoad", EventArgs.Empty);
 				OpenNETCF.Windows.Forms.ListBox2 list = CoreJobs.Field<OpenNETCF.Windows.Forms.ListBox2>(d, "listBox21");
 				for (int i = 0; i < list.Items.Count; i++)
 				{
 					list.SelectedIndex = i;
-					Call(CoreJobs.Field<Button>(d, "BTN_toggle"), typeof(Control), "OnClick", EventArgs.Empty);
+					CoreJobs.Call(CoreJobs.Field<Button>(d, "BTN_toggle"), typeof(Control), "OnClick", EventArgs.Empty);
 				}
 				// "Caution!" is answered.
 				Timer answer = CoreJobs.Answer(DialogResult.OK);
@@ -194,7 +186,7 @@ namespace GPSmeter.Tests
 					Tap(CoreJobs.Field<HorizontalTouchIconBar>(wm, "htib"), ConfigManager.tibi_mapview_position);
 					ConfigManager.lastmodule = 7;
 					// Menu > Exit closes the form, which runs this handler.
-					Call(wm, typeof(Form), "OnClosing", new CancelEventArgs());
+					CoreJobs.Call(wm, typeof(Form), "OnClosing", new CancelEventArgs());
 				}
 				Assert.True(File.Exists(m.DBFilename));
 				Assert.True(File.Exists(w.Filename));

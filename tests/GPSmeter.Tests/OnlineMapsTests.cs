@@ -88,10 +88,9 @@ namespace GPSmeter.Tests
 				// The strip is loaded with the first paint, at the left edge, vertically centred.
 				map.DrawToBitmap(new Bitmap(240, 160), map.ClientRectangle);
 				int zoom = ConfigManager.mapview_lastzoom;
-				MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
-				down.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 50, 0) });
+				CoreJobs.Call(map, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 50, 0));
 				Assert.Equal(zoom + 1, ConfigManager.mapview_lastzoom);
-				down.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 110, 0) });
+				CoreJobs.Call(map, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 110, 0));
 				Assert.Equal(zoom, ConfigManager.mapview_lastzoom);
 			}
 			ConfigManager.LoadConfigData();

@@ -66,7 +66,7 @@ namespace GPSmeter.Tests
 		private static void Click(cytenixTracker_TAB tab)
 		{
 			using (CoreJobs.Answer(DialogResult.Yes))
-				typeof(CheckBox).GetMethod("OnClick", Private).Invoke(CoreJobs.Field<CheckBox>(tab, "checkBox1"), new object[] { EventArgs.Empty });
+				CoreJobs.Call(CoreJobs.Field<CheckBox>(tab, "checkBox1"), typeof(CheckBox), "OnClick", EventArgs.Empty);
 		}
 
 		/// <summary>The timer's ticks, one a second; the tick that ends the chosen interval uploads.</summary>
