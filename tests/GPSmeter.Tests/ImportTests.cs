@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using GPSmeter.Core;
@@ -39,6 +40,32 @@ namespace GPSmeter.Tests
 			{
 				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(one));
 				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(two));
+			}
+		}
+
+		[Fact]
+		public void GpxImportStartedDuringAnotherReportsEachFile()
+		{
+			string first = Write("first.gpx", "<gpx><trk><name>GPX first</name></trk></gpx>");
+			string second = Write("second.gpx", "<gpx><trk><name>GPX second</name></trk></gpx>");
+			List<string> done = new List<string>();
+			ImportManager.d_importDoneGPX handler = delegate(string fromFile) { lock (done) done.Add(fromFile); };
+			ImportManager.ImportDoneGPX += handler;
+			try
+			{
+				ImportManager.parseGPX(first);
+				ImportManager.parseGPX(second);
+				CoreJobs.Until(() => !ImportManager.ImportingGPX && done.Count == 2, 10);
+				Assert.Equal(new string[] { first, second }, done);
+			}
+			finally
+			{
+				ImportManager.ImportDoneGPX -= handler;
+				for (int i = MeasurementsManager.Count - 1; i >= 0; i--)
+					if (MeasurementsManager.Get(i).Name.StartsWith("GPX "))
+						MeasurementsManager.RemoveAt(i);
+				File.Delete(first);
+				File.Delete(second);
 			}
 		}
 

@@ -54,10 +54,9 @@ namespace GPSmeter.Core
 		/// </summary>
 		public static void parseGPX(string filename)
 		{
-			ImportManager.s_importFilenameGPX = filename;
-
 			if(ImportManager.t_importGPX != null)
 				ImportManager.t_importGPX.Join();
+			ImportManager.s_importFilenameGPX = filename;
 			ImportManager.t_importGPX = new Thread(new ThreadStart(ImportManager.fromGPX_RUNNER));
 			// A background thread does not keep the process alive when the application exits
 			// during an import.
@@ -250,10 +249,9 @@ namespace GPSmeter.Core
 		/// </summary>
 		public static void parseKML(string filename)
 		{
-			ImportManager.s_importFilenameKML = filename;
-
 			if(ImportManager.t_importKML != null)
 				ImportManager.t_importKML.Join();
+			ImportManager.s_importFilenameKML = filename;
 			ImportManager.t_importKML = new Thread(new ThreadStart(ImportManager.fromKML_RUNNER));
 			ImportManager.t_importKML.IsBackground = true;
 			ImportManager.t_importKML.Priority = ThreadPriority.BelowNormal;
