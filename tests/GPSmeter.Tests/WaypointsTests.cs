@@ -93,9 +93,13 @@ namespace GPSmeter.Tests
 			string basename = Path.Combine(Path.GetTempPath(), "gpsmeter-waypoints");
 			try
 			{
-				WaypointsManager.ExportAllTo(basename + ".kml", Waypoint.Exporters.KML);
-				WaypointsManager.ExportAllTo(basename + ".gpx", Waypoint.Exporters.GPX);
-				WaypointsManager.ExportAllTo(basename + ".csv", Waypoint.Exporters.CSV);
+				Assert.True(WaypointsManager.ExportAllTo(basename + ".kml", Waypoint.Exporters.KML));
+				Assert.True(WaypointsManager.ExportAllTo(basename + ".gpx", Waypoint.Exporters.GPX));
+				Assert.True(WaypointsManager.ExportAllTo(basename + ".csv", Waypoint.Exporters.CSV));
+				// A file that can't be written is reported, so no success is shown.
+				string unwritable = Path.Combine(basename + ".missing", "waypoints.kml");
+				Assert.False(WaypointsManager.ExportAllTo(unwritable, Waypoint.Exporters.KML));
+				Assert.False(a.ExportTo(unwritable, Waypoint.Exporters.KML));
 
 				int n = WaypointsManager.Count;
 				XmlDocument kml = new XmlDocument();

@@ -457,7 +457,8 @@ namespace GPSmeter.Core
         /// </summary>
         /// <param name="filename">имя файла</param>
         /// <param name="format">Формат</param>
-        public void ExportTo(string filename, Exporters format)
+        /// <returns>false, если файл не записан</returns>
+        public bool ExportTo(string filename, Exporters format)
         {
             try
             {
@@ -485,7 +486,9 @@ namespace GPSmeter.Core
             }
             catch (Exception)
             {
+                return false;
             }
+            return true;
         }
 
 		/// <summary>

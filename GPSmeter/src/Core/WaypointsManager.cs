@@ -409,7 +409,8 @@ namespace GPSmeter.Core
 		/// Writes all waypoints into one KML, GPX or CSV file (UTF-8), built from the waypoints'
 		/// own pieces with the same head and tail as Waypoint.ToString(format).
 		/// </summary>
-		public static void ExportAllTo(string file, Waypoint.Exporters format)
+		/// <returns>false when no file was written</returns>
+		public static bool ExportAllTo(string file, Waypoint.Exporters format)
 		{
 			Waypoint[] all;
 			lock (myLock)
@@ -417,7 +418,7 @@ namespace GPSmeter.Core
 				all = myWaypoints.ToArray();
 			}
 			if (all.Length == 0)
-				return;
+				return false;
 
 			try
 			{
@@ -438,7 +439,9 @@ namespace GPSmeter.Core
 			}
 			catch (Exception)
 			{
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>

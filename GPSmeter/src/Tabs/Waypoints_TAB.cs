@@ -474,21 +474,25 @@ namespace GPSmeter.Tabs
 				DialogResult result = saveFileDialog1.ShowDialog();
 				if(result == DialogResult.OK)
 				{
+					bool exported = false;
 					// FilterIndex is 1-based and follows the order of the filter string: KML, GPX,
 					// CSV.
 					if(saveFileDialog1.FilterIndex == 1)
 					{
-						wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.KML);
+						exported = wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.KML);
 					}
 					if(saveFileDialog1.FilterIndex == 2)
 					{
-						wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.GPX);
+						exported = wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.GPX);
 					}
 					if(saveFileDialog1.FilterIndex == 3)
 					{
-						wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.CSV);
+						exported = wp.ExportTo(saveFileDialog1.FileName, Waypoint.Exporters.CSV);
 					}
-					System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export successfully done."),ConfigManager.myLanguageManager.Translate("Export done!"),MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
+					if(exported)
+						System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export successfully done."),ConfigManager.myLanguageManager.Translate("Export done!"),MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
+					else
+						System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export failed!"),ConfigManager.myLanguageManager.Translate("Error!"),MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1);
 
 				}
 			}
@@ -502,21 +506,25 @@ namespace GPSmeter.Tabs
 				DialogResult result = saveFileDialog1.ShowDialog();
 				if(result == DialogResult.OK)
 				{
+					bool exported = false;
 					// Same 1-based mapping as for the single-waypoint export.
 					if(saveFileDialog1.FilterIndex == 1)
 					{
-						WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.KML);
+						exported = WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.KML);
 					}
 					if(saveFileDialog1.FilterIndex == 2)
 					{
-						WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.GPX);
+						exported = WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.GPX);
 					}
 					if(saveFileDialog1.FilterIndex == 3)
 					{
-						WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.CSV);
+						exported = WaypointsManager.ExportAllTo(saveFileDialog1.FileName, Waypoint.Exporters.CSV);
 					}
 
-					System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export successfully done."),ConfigManager.myLanguageManager.Translate("Export done!"),MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
+					if(exported)
+						System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export successfully done."),ConfigManager.myLanguageManager.Translate("Export done!"),MessageBoxButtons.OK,MessageBoxIcon.Information,MessageBoxDefaultButton.Button1);
+					else
+						System.Windows.Forms.MessageBox.Show(ConfigManager.myLanguageManager.Translate("Waypoint export failed!"),ConfigManager.myLanguageManager.Translate("Error!"),MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1);
 				}
 
 
