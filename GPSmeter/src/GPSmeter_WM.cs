@@ -1145,8 +1145,10 @@ namespace GPSmeter
 		/// <summary>
 		/// Closing is never cancelled. The splash stays up for two seconds before saving. Config is
 		/// saved first. Measurements and GPS are stopped before waypoints and measurements are
-		/// written, then the map's tile caches are cleared if "Auto clear cache" is on. Any
-		/// exception skips the remaining steps but the window still closes.
+		/// written, then the map's tile caches are cleared if "Auto clear cache" is on. An
+		/// exception in the config save or in the stops skips the rest of that step only, so the
+		/// data is still written; one in the writing skips the remaining steps. The window still
+		/// closes.
 		/// </summary>
 		private void GPSmeterPE_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -1163,10 +1165,20 @@ namespace GPSmeter
 				System.Threading.Thread.Sleep(2000);
 				Application.DoEvents();
 				ConfigManager.SaveConfigData();
-
+			}
+			catch (Exception)
+			{
+			}
+			try
+			{
 				GPSmeter.Core.MeasurementsManager.Stop();
 				DorsaVia.GPS.GPSinterface.Stop();
-
+			}
+			catch (Exception)
+			{
+			}
+			try
+			{
 				GPSmeter.Core.WaypointsManager.SaveWaypoints(true);
 				GPSmeter.Core.MeasurementsManager.SaveMeasurements(true);
 

@@ -97,6 +97,37 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void MapViewDropsThePolygonFenceImageForACircle()
+		{
+			PositionCollection triangle = new PositionCollection();
+			triangle.Add(new Position(new Latitude(47.5), new Longitude(8.24)));
+			triangle.Add(new Position(new Latitude(47.5), new Longitude(8.26)));
+			triangle.Add(new Position(new Latitude(47.51), new Longitude(8.25)));
+			ConfigManager.GeoFence.SetFence(triangle);
+			ConfigManager.GeoFence.Start();
+			try
+			{
+				using (GPSmeter.Controls.TrackGraphic_CTRL map = new GPSmeter.Controls.TrackGraphic_CTRL())
+				using (Bitmap screen = new Bitmap(240, 160))
+				using (Graphics g = Graphics.FromImage(screen))
+				{
+					map.Size = screen.Size;
+					map.DrawToBitmap(screen, map.ClientRectangle);
+					CoreJobs.Call(map, typeof(GPSmeter.Controls.TrackGraphic_CTRL), "CreateCurrentGFImage", null);
+					Assert.NotNull(CoreJobs.Field<Image>(map, "currentGFImage"));
+					// A circle is drawn directly; the polygon's image is dropped, so a polygon later is built anew.
+					ConfigManager.GeoFence.SetFence(new Position(new Latitude(47.5), new Longitude(8.25)), Distance.FromMeters(250));
+					CoreJobs.Call(map, typeof(GPSmeter.Controls.TrackGraphic_CTRL), "DrawCurrentGeoFence", g);
+					Assert.Null(CoreJobs.Field<Image>(map, "currentGFImage"));
+				}
+			}
+			finally
+			{
+				ConfigManager.GeoFence.Stop();
+			}
+		}
+
+		[Fact]
 		public void StoredPrecisionLimitsApplyFromTheStart()
 		{
 			ConfigManager.maxhdop = 2;

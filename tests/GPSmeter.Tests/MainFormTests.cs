@@ -130,6 +130,42 @@ namespace GPSmeter.Tests
 		}
 
 		[Fact]
+		public void MapViewFollowsTheCurrentMeasurement()
+		{
+			Measurement track = MeasurementsTests.Track("Map track", new DateTime(2001, 2, 3, 4, 5, 10));
+			Measurement two = new Measurement("Map two points", "");
+			two.Add(track.Get(0));
+			two.Add(track.Get(1));
+			try
+			{
+				using (TrackGraphic_CTRL map = new TrackGraphic_CTRL())
+				{
+					map.Size = new System.Drawing.Size(240, 160);
+					map.DrawToBitmap(new System.Drawing.Bitmap(240, 160), map.ClientRectangle);
+					// The marker button pressed twice with no measurement selected adds nothing.
+					MeasurementsManager.CurrentMeasurementID = -1;
+					TrackGraphic_CTRL.WorkingModes mode = map.CurrentMode;
+					map.CurrentMode = TrackGraphic_CTRL.WorkingModes.AddMarker;
+					map.CurrentMode = TrackGraphic_CTRL.WorkingModes.AddMarker;
+					Assert.Equal(mode, map.CurrentMode);
+
+					// A measurement with too few points for a line leaves no track of the one before.
+					MeasurementsManager.Add(track);
+					CoreJobs.Call(map, typeof(TrackGraphic_CTRL), "CreateCurrentImage", null);
+					Assert.NotNull(CoreJobs.Field<System.Drawing.Image>(map, "currentImage"));
+					MeasurementsManager.Add(two);
+					CoreJobs.Call(map, typeof(TrackGraphic_CTRL), "CreateCurrentImage", null);
+					Assert.Null(CoreJobs.Field<System.Drawing.Image>(map, "currentImage"));
+				}
+			}
+			finally
+			{
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(track));
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(two));
+			}
+		}
+
+		[Fact]
 		public void TouchBarSaveWithEveryModuleOffChangesNothing()
 		{
 			using (TouchBarConfig_Dialog d = new TouchBarConfig_Dialog())
@@ -204,6 +240,31 @@ namespace GPSmeter.Tests
 					if (WaypointsManager.Get(i) == w)
 						WaypointsManager.RemoveAt(i);
 				File.Delete(cfg);
+				ConfigManager.LoadConfigData();
+			}
+		}
+
+		[Fact]
+		public void ExitWithASettingsFileThatCannotBeWrittenStillSavesTheMeasurements()
+		{
+			string cfg = Path.Combine(Functions.Homepath, "GPSmeter.cfg");
+			Measurement m = new Measurement("Exit without settings", "");
+			MeasurementsManager.Add(m);
+			try
+			{
+				using (GPSmeter_WM wm = new GPSmeter_WM())
+				{
+					// A folder in the settings file's place makes its save fail.
+					File.Delete(cfg);
+					Directory.CreateDirectory(cfg);
+					CoreJobs.Call(wm, typeof(Form), "OnClosing", new CancelEventArgs());
+				}
+				Assert.True(File.Exists(m.DBFilename));
+			}
+			finally
+			{
+				Directory.Delete(cfg);
+				MeasurementsManager.RemoveAt(MeasurementsTests.IndexOf(m));
 				ConfigManager.LoadConfigData();
 			}
 		}

@@ -2,7 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using DorsaVia.OnlineMaps;
 using GPSmeter.Controls;
 using GPSmeter.Core;
 using Xunit;
@@ -11,8 +13,10 @@ namespace GPSmeter.Tests
 {
 	public class OverlayTests
 	{
-		[Fact]
-		public void OverlayLoadsWithCalibrationPointsAndImage()
+		/// <summary>
+		/// Writes an overlay of a 200 x 100 image from 47.5 N, west E to 47.0 N, east E.
+		/// </summary>
+		static string Overlay(string name, string west, string east)
 		{
 			string image;
 			using (Bitmap b = new Bitmap(200, 100))
@@ -21,11 +25,18 @@ namespace GPSmeter.Tests
 				b.Save(s, ImageFormat.Jpeg);
 				image = Convert.ToBase64String(s.ToArray());
 			}
-			string file = Path.Combine(Path.GetTempPath(), "gpsmeter-map.ovl");
-			File.WriteAllText(file, "<overlay><name>Map</name><desc>Test map</desc>" +
-				"<calibrationpoint><point>0,0</point><lat>47.5</lat><lon>8.0</lon></calibrationpoint>" +
-				"<calibrationpoint><point>200,100</point><lat>47.0</lat><lon>9.0</lon></calibrationpoint>" +
+			string file = Path.Combine(Path.GetTempPath(), "gpsmeter-" + name + ".ovl");
+			File.WriteAllText(file, "<overlay><name>" + name + "</name><desc>Test map</desc>" +
+				"<calibrationpoint><point>0,0</point><lat>47.5</lat><lon>" + west + "</lon></calibrationpoint>" +
+				"<calibrationpoint><point>200,100</point><lat>47.0</lat><lon>" + east + "</lon></calibrationpoint>" +
 				"<image><![CDATA[" + image + "]]></image></overlay>");
+			return file;
+		}
+
+		[Fact]
+		public void OverlayLoadsWithCalibrationPointsAndImage()
+		{
+			string file = Overlay("Map", "8.0", "9.0");
 			try
 			{
 				OverlayImage o = new OverlayImage();
@@ -46,6 +57,35 @@ namespace GPSmeter.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void OverlaysSideBySideAreAllInTheFittedView()
+		{
+			string[] files = { Overlay("West", "8.0", "9.0"), Overlay("East", "9.0", "10.0") };
+			ConfigManager.LoadConfigData();
+			using (TrackGraphic_CTRL map = new TrackGraphic_CTRL())
+			{
+				map.Size = new Size(240, 160);
+				OverlayImage[] overlays = { new OverlayImage(), new OverlayImage() };
+				foreach (OverlayImage o in overlays)
+				{
+					// Still loading at the first paint, as right after "load overlay".
+					o.IsLoading = true;
+					map.AddOverlayImage(o);
+				}
+				map.DrawToBitmap(new Bitmap(240, 160), map.ClientRectangle);
+				overlays[0].LoadFromFile(files[0]);
+				overlays[1].LoadFromFile(files[1]);
+				CoreJobs.Until(() => Array.TrueForAll(overlays, o => o.Image != null && !o.IsLoading), 5);
+				// Once all have loaded, the next paint fits the view to them.
+				map.DrawToBitmap(new Bitmap(240, 160), map.ClientRectangle);
+				TiledMapSession tms = (TiledMapSession)typeof(TrackGraphic_CTRL).GetProperty("TMS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map, null);
+				Assert.InRange(tms.ConvertToScreenpoint(new Geocode(47.25, 8.0), 240, 160).X, 0, 240);
+				Assert.InRange(tms.ConvertToScreenpoint(new Geocode(47.25, 10.0), 240, 160).X, 0, 240);
+			}
+			ConfigManager.LoadConfigData();
+			Array.ForEach(files, File.Delete);
 		}
 
 		[Fact]

@@ -119,6 +119,8 @@ namespace GPSmeter.Controls
         private bool waypointsCreating = false;
         private bool redrawWaypoints = false;
         private int waypointsLeftUndrawn = 0;
+        // Held while OnPaint draws the cached layers and while a pool thread swaps in a new one.
+        private object imageLock = new object();
 
         #endregion
 
@@ -203,9 +205,12 @@ namespace GPSmeter.Controls
 
                     if (value == WorkingModes.AddMarker)
                     {
-                        MeasurementsManager.CurrentMeasurement.AddMarker(Center);
-                        ConfigManager.PlaySound("AddMarker");
-                        redrawCurrent = true;
+                        if (MeasurementsManager.CurrentMeasurement != null)
+                        {
+                            MeasurementsManager.CurrentMeasurement.AddMarker(Center);
+                            ConfigManager.PlaySound("AddMarker");
+                            redrawCurrent = true;
+                        }
                         currentMode = oldMode;
                     }
                 }
@@ -1011,9 +1016,9 @@ namespace GPSmeter.Controls
                 {
                     bool stillLoading = false;
                     double minN = Double.MinValue,
-                        maxW = Double.MinValue,
+                        maxW = Double.MaxValue,
                         maxS = Double.MaxValue,
-                        maxE = Double.MaxValue;
+                        maxE = Double.MinValue;
 
                     List<int> errorlist = new List<int>();
                     
@@ -1034,13 +1039,13 @@ namespace GPSmeter.Controls
                             Point pSE = ConvertPosition(new Position(new Latitude(this.CustomOIs[i].Southeast.Latitude.DecimalDegrees), new Longitude(this.CustomOIs[i].Southeast.Longitude.DecimalDegrees)));
                             if (CustomOIs[i].Image != null)
                             {
-                                // The kept bounds are the largest north, the largest west, the
-                                // smallest south and the smallest east: the area shared by all
-                                // drawn overlays.
+                                // The kept bounds are the largest north, the smallest west, the
+                                // smallest south and the largest east: the area around all drawn
+                                // overlays.
                                 minN = Math.Max(minN, this.CustomOIs[i].Northwest.Latitude.DecimalDegrees);
-                                maxW = Math.Max(maxW, this.CustomOIs[i].Northwest.Longitude.DecimalDegrees);
+                                maxW = Math.Min(maxW, this.CustomOIs[i].Northwest.Longitude.DecimalDegrees);
                                 maxS = Math.Min(maxS, this.CustomOIs[i].Southeast.Latitude.DecimalDegrees);
-                                maxE = Math.Min(maxE, this.CustomOIs[i].Southeast.Longitude.DecimalDegrees);
+                                maxE = Math.Max(maxE, this.CustomOIs[i].Southeast.Longitude.DecimalDegrees);
 
                                 offg.DrawImage(this.CustomOIs[i].Image, new Rectangle(pNW.X, pNW.Y, pSE.X - pNW.X, pSE.Y - pNW.Y), new Rectangle(0, 0, CustomOIs[i].Image.Width, CustomOIs[i].Image.Height), GraphicsUnit.Pixel);
                             }
@@ -1076,7 +1081,7 @@ namespace GPSmeter.Controls
                 }
 
                 // GPS data on top of online maps
-                DrawCurrentMeasurement(offg);
+                lock (imageLock) DrawCurrentMeasurement(offg);
 
                 if (MeasurementsManager.CurrentMeasurement != null)
                 { 
@@ -1104,7 +1109,7 @@ namespace GPSmeter.Controls
                         // Hz while the position is outside.
                         if (dt.Second % 2 == 0)
                         {
-                            DrawCurrentGeoFence(offg);
+                            lock (imageLock) DrawCurrentGeoFence(offg);
                             string t = "GeoFence\r\n" + ConfigManager.myLanguageManager.Translate("OUT OF BOUNDS!");
 
                             if (f != null) f.Dispose();
@@ -1119,13 +1124,13 @@ namespace GPSmeter.Controls
                     }
                     else
                     {
-                        DrawCurrentGeoFence(offg);
+                        lock (imageLock) DrawCurrentGeoFence(offg);
                     }
                 }
 
                 if (ShowWaypoints && WaypointsManager.Count > 0)
                 {
-                    DrawWaypoints(offg);
+                    lock (imageLock) DrawWaypoints(offg);
                 }
 
                 // GPS-Point
@@ -1751,6 +1756,7 @@ namespace GPSmeter.Controls
                 if (MeasurementsManager.CurrentMeasurement != null)
                 {
                     Graphics offi2g = null;
+                    Bitmap image = null;
                     currentZoomLevel = TMS.Zoom;
                     Position pTopLeft = ConvertScreenpoint(new Point(0, 0));
                     Position pBottomRight = ConvertScreenpoint(new Point(offi.Width, offi.Height));
@@ -1797,9 +1803,8 @@ namespace GPSmeter.Controls
                                 ty *= 2;
                             }
 
-                            if (this.currentImage != null) this.currentImage.Dispose();
-                            currentImage = new Bitmap(offi.Width, offi.Height);
-                            offi2g = Graphics.FromImage(currentImage);
+                            image = new Bitmap(offi.Width, offi.Height);
+                            offi2g = Graphics.FromImage(image);
                             offi2g.Clear(transparentColor);
                                 
                             Pen pen = new Pen(TrackColor, tx);
@@ -1824,9 +1829,8 @@ namespace GPSmeter.Controls
                     {
                         if (offi2g == null)
                         {
-                            if (this.currentImage != null) this.currentImage.Dispose();
-                            currentImage = new Bitmap(offi.Width, offi.Height);
-                            offi2g = Graphics.FromImage(currentImage);
+                            image = new Bitmap(offi.Width, offi.Height);
+                            offi2g = Graphics.FromImage(image);
                             offi2g.Clear(transparentColor);
                         }
 
@@ -1865,6 +1869,13 @@ namespace GPSmeter.Controls
 
                     if (offi2g != null) offi2g.Dispose();
                     offi2g = null;
+                    // The finished image replaces the shown one; with no line and no markers the old
+                    // track goes.
+                    lock (imageLock)
+                    {
+                        if (this.currentImage != null) this.currentImage.Dispose();
+                        currentImage = image;
+                    }
                 }
             }
             catch (Exception)
@@ -1952,6 +1963,7 @@ namespace GPSmeter.Controls
                     }
                     
                     if (this.currentGFImage != null) this.currentGFImage.Dispose();
+                    this.currentGFImage = null;
 
                     // Points at bearings 0, 90, 180 and 270 lie north, east, south and west of the
                     // centre. Together they give the bounding box of the circle: left from west,
@@ -1987,6 +1999,7 @@ namespace GPSmeter.Controls
                 if (ConfigManager.GeoFence.IsRunning)
                 {
                     Graphics offi2g = null;
+                    Bitmap image = null;
                     currentGFZoomLevel = TMS.Zoom;
                     Position pTopLeft = ConvertScreenpoint(new Point(0, 0));
                     Position pBottomRight = ConvertScreenpoint(new Point(offi.Width, offi.Height));
@@ -2027,9 +2040,8 @@ namespace GPSmeter.Controls
                             ty *= 2;
                         }
 
-                        if (this.currentGFImage != null) this.currentGFImage.Dispose();
-                        currentGFImage = new Bitmap(offi.Width, offi.Height);
-                        offi2g = Graphics.FromImage(currentGFImage);
+                        image = new Bitmap(offi.Width, offi.Height);
+                        offi2g = Graphics.FromImage(image);
                         offi2g.Clear(transparentColor);
 
                         Pen pen = new Pen(Color.Red, tx * 2);
@@ -2038,6 +2050,11 @@ namespace GPSmeter.Controls
 
                     if (offi2g != null) offi2g.Dispose();
                     offi2g = null;
+                    lock (imageLock)
+                    {
+                        if (this.currentGFImage != null) this.currentGFImage.Dispose();
+                        currentGFImage = image;
+                    }
                 }
             }
             catch (Exception)
@@ -2114,13 +2131,8 @@ namespace GPSmeter.Controls
                 {
                     Graphics offi2g = null;
 
-                    if (this.waypointsImage != null)
-                    {
-                        this.waypointsImage.Dispose();
-                        this.waypointsImage = null;
-                    }
-                    waypointsImage = new Bitmap(offi.Width, offi.Height);
-                    offi2g = Graphics.FromImage(waypointsImage);
+                    Bitmap image = new Bitmap(offi.Width, offi.Height);
+                    offi2g = Graphics.FromImage(image);
                     offi2g.Clear(transparentColor);
                     
                     waypointsZoomLevel = TMS.Zoom;
@@ -2173,6 +2185,15 @@ namespace GPSmeter.Controls
 
                     if (offi2g != null) offi2g.Dispose();
                     offi2g = null;
+                    lock (imageLock)
+                    {
+                        if (this.waypointsImage != null)
+                        {
+                            this.waypointsImage.Dispose();
+                            this.waypointsImage = null;
+                        }
+                        waypointsImage = image;
+                    }
                 }
             }
             catch (Exception)
