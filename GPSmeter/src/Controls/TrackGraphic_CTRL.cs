@@ -1760,8 +1760,6 @@ namespace GPSmeter.Controls
                     currentZoomLevel = TMS.Zoom;
                     Position pTopLeft = ConvertScreenpoint(new Point(0, 0));
                     Position pBottomRight = ConvertScreenpoint(new Point(offi.Width, offi.Height));
-                    this.currentTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
-                    this.currentBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
 
                     Point p;
                     
@@ -1869,12 +1867,14 @@ namespace GPSmeter.Controls
 
                     if (offi2g != null) offi2g.Dispose();
                     offi2g = null;
-                    // The finished image replaces the shown one; with no line and no markers the old
-                    // track goes.
+                    // The finished image and the corners it was drawn for replace the shown ones
+                    // together; with no line and no markers the old track goes.
                     lock (imageLock)
                     {
                         if (this.currentImage != null) this.currentImage.Dispose();
                         currentImage = image;
+                        this.currentTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
+                        this.currentBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
                     }
                 }
             }
@@ -2003,8 +2003,6 @@ namespace GPSmeter.Controls
                     currentGFZoomLevel = TMS.Zoom;
                     Position pTopLeft = ConvertScreenpoint(new Point(0, 0));
                     Position pBottomRight = ConvertScreenpoint(new Point(offi.Width, offi.Height));
-                    this.currentGFTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
-                    this.currentGFBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
 
                     Point p;
 
@@ -2054,6 +2052,8 @@ namespace GPSmeter.Controls
                     {
                         if (this.currentGFImage != null) this.currentGFImage.Dispose();
                         currentGFImage = image;
+                        this.currentGFTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
+                        this.currentGFBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
                     }
                 }
             }
@@ -2137,9 +2137,7 @@ namespace GPSmeter.Controls
                     
                     waypointsZoomLevel = TMS.Zoom;
                     Position pTopLeft = ConvertScreenpoint(new Point(0, 0));
-                    this.waypointsTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
                     Position pBottomRight = ConvertScreenpoint(new Point(offi.Width, offi.Height));
-                    this.waypointsBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
 
                     Image icon = null;
                     Point p;
@@ -2193,6 +2191,8 @@ namespace GPSmeter.Controls
                             this.waypointsImage = null;
                         }
                         waypointsImage = image;
+                        this.waypointsTopLeft = new DorsaVia.OnlineMaps.Geocode(pTopLeft.Latitude.DecimalDegrees, pTopLeft.Longitude.DecimalDegrees);
+                        this.waypointsBottomRight = new DorsaVia.OnlineMaps.Geocode(pBottomRight.Latitude.DecimalDegrees, pBottomRight.Longitude.DecimalDegrees);
                     }
                 }
             }
